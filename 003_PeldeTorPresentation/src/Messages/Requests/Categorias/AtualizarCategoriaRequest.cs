@@ -1,0 +1,6 @@
+namespace PeldeTor.Presentation.Messages.Requests.Categorias
+{
+    public class AtualizarCategoriaRequest : CriarCategoriaRequest
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PeldeTor.Presentation.Messages.Requests.Departamentos
+{
+    public class AtualizarDepartamentoRequest : CriarDepartamentoRequest
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PeldeTor.Presentation.Messages.Requests.Empresas
+{
+    public class AtualizarEmpresaRequest : CriarEmpresaRequest
+    {
+    }
+}

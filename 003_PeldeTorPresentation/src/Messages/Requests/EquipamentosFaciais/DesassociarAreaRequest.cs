@@ -1,0 +1,6 @@
+namespace PeldeTor.Presentation.Messages.Requests.EquipamentosFaciais
+{
+    public class DesassociarAreaRequest : AssociarAreaRequest
+    {
+    }
+}

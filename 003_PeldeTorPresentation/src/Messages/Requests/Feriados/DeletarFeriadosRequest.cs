@@ -1,0 +1,7 @@
+namespace PeldeTor.Presentation.Messages.Requests.Feriados
+{
+    public class DeletarFeriadosRequest
+    {
+        public List<int> IDs { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PeldeTor.Presentation.Messages.Requests.Manutencao
+{
+    public class ExeQueryRequest
+    {
+        public string Query { get; set; }
+    }
+}

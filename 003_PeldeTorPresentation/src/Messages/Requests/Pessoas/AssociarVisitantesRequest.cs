@@ -1,0 +1,8 @@
+namespace PeldeTor.Presentation.Messages.Requests.Pessoas
+{
+    public class AssociarVisitantesRequest
+    {
+        public string PINVisitado { get; set; }
+        public List<string> PINsVisitantes { get; set; }
+    }
+}

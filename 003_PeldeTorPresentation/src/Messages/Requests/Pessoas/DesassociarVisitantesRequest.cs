@@ -1,0 +1,7 @@
+namespace PeldeTor.Presentation.Messages.Requests.Pessoas
+{
+    public class DesassociarVisitantesRequest : AssociarVisitantesRequest
+    {
+
+    }
+}

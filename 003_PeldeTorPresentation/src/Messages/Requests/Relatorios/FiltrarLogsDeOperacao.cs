@@ -1,0 +1,17 @@
+using PeldeTor.Domain.Enums;
+
+namespace PeldeTor.Presentation.Messages.Requests.Relatorios
+{
+    public class FiltrarLogsDeOperacao
+    {
+        public string? dataInicial { get; set; }
+        public string? dataFinal { get; set; }
+        public string? horaInicial { get; set; }
+        public string? horaFinal { get; set; }
+        public int? operador { get; set; }
+        public FuncoesEnum? funcao { get; set; }
+        public bool visitantes { get; set; }
+        public int? start { get; set; }
+        public int? limit { get; set; }
+    }
+}

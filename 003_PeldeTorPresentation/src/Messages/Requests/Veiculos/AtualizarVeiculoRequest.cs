@@ -1,0 +1,6 @@
+namespace PeldeTor.Presentation.Messages.Requests.Veiculos
+{
+    public class AtualizarVeiculoRequest : AdicionarVeiculoRequest
+    {
+    }
+}

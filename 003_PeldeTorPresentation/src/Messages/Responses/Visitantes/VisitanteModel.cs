@@ -1,0 +1,8 @@
+using PeldeTor.Presentation.Messages.Responses.Pessoas;
+
+namespace PeldeTor.Presentation.Messages.Responses.Visitantes
+{
+    public class VisitanteModel : PessoaModel
+    {
+    }
+}

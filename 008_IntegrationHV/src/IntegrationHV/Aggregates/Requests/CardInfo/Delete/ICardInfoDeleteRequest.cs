@@ -1,0 +1,7 @@
+namespace IntegrationHV.Aggregates.Requests.CardInfo.Delete
+{
+    public interface ICardInfoDeleteRequest
+    {
+        public ICardInfoDelCond CardInfoDelCond { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IntegrationHV.Aggregates.Requests.CardInfo.Record
+{
+    public interface ICardInfoRecordRequest
+    {
+        public CardInfo CardInfo { get; set; }
+    }
+}

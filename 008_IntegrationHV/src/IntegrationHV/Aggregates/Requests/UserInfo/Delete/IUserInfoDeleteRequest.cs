@@ -1,0 +1,7 @@
+namespace IntegrationHV.Aggregates.Requests.UserInfo.Delete
+{
+    public interface IUserInfoDeleteRequest
+    {
+        public UserInfoDelCond UserInfoDelCond { get; set; }
+    }
+}

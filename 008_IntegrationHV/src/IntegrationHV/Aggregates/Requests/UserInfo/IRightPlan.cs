@@ -1,0 +1,8 @@
+namespace IntegrationHV.Aggregates.Requests.UserInfo
+{
+    public interface IRightPlan
+    {
+        public short doorNo { get; set; }
+        public string planTemplateNo { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace IntegrationHV.Aggregates.Requests.UserInfo.Record
+{
+    /// <summary>
+    /// Record request carrying a single user.
+    /// </summary>
+    public interface IUserInfoRecordRequest
+    {
+        public UserInfo UserInfo { get; set; }
+    }
+}

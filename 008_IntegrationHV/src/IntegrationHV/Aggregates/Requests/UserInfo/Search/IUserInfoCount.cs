@@ -1,0 +1,7 @@
+namespace IntegrationHV.Aggregates.Requests.UserInfo.Search
+{
+    public interface IUserInfoCount
+    {
+        public int userNumber { get; set; }
+    }
+}

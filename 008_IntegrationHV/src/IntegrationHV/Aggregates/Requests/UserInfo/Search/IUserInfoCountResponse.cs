@@ -1,0 +1,7 @@
+namespace IntegrationHV.Aggregates.Requests.UserInfo.Search
+{
+    public interface IUserInfoCountResponse
+    {
+        public UserInfoCount UserInfoCount { get; set; }
+    }
+}

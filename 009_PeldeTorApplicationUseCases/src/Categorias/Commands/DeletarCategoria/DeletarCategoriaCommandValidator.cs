@@ -1,0 +1,41 @@
+using FluentValidation;
+using PeldeTor.Domain.DomainMessages.Errors.Categorias;
+using PeldeTor.Domain.Enums;
+using PeldeTor.Domain.Interfaces.Repositories;
+using PeldeTor.Domain.Validators.Operadores;
+
+namespace PeldeTor.Application.Use_Cases.Categorias.Commands.DeletarCategoria
+{
+    public class DeletarCategoriaCommandValidator : AbstractValidator<DeletarCategoriaCommand>
+    {
+
+        public DeletarCategoriaCommandValidator(
+            IOperadoresRepository operadoresRepository,
+            ICategoriasRepository categoriasRepository)
+        {
+
+            // The first rule checks the operator's permission to delete categories.
+            RuleFor(c => c)
+                .MustAsync(async (categoria, _) =>
+                {
+                    var podeDeletar = await operadoresRepository.VerificarPermissaoDeletarAsync(FuncoesEnum.Categorias);
+
+                    return podeDeletar;
+
+                })
+                .WithMessage(CategoriasErrors.NaoPodeDeletarCategorias(operadoresRepository.GetOperador()))
+                .WithSeverity(Severity.Error);
+
+            // The second rule rejects a target category that does not exist, so people are never
+            // moved to a missing ID. The message reports the target ID, not the ID being deleted.
+            RuleFor(c => c)
+                .MustAsync(async (categoria, _) =>
+                {
+                    // Nothing here stops ID_NovaCategoria from equalling ID.
+                    return await categoriasRepository.AnyAsync(e => e.id_Categoria == categoria.ID_NovaCategoria, _);
+                })
+                .WithMessage(c => CategoriasErrors.CategoriaNaoEncontrada(c.ID_NovaCategoria))
+                .WithSeverity(Severity.Error);
+        }
+    }
+}

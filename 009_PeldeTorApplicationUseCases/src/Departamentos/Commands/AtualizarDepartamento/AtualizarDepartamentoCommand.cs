@@ -1,0 +1,17 @@
+using PeldeTor.Domain.Entities;
+using PeldeTor.Domain.Interfaces.Domain;
+
+namespace PeldeTor.Application.Use_Cases.Departamentos.Commands.AtualizarDepartamento
+{
+    public record AtualizarDepartamentoCommand : Interfaces.ICommand<Departamento>
+    {
+        public int ID { get; set; }
+        public string dsc_Departamento {  get; set; } 
+		public short ind_Ativo { get; set; }
+
+        public IBaseEntity ToEntity()
+        {
+            return Departamento.Create(dsc_Departamento, ind_Ativo);
+        }
+	}
+}

@@ -1,0 +1,14 @@
+namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.ImportarPessoas
+{
+    public record ImportarPessoasCommand : ICommand
+    {
+        public int id_Facial { get; set; }
+        public int id_Categoria { get; set; }
+        public int? id_Departamento { get; set; }
+        public int? id_Empresa { get; set; }
+        public List<int> id_Acessos { get; set; }
+        public List<int> id_Area { get; set; }
+        public bool atribuirCartao { get; set; }
+        public int? id_TipoCartao { get; set; }
+    }
+}

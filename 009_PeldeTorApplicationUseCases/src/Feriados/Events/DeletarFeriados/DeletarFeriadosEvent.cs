@@ -1,0 +1,9 @@
+using MediatR;
+
+namespace PeldeTor.Application.Use_Cases.Feriados.Events.DeletarFeriados
+{
+    /// <summary>
+    /// Payload-free notification raised after holidays are deleted.
+    /// </summary>
+    public record DeletarFeriadosEvent : INotification;
+}

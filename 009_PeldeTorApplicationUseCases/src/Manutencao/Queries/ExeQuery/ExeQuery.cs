@@ -1,0 +1,35 @@
+using MediatR;
+using PeldeTor.Application.Use_Cases.Interfaces;
+using PeldeTor.Domain.Interfaces.Services;
+using PeldeTor.Domain.Shared;
+using PeldeTor.Application.Abstractions;
+using Newtonsoft.Json;
+
+namespace PeldeTor.Application.Use_Cases.Manutencao.Queries.ExeQuery
+{
+    public record ExeQuery : IQuery<List<dynamic>>
+    {
+        private string _query;
+        public string query
+        {
+            get { return _query; }
+            set { _query = value; }
+        }
+    }
+
+    internal class ExeQueryHandler : BaseHandler<List<dynamic>>, IQueryHandler<ExeQuery, List<dynamic>>
+    {
+        private IExeQueryService _exeQueryService;
+        public ExeQueryHandler(IExeQueryService exeQueryService)
+        {
+            _exeQueryService = exeQueryService;
+        }
+        public async Task<Result<List<dynamic>>> Handle(ExeQuery request, CancellationToken cancellationToken)
+        {
+            Result.Dados = await _exeQueryService.ExeQuery(request.query);
+            Result.Sucesso = true;
+            Result.StatusCode = 200;
+            return Result;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using MediatR;
+
+namespace PeldeTor.Application.Use_Cases.Operadores.Events.AdicionarCategoriasAoOperador;
+public record AdicionarCategoriasAoOperadorEvent() : INotification
+{
+}

@@ -1,0 +1,20 @@
+using FluentValidation;
+using PeldeTor.Domain.DomainErrors.Errors.Operadores;
+using PeldeTor.Domain.Entities;
+using PeldeTor.Domain.Enums;
+using PeldeTor.Domain.Interfaces.Repositories;
+
+namespace PeldeTor.Application.Use_Cases.Operadores.Queries.GetOperadorByID;
+public class GetOperadorByIDQueryValidator : AbstractValidator<GetOperadorByIDQuery>
+{
+    public GetOperadorByIDQueryValidator(IOperadoresRepository operadoresRepository)
+    {
+        RuleFor(o => o)
+            .MustAsync(async (GetOperadorByIDQuery, _) =>
+            {
+                return await operadoresRepository.VerificarPermissaoLerAsync(FuncoesEnum.GERENCIAR_OPERADOR);
+            })
+            .WithMessage(OperadoresErrors.OperadorNaoPodeLerOperadores(operadoresRepository.GetOperador()))
+            .WithSeverity(Severity.Error);
+    }
+}

@@ -1,0 +1,14 @@
+using MediatR;
+
+namespace PeldeTor.Application.Interfaces
+{
+    /// <summary>
+    /// Requests carrying a notification that can be published after handling.
+    /// </summary>
+    public interface IPublishEvent
+    {
+        INotification Event { get; set; }
+
+    }
+
+}
