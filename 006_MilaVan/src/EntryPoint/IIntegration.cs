@@ -10,7 +10,7 @@ using MilaVan.Domain.Requests.RequestSetUnlockHoldInterval;
 using MilaVan.Domain.Requests.RequestVehicleAdd;
 using MilaVan.Domain.Requests.RequestVehicleDelete;
 using MilaVan.Domain.Requests.RequestVehicleUpdate;
-using IntegrationDahua;
+using static MilaVan.EntryPoint.IntegrationDahua;
 
 namespace MilaVan.EntryPoint;
 

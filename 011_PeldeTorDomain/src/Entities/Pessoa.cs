@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using PeldeTor.Domain.Entities;
-using PeldeTor.Domain.Util;
 
 namespace PeldeTor.Domain.Entities
 {

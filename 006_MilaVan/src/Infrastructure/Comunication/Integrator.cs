@@ -1,11 +1,9 @@
 using MilaVan.Domain.Common;
 using MilaVan.Domain.Requests.RequestPersonAdd;
 using MilaVan.Domain.Requests.RequestPersonDelete;
-using MilaVan.Presentation.Equipment.Models.ListUsers;
 using MilaVan.Domain.Requests.RequestVehicleAdd;
 using MilaVan.Domain.Requests.RequestVehicleDelete;
 using MilaVan.Domain.Requests.RequestVehicleUpdate;
-using MilaVan.Domain.Models.EquipmentHealthCheck;
 
 namespace MilaVan.Infrastructure.Comunication
 {

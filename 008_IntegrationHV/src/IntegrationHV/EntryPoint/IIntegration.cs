@@ -47,7 +47,7 @@ namespace IntegrationHV.EntryPoint
         /// <summary>
         /// count is passed along with the search call.
         /// </summary>
-        List<IntegrationHV.Aggregates.Requests.FDLib.Search.MatchListItem> FaceRecordSearchGetAll(IHikVisionData server, int count);
+        List<global::IntegrationHV.Aggregates.Requests.FDLib.Search.MatchListItem> FaceRecordSearchGetAll(IHikVisionData server, int count);
         IResponseStatus SendEventRemoteCheck(IHikVisionData server, ISendEvent request);
         bool OpenCloseDoor(IOpenCloseDoorRequest request, IHikVisionData server);
         /// <summary>

@@ -397,7 +397,7 @@ namespace IntegrationHV.EntryPoint
                 var modelData = Integrator<ResponseStatus>.SendGetPhoto(server, model.faceURL.Replace($"{server.RequestURL}/", ""));
                 // Each photo is fetched with its own request, so this costs one extra round trip
                 // per face found.
-                model.modelData = Convert.ToBase64String(modelData.RawBytes);
+                model.modelData = Convert.ToBase64String(((RestSharp.IRestResponse)modelData).RawBytes);
             }
 
             return modelsData;

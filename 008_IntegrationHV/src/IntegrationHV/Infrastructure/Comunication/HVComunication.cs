@@ -5,6 +5,7 @@ using IntegrationHikvision.Aggregates.Requests.ListeningMode;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using SixLabors.ImageSharp;
+using SixLabors.ImageSharp.Formats;
 using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Security;
@@ -306,9 +307,9 @@ namespace IntegrationHV.Infrastructure.Comunication
         /// </summary>
         private static string GetMimeType(MemoryStream stream)
         {
-            using (Image image = Image.Load(stream))
+            using (Image image = Image.Load(stream, out IImageFormat format))
             {
-                return image.Metadata.DecodedImageFormat.DefaultMimeType;
+                return format.DefaultMimeType;
             }
         }
         private StreamContent PrepareStreamContent(Stream content, string contentType)

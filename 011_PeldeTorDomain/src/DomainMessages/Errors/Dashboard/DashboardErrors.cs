@@ -1,4 +1,3 @@
-using PeldeTor.Domain.DomainMessages.Errors.Leitores;
 namespace PeldeTor.Domain.DomainMessages.Errors.Dashboard;
 
 /// <summary>
