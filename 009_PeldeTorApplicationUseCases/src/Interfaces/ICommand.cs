@@ -6,16 +6,18 @@ using PeldeTor.Domain.Shared;
 namespace PeldeTor.Application.Use_Cases.Interfaces
 {
     /// <summary>
-    /// Commands returning a typed Result; ToEntity maps the command onto a domain entity.
+    /// Commands returning a typed Result; ToEntity maps the command onto a domain entity. Only the
+    /// create and update handlers call it, so commands that never map to an entity keep the
+    /// default, which throws.
     /// </summary>
     public interface ICommand<TResponse> : IRequest<Result<TResponse>> where TResponse : class
     {
-        IBaseEntity ToEntity();
+        IBaseEntity ToEntity() => throw new NotSupportedException();
     }
 
     public interface ICommand : IRequest<Result>
     {
-        IBaseEntity ToEntity();
+        IBaseEntity ToEntity() => throw new NotSupportedException();
     }
 
 
@@ -24,7 +26,7 @@ namespace PeldeTor.Application.Use_Cases.Interfaces
     /// </summary>
     public interface ICommandMultiple : IRequest<Result>
     {
-        List<IBaseEntity> ToEntities();
+        List<IBaseEntity> ToEntities() => throw new NotSupportedException();
     }
 
 
@@ -32,7 +34,14 @@ namespace PeldeTor.Application.Use_Cases.Interfaces
 
     public interface ICommandMultiple<TResponse> : IRequest<Result<TResponse>> where TResponse : class
     {
-        List<IBaseEntity> ToEntities();
+        List<IBaseEntity> ToEntities() => throw new NotSupportedException();
+    }
+
+    /// <summary>
+    /// Queries only read, so they carry no entity mapping.
+    /// </summary>
+    public interface IQuery<TResponse> : IRequest<Result<TResponse>> where TResponse : class
+    {
     }
 
 }

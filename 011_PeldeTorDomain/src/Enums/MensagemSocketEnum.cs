@@ -5,6 +5,7 @@ namespace PeldeTor.Domain.Enums
     /// </summary>
     public enum MensagemSocketEnum
     {
-        AtualizarAppSettingsServidor = 1
+        AtualizarAppSettingsServidor = 1,
+        AtualizarAppSettings = AtualizarAppSettingsServidor
     }
 }

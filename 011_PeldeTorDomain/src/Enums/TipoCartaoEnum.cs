@@ -8,6 +8,7 @@ namespace PeldeTor.Domain.Enums
         Permanente = 1,
         Provisorio = 2,
         Visitante = 3,
-        Veiculo = 4
+        Veiculo = 4,
+        Permanentes = Permanente
     }
 }

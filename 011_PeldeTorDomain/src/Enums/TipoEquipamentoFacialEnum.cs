@@ -9,6 +9,15 @@ namespace PeldeTor.Domain.Enums
         JVT = 1,
         HikVision = 2,
         Dahua = 3,
-        Intelbras = 4
+        Intelbras = 4,
+        UniwellDahua = 5,
+        ControlID = 6,
+        EasySecure = 7,
+        Topdata_Inner = 8,
+        // Other spellings the code uses for the same types; declared after the names above so
+        // ToString keeps giving those.
+        Hikivision = HikVision,
+        Hikvision = HikVision,
+        RPD725 = Intelbras
     }
 }

@@ -10,6 +10,7 @@ namespace PeldeTor.Domain.Enums
         Documento,
         Ano,
         Mes,
-        Dia
+        Dia,
+        Documentos = Documento
     }
 }

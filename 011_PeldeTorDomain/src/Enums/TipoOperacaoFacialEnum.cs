@@ -8,6 +8,13 @@ namespace PeldeTor.Domain.Enums
         Insert,
         Update,
         Delete,
-        DeleteAll
+        DeleteAll,
+        // Other names the callers use for the same operations.
+        ADD = Insert,
+        Create = Insert,
+        Post = Update,
+        Excluir = Delete,
+        Pessoas_Remover = Delete,
+        ExcluirTodos = DeleteAll
     }
 }

@@ -11,6 +11,9 @@ namespace PeldeTor.Domain.Enums
         AnalyticsQtdAcessos,
         DashboardLogAceite,
         RelatorioAcessos,
-        RelatorioOperacoes
+        RelatorioOperacoes,
+        // Names the report handlers use for the two log reports.
+        LogAcesso = RelatorioAcessos,
+        LogOperacao = RelatorioOperacoes
     }
 }

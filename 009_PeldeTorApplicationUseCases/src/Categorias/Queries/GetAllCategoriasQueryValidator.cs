@@ -1,6 +1,5 @@
 using FluentValidation;
 using PeldeTor.Domain.DomainMessages.Errors.Categorias;
-using PeldeTor.Domain.DomainMessages.Errors.Operadores;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Interfaces.Repositories;
 

@@ -28,9 +28,10 @@ namespace PeldeTor.Domain.Interfaces.Repositories
         void Update(List<TDomain> entities);
         void Update(TDomain entity);
         /// <summary>
-        /// Records operation log lines under a function; the operator id may be null.
+        /// Records operation log lines under a function; the operator id may be null. Callers that
+        /// name no function log operator actions.
         /// </summary>
-        void AddLogsOperacao(List<string> logs, FuncoesEnum funcao, int? idOperador);
+        void AddLogsOperacao(List<string> logs, FuncoesEnum funcao = FuncoesEnum.Operadores, int? idOperador = null);
         Task<long> CountAsync();
         /// <summary>
         /// Release the repository through this method when finished with it.

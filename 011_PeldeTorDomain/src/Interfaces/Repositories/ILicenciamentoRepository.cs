@@ -32,5 +32,14 @@ namespace PeldeTor.Domain.Interfaces.Repositories
         string TemLicencaFacial(string tipo);
         string GetIdServidor();
         object GetLicenca();
+        /// <summary>
+        /// The most recently stored licence row.
+        /// </summary>
+        Task<Licenciamento> ObterUltimaLicencaAsync(CancellationToken cancellationToken);
+        /// <summary>
+        /// Whether the licence allows the requests of the given controller namespace for this
+        /// session's licence; false refuses the request.
+        /// </summary>
+        Task<bool> ValidarLicencaAsync(string? controller, Licenciamento licenca, object licencaSessao, CancellationToken cancellationToken);
     }
 }

@@ -25,5 +25,17 @@ namespace PeldeTor.Domain.Interfaces.Services
         ConcurrentDictionary<string, string> GetUsuariosOnline();
 
         bool OperadorLogado(string operador);
+
+        /// <summary>
+        /// Console and consulta sessions are not licence-checked by the request pipeline.
+        /// </summary>
+        bool IsConsole();
+
+        bool IsConsulta();
+
+        /// <summary>
+        /// The licence this session runs under, handed to the licence validation.
+        /// </summary>
+        object GetLicence();
     }
 }

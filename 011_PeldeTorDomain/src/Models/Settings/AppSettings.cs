@@ -1,11 +1,12 @@
 namespace PeldeTor.Domain.Models.Settings
 {
     /// <summary>
-    /// Settings split into API and front-end parts, each left untyped.
+    /// Settings split into API and front-end parts, each left untyped; callers read their members
+    /// by name.
     /// </summary>
     public class AppSettings
     {
-        public object APISettings { get; set; }
-        public object FrontSettings { get; set; }
+        public dynamic APISettings { get; set; }
+        public dynamic FrontSettings { get; set; }
     }
 }

@@ -2,7 +2,6 @@ using MediatR;
 using System.Collections.Concurrent;
 using PeldeTor.Application.Abstractions;
 using PeldeTor.Application.Use_Cases.Interfaces;
-using PeldeTor.Domain.DomainMessages.Errors.Operadores;
 using PeldeTor.Domain.DomainMessages.Logs.Operadores;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Enums;

@@ -1,5 +1,4 @@
 using FluentValidation;
-using PeldeTor.Domain.DomainMessages.Errors.Configuracoes;
 
 namespace PeldeTor.Application.Use_Cases.Auth.Commands.LogOut;
 /// <summary>

@@ -1,5 +1,3 @@
-using PeldeTor.Domain.DomainMessages.Errors.Configuracoes;
-using PeldeTor.Domain.DomainMessages.Errors.Operadores;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Interfaces.Domain;
 

@@ -1,6 +1,5 @@
 using MediatR;
 using PeldeTor.Application.Use_Cases.Interfaces;
-using PeldeTor.Domain.Extensions;
 using PeldeTor.Domain.Shared;
 
 namespace PeldeTor.Application.Use_Cases.CamposCustomizaveis.Commands.DeletarCampoCustomizavel;

@@ -22,7 +22,7 @@ internal class BaixarCartaoCommandHandler : BaseHandler, ICommandHandler<BaixarC
         var cartao = await _cartoesRepository.GetCartaoComPessoaAsync(request.ID, cancellationToken);
         if (cartao == null)
         {
-            AddError(DomainMessages.Errors.Cartoes.CartoesErrors.NaoEncontrado(request.ID));
+            AddError(Domain.DomainMessages.Errors.Cartoes.CartoesErrors.NaoEncontrado(request.ID));
             Result.StatusCode = 404;
             Result.Sucesso = false;
             return Result;
@@ -39,7 +39,7 @@ internal class BaixarCartaoCommandHandler : BaseHandler, ICommandHandler<BaixarC
 
         _cartoesRepository.AddLogsOperacao(new()
         {
-            DomainMessages.LogOperacao.Cartoes.CartoesLogOperacao.CartaoBaixado(cartao.dsc_Interno, PIN)
+            Domain.DomainMessages.LogOperacao.Cartoes.CartoesLogOperacao.CartaoBaixado(cartao.dsc_Interno, PIN)
         }, FuncoesEnum.Cartoes, null);
 
         // The log entry is added first, while the card's internal number and PIN are still read
@@ -59,7 +59,7 @@ internal class BaixarCartaoCommandHandler : BaseHandler, ICommandHandler<BaixarC
                     permanente.Habilitar();
                     _cartoesRepository.AddLogsOperacao(new()
                     {
-                        DomainMessages.LogOperacao.Cartoes.CartoesLogOperacao.CartaoPermanenteHabilitado(cartao.dsc_Interno, PIN)
+                        Domain.DomainMessages.LogOperacao.Cartoes.CartoesLogOperacao.CartaoPermanenteHabilitado(cartao.dsc_Interno, PIN)
                     }, FuncoesEnum.Cartoes, null);
 
                     PessoaToAdd = (Pessoa)permanente.Pessoa.ShallowCopy();
@@ -68,12 +68,12 @@ internal class BaixarCartaoCommandHandler : BaseHandler, ICommandHandler<BaixarC
                 {
                     // A missing permanent card gives a warning, not a failure; retirement still
                     // succeeds.
-                    AddWarning(DomainMessages.Warnings.CartoesWarnings.NaoTemPermanente(PIN));
+                    AddWarning(Domain.DomainMessages.Warnings.CartoesWarnings.NaoTemPermanente(PIN));
                 }
             }
             else
             {
-                AddWarning(DomainMessages.Warnings.CartoesWarnings.NaoTemPermanente(PIN));
+                AddWarning(Domain.DomainMessages.Warnings.CartoesWarnings.NaoTemPermanente(PIN));
             }
         }
 

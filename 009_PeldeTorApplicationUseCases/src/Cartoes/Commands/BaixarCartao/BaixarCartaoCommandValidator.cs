@@ -11,7 +11,7 @@ public class BaixarCartaoCommandValidator : AbstractValidator<BaixarCartaoComman
         // Retiring needs alter permission, not delete permission.
         RuleFor(c => c).MustAsync(async (BaixarCartaoCommand r, CancellationToken _) =>
             await operadoresRepository.VerificarPermissaoAlterarAsync(FuncoesEnum.Cartoes))
-            .WithMessage(DomainMessages.Errors.Cartoes.CartoesErrors.NaoPodeAtualizarCartoes(operadoresRepository.GetOperador()))
+            .WithMessage(Domain.DomainMessages.Errors.Cartoes.CartoesErrors.NaoPodeAtualizarCartoes(operadoresRepository.GetOperador()))
             .WithSeverity(Severity.Error);
     }
 }

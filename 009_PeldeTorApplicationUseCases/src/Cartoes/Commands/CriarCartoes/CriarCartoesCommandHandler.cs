@@ -23,7 +23,7 @@ internal class CriarCartoesCommandHandler : CreateMultipleHandler<Cartao, CriarC
             // One log entry lists every created card number.
             _repository.AddLogsOperacao(new()
             {
-                DomainMessages.LogOperacao.Cartoes.CartoesLogOperacao.CartoesCriados(resultado.Dados.Select(c => c.dsc_Numero).ToList())
+                Domain.DomainMessages.LogOperacao.Cartoes.CartoesLogOperacao.CartoesCriados(resultado.Dados.Select(c => c.dsc_Numero).ToList())
             }, FuncoesEnum.Cartoes, null);
             // The event carries only the card type, set on the command for publishing after the
             // handler returns.

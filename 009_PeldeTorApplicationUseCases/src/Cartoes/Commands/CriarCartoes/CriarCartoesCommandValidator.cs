@@ -13,13 +13,13 @@ public class CriarCartoesCommandValidator : AbstractValidator<CriarCartoesComman
     {
         RuleFor(c => c).MustAsync(async (CriarCartoesCommand cartoes, CancellationToken _) =>
             await operadoresRepository.VerificarPermissaoIncluirAsync(FuncoesEnum.Cartoes))
-            .WithMessage(DomainMessages.Errors.Cartoes.CartoesErrors.NaoPodeCriarCartoes(operadoresRepository.GetOperador()))
+            .WithMessage(Domain.DomainMessages.Errors.Cartoes.CartoesErrors.NaoPodeCriarCartoes(operadoresRepository.GetOperador()))
             .WithSeverity(Severity.Error);
 
         // Rejects numeric values cast to the enum that match no declared card type.
         RuleFor(c => c.tipo).Must((request, _) =>
              Enum.GetValues(typeof(TipoCartaoEnum)).Cast<TipoCartaoEnum>().Select(t => t).ToList().Contains(request.tipo))
-            .WithMessage(c => DomainMessages.Errors.Cartoes.CartoesErrors.TipoCartaoInvalido((int)c.tipo))
+            .WithMessage(c => Domain.DomainMessages.Errors.Cartoes.CartoesErrors.TipoCartaoInvalido((int)c.tipo))
             .WithSeverity(Severity.Error);
 
         RuleFor(c => c).MustAsync(async (request, _) =>
@@ -31,16 +31,16 @@ public class CriarCartoesCommandValidator : AbstractValidator<CriarCartoesComman
             // range fails the whole batch.
             return !await cartoesRepository.AnyAsync(c => c.dsc_Interno != null && c.dsc_Interno.CompareTo(request.cartaoInicial) >= 0 && c.dsc_Interno.CompareTo(final) <= 0, _);
         })
-            .WithMessage(c => DomainMessages.Errors.Cartoes.CartoesErrors.JaExistemCartoesNoRangeEspecificado())
+            .WithMessage(c => Domain.DomainMessages.Errors.Cartoes.CartoesErrors.JaExistemCartoesNoRangeEspecificado())
             .WithSeverity(Severity.Error);
 
         RuleFor(c => c.cartaoInicial).Must((request, a) => request.cartaoInicial.Length == 10)
-            .WithMessage(c => DomainMessages.Errors.Cartoes.CartoesErrors.TamanhoCartaoInicialInvalido())
+            .WithMessage(c => Domain.DomainMessages.Errors.Cartoes.CartoesErrors.TamanhoCartaoInicialInvalido())
             .WithSeverity(Severity.Error);
 
         // The last number must still fit in ten digits; 9999999995 plus 5 passes, plus 6 fails.
         RuleFor(c => c.cartaoInicial).Must((request, a) => long.Parse(request.cartaoInicial) + request.quantidade <= 9999999999)
-            .WithMessage(c => DomainMessages.Errors.Cartoes.CartoesErrors.TamanhoCartaoFinalInvalido())
+            .WithMessage(c => Domain.DomainMessages.Errors.Cartoes.CartoesErrors.TamanhoCartaoFinalInvalido())
             .WithSeverity(Severity.Error);
 
         // Counts every stored card against the licensed maximum; 95 cards plus a batch of 5 with a
@@ -51,7 +51,7 @@ public class CriarCartoesCommandValidator : AbstractValidator<CriarCartoesComman
             // The limit is kept in a field so the error message built afterwards can show it.
             _maxCartoes = int.Parse(licenciamentoRepository.MaximoCartoesPermitidos());
             return totalCartoes + request.quantidade <= _maxCartoes;
-        }).WithMessage(c => DomainMessages.Errors.Licenciamento.LicenciamentoErrors.MaximoCartoesSeraExcedido(_maxCartoes))
+        }).WithMessage(c => Domain.DomainMessages.Errors.Licenciamento.LicenciamentoErrors.MaximoCartoesSeraExcedido(_maxCartoes))
             .WithSeverity(Severity.Error);
     }
 }

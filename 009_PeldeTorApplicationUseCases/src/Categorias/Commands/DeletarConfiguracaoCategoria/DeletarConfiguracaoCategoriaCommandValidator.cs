@@ -2,7 +2,6 @@ using FluentValidation;
 using PeldeTor.Domain.DomainMessages.Errors.Categorias;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Interfaces.Repositories;
-using PeldeTor.Domain.Validators.Operadores;
 
 namespace PeldeTor.Application.Use_Cases.Categorias.Commands.DeletarConfiguracaoCategoria
 {

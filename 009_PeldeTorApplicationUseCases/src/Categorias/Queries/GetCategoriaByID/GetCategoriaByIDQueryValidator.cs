@@ -3,7 +3,6 @@ using PeldeTor.Application.Abstractions;
 using PeldeTor.Domain.DomainMessages.Errors.Categorias;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Interfaces.Repositories;
-using PeldeTor.Domain.Validators.Operadores;
 
 namespace PeldeTor.Application.Use_Cases.Categorias.Queries.GetCategoriaByID
 {

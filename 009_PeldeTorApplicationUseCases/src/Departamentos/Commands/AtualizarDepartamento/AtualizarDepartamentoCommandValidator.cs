@@ -1,7 +1,6 @@
 using FluentValidation;
 using PeldeTor.Domain.DomainMessages.Errors.Categorias;
 using PeldeTor.Domain.DomainMessages.Errors.Departamentos;
-using PeldeTor.Domain.DomainMessages.Errors.Operadores;
 using PeldeTor.Domain.Interfaces.Repositories;
 
 namespace PeldeTor.Application.Use_Cases.Departamentos.Commands.AtualizarDepartamento

@@ -2,7 +2,6 @@ using FluentValidation;
 using MediatR;
 using PeldeTor.Application.Abstractions;
 using PeldeTor.Domain.DomainMessages.Errors.Departamentos;
-using PeldeTor.Domain.DomainMessages.Errors.Operadores;
 using PeldeTor.Domain.DomainMessages.LogOperacao.Departamentos;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Enums;

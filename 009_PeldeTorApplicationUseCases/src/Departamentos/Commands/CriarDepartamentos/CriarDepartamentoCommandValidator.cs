@@ -1,6 +1,5 @@
 using FluentValidation;
 using PeldeTor.Domain.DomainMessages.Errors.Departamentos;
-using PeldeTor.Domain.DomainMessages.Errors.Operadores;
 using PeldeTor.Domain.Interfaces.Repositories;
 
 namespace PeldeTor.Application.Use_Cases.Departamentos.Commands.CriarDepartamentos

@@ -1,8 +1,6 @@
 using FluentValidation;
 using MediatR;
 using PeldeTor.Application.Abstractions;
-using PeldeTor.Application.Common.ExtensionMethods;
-using PeldeTor.Application.Common.ExtensionMethods.Responses;
 using PeldeTor.Application.Interfaces;
 using PeldeTor.Application.Use_Cases.Empresas.Events.DeletarEmpresa;
 using PeldeTor.Application.Use_Cases.Interfaces;

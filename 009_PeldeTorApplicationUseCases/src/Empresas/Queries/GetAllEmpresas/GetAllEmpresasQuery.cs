@@ -1,7 +1,6 @@
 using FluentValidation;
 using MediatR;
 using PeldeTor.Application.Abstractions;
-using PeldeTor.Application.Common.ExtensionMethods;
 using PeldeTor.Application.Use_Cases.Interfaces;
 using PeldeTor.Domain.DomainMessages.Errors.Empresa;
 using PeldeTor.Domain.Entities;

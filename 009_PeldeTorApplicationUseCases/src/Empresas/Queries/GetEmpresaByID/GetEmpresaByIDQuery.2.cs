@@ -1,8 +1,6 @@
 using FluentValidation;
 using MediatR;
 using PeldeTor.Application.Abstractions;
-using PeldeTor.Application.Common.ExtensionMethods;
-using PeldeTor.Application.Common.ExtensionMethods.Responses;
 using PeldeTor.Application.Use_Cases.Interfaces;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Enums;

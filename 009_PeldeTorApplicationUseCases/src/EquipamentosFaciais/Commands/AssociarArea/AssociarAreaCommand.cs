@@ -1,3 +1,4 @@
+using FluentValidation;
 using MediatR;
 using PeldeTor.Application.Abstractions;
 using PeldeTor.Application.Interfaces;

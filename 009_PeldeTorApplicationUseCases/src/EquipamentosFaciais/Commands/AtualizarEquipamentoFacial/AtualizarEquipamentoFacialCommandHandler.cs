@@ -6,7 +6,6 @@ using PeldeTor.Domain.DomainMessages.LogOperacao.Facial;
 using PeldeTor.Domain.DomainMessages.Warnings;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Enums;
-using PeldeTor.Domain.Enums.Funcoes;
 using PeldeTor.Domain.Interfaces.Repositories;
 using PeldeTor.Domain.Interfaces.Services;
 using PeldeTor.Domain.Shared;
@@ -75,7 +74,7 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.AtualizarE
 
                 switch (retorno.Dados.id_TipoFacial)
                 {
-                    case (int)TiposFacialEnum.HikVision:
+                    case (int)TipoEquipamentoFacialEnum.HikVision:
                         // Each message returned while sending Hikvision settings becomes a warning
                         // on the result; the update itself still succeeds.
                         List<string> avisosRetorno = _facialService.EnviarConfiguracoesHikvision(retorno.Dados);
@@ -87,8 +86,8 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.AtualizarE
                             }
                         }
                         break;
-                    case (int)TiposFacialEnum.Dahauhua:
-                    case (int)TiposFacialEnum.OutraPorta:
+                    case (int)TipoEquipamentoFacialEnum.Dahua:
+                    case (int)TipoEquipamentoFacialEnum.UniwellDahua:
 
                         var resultadoEnvio = _facialService.EnviarConfiguracoesDahua(retorno.Dados);
                         // For Dahua-type readers an empty result means nothing reached the reader,

@@ -1,5 +1,4 @@
 using FluentValidation;
-using PeldeTor.Domain.DomainMessages.Errors.Chaves;
 
 namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.AtualizarQuantidadePessoas
 {

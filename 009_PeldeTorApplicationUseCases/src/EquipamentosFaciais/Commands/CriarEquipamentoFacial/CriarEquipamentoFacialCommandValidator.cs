@@ -1,7 +1,6 @@
 using FluentValidation;
 using PeldeTor.Domain.DomainMessages.Errors.Facial;
 using PeldeTor.Domain.Entities;
-using PeldeTor.Domain.Utils;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Interfaces.Repositories;
 using PeldeTor.Domain.DomainMessages.Errors.Licenciamento;

@@ -22,9 +22,9 @@ internal class DeletarEquipamentoFacialCommandHandler : DeleteHandler<Equipament
         // leaves the request's event unset.
         if (resultado.Sucesso)
         {
-            _repository.AddLogsOperacao(new() { LogOperacao.Facial.FacialLogOperacao.FacialDeletado(request.ID) }, Domain.Enums.FuncoesEnum.Facial);
+            _repository.AddLogsOperacao(new() { Domain.DomainMessages.LogOperacao.Facial.FacialLogOperacao.FacialDeletado(request.ID) }, Domain.Enums.FuncoesEnum.Facial);
 
-            request.Event = new()
+            request.Event = new Events.DeletarEquipamentoFacial.DeletarEquipamentoFacialEvent()
             {
                 URL = _entity.dsc_URL
             };

@@ -1,5 +1,4 @@
 using FluentValidation;
-using PeldeTor.Application.Use_Cases.Interfaces.Validators;
 using PeldeTor.Domain.DomainMessages.Errors.Facial;
 using PeldeTor.Domain.Interfaces.Repositories;
 

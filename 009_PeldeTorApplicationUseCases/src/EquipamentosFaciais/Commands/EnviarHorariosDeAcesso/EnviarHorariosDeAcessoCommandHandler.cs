@@ -5,7 +5,6 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading.Tasks;
 using PeldeTor.Application.Abstractions;
-using PeldeTor.Application.Services;
 using PeldeTor.Domain.DomainMessages.Errors.Acessos;
 using PeldeTor.Domain.DomainMessages.Errors.Facial;
 using PeldeTor.Domain.Entities;

@@ -1,7 +1,6 @@
 using FluentValidation;
 using System;
 using System.Linq;
-using PeldeTor.Application.Use_Cases.Interfaces.Validators;
 using PeldeTor.Domain.DomainMessages.Errors.Acessos;
 using PeldeTor.Domain.DomainMessages.Errors.Facial;
 using PeldeTor.Domain.DomainErrors.Errors.Operadores;

@@ -18,7 +18,7 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.ImportarPe
                 {
                     RuleFor(r => r)
                     .Must((request, _) =>
-                            request.id_Categoria != (int)Domain.Enums.CategoriaEnum.Visitante
+                            request.id_Categoria != (int)Domain.Enums.TipoPessoaEnum.Visitante
                         )
                         .WithSeverity(Severity.Error)
                         .WithMessage(p => Domain.DomainMessages.Errors.Pessoas.VisitantesErrors.NaoPodeTerEmpresa());
@@ -28,7 +28,7 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.ImportarPe
                 {
                     RuleFor(r => r)
                     .Must((request, _) =>
-                            request.id_Categoria != (int)Domain.Enums.CategoriaEnum.Visitante
+                            request.id_Categoria != (int)Domain.Enums.TipoPessoaEnum.Visitante
                         )
                         .WithSeverity(Severity.Error)
                         .WithMessage(p => Domain.DomainMessages.Errors.Pessoas.VisitantesErrors.NaoPodeTerDepartamento());
@@ -36,7 +36,7 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.ImportarPe
 
             RuleFor(r => r)
                 .Must((request, _) =>
-                    request.id_Categoria == (int)Domain.Enums.CategoriaEnum.Visitante
+                    request.id_Categoria == (int)Domain.Enums.TipoPessoaEnum.Visitante
                     || (request.id_Empresa.GetValueOrDefault() != 0 && request.id_Departamento.GetValueOrDefault() != 0)
                 )
                 .WithSeverity(Severity.Error)
@@ -44,9 +44,9 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.ImportarPe
 
             RuleFor(r => r)
                 .Must((request, _) =>
-                    request.id_Categoria == (int)Domain.Enums.CategoriaEnum.Visitante ?
-                        request.id_TipoCartao.GetValueOrDefault() != (int)Domain.Enums.TipoCategoriaEnum.Veiculo
-                        : request.id_TipoCartao.GetValueOrDefault() != (int)Domain.Enums.TipoCategoriaEnum.Visitante
+                    request.id_Categoria == (int)Domain.Enums.TipoPessoaEnum.Visitante ?
+                        request.id_TipoCartao.GetValueOrDefault() != (int)Domain.Enums.TipoCartaoEnum.Veiculo
+                        : request.id_TipoCartao.GetValueOrDefault() != (int)Domain.Enums.TipoCartaoEnum.Visitante
                     )
                 .WithSeverity(Severity.Error)
                 .WithMessage(p => Domain.DomainMessages.Errors.Cartoes.CartoesErrors.CategoriaInvalida());

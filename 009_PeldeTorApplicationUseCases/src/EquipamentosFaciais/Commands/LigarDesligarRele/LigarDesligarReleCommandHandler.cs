@@ -1,6 +1,5 @@
 using System;
 using PeldeTor.Application.Abstractions;
-using PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.EquipamentosFaciaisGravar;
 using PeldeTor.Application.Use_Cases.Interfaces;
 using PeldeTor.Domain.DomainMessages.Errors.Facial;
 using PeldeTor.Domain.Entities;

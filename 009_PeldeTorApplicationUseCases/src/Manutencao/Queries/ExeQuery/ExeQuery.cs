@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 
 namespace PeldeTor.Application.Use_Cases.Manutencao.Queries.ExeQuery
 {
-    public record ExeQuery : IQuery<List<dynamic>>
+    public record ExeQuery : IQuery<List<object>>
     {
         private string _query;
         public string query
@@ -17,14 +17,14 @@ namespace PeldeTor.Application.Use_Cases.Manutencao.Queries.ExeQuery
         }
     }
 
-    internal class ExeQueryHandler : BaseHandler<List<dynamic>>, IQueryHandler<ExeQuery, List<dynamic>>
+    internal class ExeQueryHandler : BaseHandler<List<object>>, IQueryHandler<ExeQuery, List<object>>
     {
         private IExeQueryService _exeQueryService;
         public ExeQueryHandler(IExeQueryService exeQueryService)
         {
             _exeQueryService = exeQueryService;
         }
-        public async Task<Result<List<dynamic>>> Handle(ExeQuery request, CancellationToken cancellationToken)
+        public async Task<Result<List<object>>> Handle(ExeQuery request, CancellationToken cancellationToken)
         {
             Result.Dados = await _exeQueryService.ExeQuery(request.query);
             Result.Sucesso = true;

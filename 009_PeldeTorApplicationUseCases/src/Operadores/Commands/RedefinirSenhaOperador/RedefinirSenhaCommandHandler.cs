@@ -6,7 +6,6 @@ using PeldeTor.Application.Use_Cases.Interfaces;
 using PeldeTor.Domain.DomainMessages.Logs.Operadores;
 using PeldeTor.Domain.Interfaces.Repositories;
 using PeldeTor.Domain.Shared;
-using PeldeTor.Domain.ValueObjects;
 
 namespace PeldeTor.Application.Use_Cases.Operadores.Commands.RedefinirSenhaOperador;
 internal class RedefinirSenhaCommandHandler : BaseHandler, ICommandHandler<RedefinirSenhaCommand>

@@ -4,7 +4,6 @@ using PeldeTor.Domain.DomainErrors.Errors.Operadores;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Interfaces.Repositories;
 using PeldeTor.Domain.Shared;
-using PeldeTor.Domain.ValueObjects;
 
 namespace PeldeTor.Application.Use_Cases.Operadores.Queries.GetAllOperadores;
 internal class GetAllOperadoresQueryHandler : GetAllHandler<Operador, GetAllOperadoresQuery, IOperadoresRepository>

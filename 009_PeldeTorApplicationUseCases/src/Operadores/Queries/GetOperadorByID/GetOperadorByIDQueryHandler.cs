@@ -1,12 +1,9 @@
 using PeldeTor.Application.Abstractions;
-using PeldeTor.Application.MapperHelpers;
 using PeldeTor.Application.Use_Cases.Interfaces;
 using PeldeTor.Domain.DomainErrors.Errors.Operadores;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Interfaces.Repositories;
-using PeldeTor.Domain.Models.Usuarios;
 using PeldeTor.Domain.Shared;
-using PeldeTor.Domain.ValueObjects;
 
 namespace PeldeTor.Application.Use_Cases.Operadores.Queries.GetOperadorByID;
 internal class GetOperadorByIDQueryHandler : GetByIDHandler<Operador, GetOperadorByIDQuery, IOperadoresRepository>

@@ -40,7 +40,7 @@ namespace PeldeTor.Application.Abstractions
             if (entity == null)
             {
                 AddError(_mensagemErro(((dynamic)request).ID));
-                Result.StatusCode = StatusCodes.notFound;
+                Result.StatusCode = StatusCodes.Status404NotFound;
 
                 return Result;
             }
@@ -51,7 +51,7 @@ namespace PeldeTor.Application.Abstractions
 
             Result.Dados = entity;
 
-            Result.StatusCode = StatusCodes.Ok;
+            Result.StatusCode = StatusCodes.Status200OK;
             Result.Sucesso = true;
 
             return Result;

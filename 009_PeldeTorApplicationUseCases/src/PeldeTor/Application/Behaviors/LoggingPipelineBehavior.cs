@@ -42,7 +42,7 @@ public class LoggingPipelineBehavior<TRequest, TResponse>(ILogger<LoggingPipelin
             response.Sucesso = false;
             response.StatusCode = 400;
             var error = $"Requisição: {typeof(TResponse).Name}  \n Mensagem: {e.Message} \n Stack : {e.StackTrace}";
-            response.Mensagens.Add(new Mensagens { Level = MensagemLevelEnum.Critical, Mensagem = error });
+            response.Mensagens.Add(new Mensagens { Level = MensagemLevelEnum.Fatal, Mensagem = error });
             _logger.LogCritical("Falha ao tratar a requisição {@RequestName},{@Error}", typeof(TRequest).Name, error);
         }
 

@@ -25,7 +25,8 @@ public class ValidationPipelineBehavior<TRequest, TResponse>(IOperadoresReposito
         nameof(LoginCommand),
         nameof(EquipamentoOnOffCommand),
         nameof(AtualizarQuantidadePessoasCommand),
-        nameof(Use_Cases.Acessos.Commands.TratarAcessoDahua.TratarEventosDahuaCommand)
+        nameof(Use_Cases.Acessos.Commands.TratarAcessoDahua.TratarEventosDahuaCommand),
+        nameof(Use_Cases.Acessos.Commands.TratarEventosHikvision.TratarEventosHikvisionCommand)
     };
 
     public async Task<TResponse> Handle(TRequest request,

@@ -1,11 +1,9 @@
 using PeldeTor.Application.Abstractions;
-using PeldeTor.Application.MapperHelpers;
 using PeldeTor.Application.Use_Cases.Interfaces;
 using PeldeTor.Domain.DomainMessages.Errors.Pessoas;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Interfaces.Repositories;
 using PeldeTor.Domain.Shared;
-using PeldeTor.Domain.ValueObjects;
 
 namespace PeldeTor.Application.Use_Cases.Pessoas.Commands.AceitouTermo;
 

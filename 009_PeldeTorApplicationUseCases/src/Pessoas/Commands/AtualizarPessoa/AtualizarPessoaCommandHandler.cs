@@ -1,19 +1,16 @@
 using System.Collections.Concurrent;
 using PeldeTor.Application.Abstractions;
 using PeldeTor.Domain.Comparers;
-using PeldeTor.Domain.DomainMessages.Errors.Base;
 using PeldeTor.Domain.DomainMessages.Errors.Categorias;
 using PeldeTor.Domain.DomainMessages.Errors.Pessoas;
 using PeldeTor.Domain.DomainMessages.LogOperacao.Pessoas;
 using PeldeTor.Domain.DomainMessages.Warnings;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Enums;
-using PeldeTor.Domain.Extensions;
 using PeldeTor.Domain.Interfaces.Repositories;
 using PeldeTor.Domain.Interfaces.Services;
 using PeldeTor.Domain.Models.Settings;
 using PeldeTor.Domain.Models.TVisit;
-using PeldeTor.Domain.Services;
 using PeldeTor.Domain.Shared;
 
 namespace PeldeTor.Application.Use_Cases.Pessoas.Commands.AtualizarPessoa

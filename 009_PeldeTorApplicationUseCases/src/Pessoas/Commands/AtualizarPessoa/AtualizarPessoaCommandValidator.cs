@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using FluentValidation;
 using PeldeTor.Domain.DomainErrors.Errors.Areas;
 using PeldeTor.Domain.DomainMessages.Errors.Acessos;
-using PeldeTor.Domain.DomainMessages.Errors.Areas;
 using PeldeTor.Domain.DomainMessages.Errors.Cartoes;
 using PeldeTor.Domain.DomainMessages.Errors.CamposCustomizaveis;
 using PeldeTor.Domain.DomainMessages.Errors.Categorias;

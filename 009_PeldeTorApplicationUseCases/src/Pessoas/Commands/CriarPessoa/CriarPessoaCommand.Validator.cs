@@ -215,7 +215,7 @@ namespace PeldeTor.Application.Use_Cases.Pessoas.Commands.CriarPessoa
                     {
                         // The repository result is used directly as validity, so true means the
                         // phone number may be used.
-                        return await pessoasRepository.ValidarTelefoneAsync(telefone: telefone, pessoaId: null, _);
+                        return await pessoasRepository.ValidarTelefoneAsync(telefone: telefone, PIN: null, _);
                     })
                     .WithMessage(p => PessoasErrors.TelefoneJaExiste(p.pessoa.dsc_Telefone))
                     .WithSeverity(Severity.Error);
@@ -227,7 +227,7 @@ namespace PeldeTor.Application.Use_Cases.Pessoas.Commands.CriarPessoa
                 RuleFor(p => p.pessoa.dsc_Email)
                     .MustAsync(async (pessoa, email, _) =>
                     {
-                        return await pessoasRepository.ValidarEmailAsync(email: email, pessoaId: null, _);
+                        return await pessoasRepository.ValidarEmailAsync(email: email, PIN: null, _);
                     })
                     .WithMessage(p => PessoasErrors.EmailJaExiste(p.pessoa.dsc_Email))
                     .WithSeverity(Severity.Error);

@@ -1,6 +1,5 @@
 using FluentValidation;
 using MediatR;
-using PeldeTor.Application.Application_Models;
 using PeldeTor.Application.Interfaces;
 using PeldeTor.Application.Use_Cases.Interfaces;
 using PeldeTor.Domain.DomainMessages.Errors.Cartoes;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PeldeTor.Application.Use_Cases.Interfaces;
-using PeldeTor.Domain.DomainMessages.Errors.Auditoria;
 using PeldeTor.Domain.DomainMessages.Errors.Dashboard;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Interfaces.Repositories;

@@ -2,7 +2,6 @@ using FluentValidation;
 using MediatR;
 using PeldeTor.Application.Abstractions;
 using PeldeTor.Application.Use_Cases.Interfaces;
-using PeldeTor.Application.Use_Cases.Visitantes.Validations;
 using PeldeTor.Domain.DomainMessages.Errors.Dashboard;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Interfaces.Repositories;

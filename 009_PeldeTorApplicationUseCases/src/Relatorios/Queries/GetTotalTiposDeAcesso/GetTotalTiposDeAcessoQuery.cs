@@ -6,7 +6,6 @@ using PeldeTor.Domain.Models.Relatorios;
 using PeldeTor.Domain.Shared;
 using PeldeTor.Domain.Interfaces.Repositories;
 using FluentValidation;
-using PeldeTor.Application.Use_Cases.Visitantes.Validations;
 using PeldeTor.Domain.DomainMessages.Errors.Dashboard;
 
 namespace PeldeTor.Application.Use_Cases.Relatorios.Queries.GetTotalTiposDeAcesso;

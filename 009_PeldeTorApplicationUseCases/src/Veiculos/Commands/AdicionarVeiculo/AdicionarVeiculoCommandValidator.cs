@@ -1,5 +1,4 @@
 using FluentValidation;
-using PeldeTor.Application.Use_Cases.Visitantes.Validations;
 using PeldeTor.Domain.DomainMessages.Errors.Veiculos;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Interfaces.Repositories;

@@ -8,7 +8,7 @@ using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Interfaces.Domain;
 using PeldeTor.Domain.Interfaces.Repositories;
-using AllOperadorErrors = PeldeTor.Domain.DomainMessages.Errors.Pessoas.OperadoresErrors;
+using AllOperadorErrors = PeldeTor.Domain.DomainErrors.Errors.Operadores.OperadoresErrors;
 using AllVisitantesErrors = PeldeTor.Domain.DomainMessages.Errors.Pessoas.VisitantesErrors;
 using AllPessoasErrors = PeldeTor.Domain.DomainMessages.Errors.Pessoas.PessoasErrors;
 

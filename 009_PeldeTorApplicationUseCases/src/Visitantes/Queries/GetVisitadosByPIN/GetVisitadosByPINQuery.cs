@@ -7,7 +7,7 @@ using PeldeTor.Domain.DomainMessages.Errors.Pessoas;
 using PeldeTor.Domain.Interfaces.Repositories;
 using PeldeTor.Domain.Models.Pessoas;
 using PeldeTor.Domain.Shared;
-using AllOperadorErrors = PeldeTor.Domain.DomainMessages.Errors.Pessoas.OperadoresErrors;
+using AllOperadorErrors = PeldeTor.Domain.DomainErrors.Errors.Operadores.OperadoresErrors;
 using AllVisitantesErrors = PeldeTor.Domain.DomainMessages.Errors.Pessoas.VisitantesErrors;
 
 

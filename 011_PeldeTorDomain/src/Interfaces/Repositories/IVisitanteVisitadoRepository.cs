@@ -1,0 +1,8 @@
+using PeldeTor.Domain.Entities;
+
+namespace PeldeTor.Domain.Interfaces.Repositories
+{
+    public interface IVisitanteVisitadoRepository : IBaseRepository<VisitanteVisitado>
+    {
+    }
+}
