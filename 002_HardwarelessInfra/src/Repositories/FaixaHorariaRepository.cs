@@ -187,7 +187,7 @@ namespace Hardwareless.Infra.Repositories
                     faixasHorarias.Add(faixaHoraria);
                 }
 
-                await _logger.LogDebugAsync("FAIXA HORARIA", "GetByPinAndAmbNumeroAsync");
+                await _logger.LogDebugAsync("FAIXA HORARIA", "GetByPinAndAmbNumeroAsync", $"Total: {faixasHorarias.Count}");
             }
             catch (Exception err)
             {

@@ -58,13 +58,13 @@ namespace Hardwareless.Infra.Repositories
                 }
 
                 string sql = "";
-                // The TCONNECT query reads dsc_Interno, not id_Cartao, into IdeNumInterno, so a
-                // card found by PIN carries a different identifier than one found by number.
+                // The TCONNECT query reads id_Cartao into IdeNumInterno, the key that
+                // GetByNumInternoAsync, DarBaixaAsync and the access log use too.
                 if (sistema == "TCONNECT")
                 {
                     sql = isSqlite
-                        ? "select dsc_Interno, id_TipoCartao, ind_Ativo, dt_Validade, PIN from tb_Cartao where PIN = @PIN limit 1;"
-                        : "select top 1 dsc_Interno, id_TipoCartao, ind_Ativo, dt_Validade, PIN from tb_Cartao where PIN = @PIN;";
+                        ? "select id_Cartao, id_TipoCartao, ind_Ativo, dt_Validade, PIN from tb_Cartao where PIN = @PIN limit 1;"
+                        : "select top 1 id_Cartao, id_TipoCartao, ind_Ativo, dt_Validade, PIN from tb_Cartao where PIN = @PIN;";
                 }
                 else
                 {
@@ -89,7 +89,7 @@ namespace Hardwareless.Infra.Repositories
                     if (sistema == "TCONNECT")
                         retorno = new Identificador
                         {
-                            IdeNumInterno = reader.IsDBNull(0) ? string.Empty : reader.GetString(0),
+                            IdeNumInterno = reader.IsDBNull(0) ? string.Empty : Convert.ToString(reader.GetValue(0))!,
                             IdeCategoria = reader.IsDBNull(1) ? null : Convert.ToByte(reader.GetValue(1)),
                             IdeHabilitado = reader.IsDBNull(2) ? null : Convert.ToByte(reader.GetValue(2)),
                             IdeValidade = reader.IsDBNull(3) ? string.Empty : reader.GetString(3),

@@ -1,4 +1,5 @@
 using Microsoft.Data.SqlClient;
+using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Options;
@@ -12,14 +13,15 @@ using SystemDbDataReader = System.Data.Common.DbDataReader;
 namespace Hardwareless.Infra.Repositories;
 
 /// <summary>
-/// Writes access events with its own SqlConnection rather than through the DbContext, so it only
-/// works with a SQL Server connection string.
+/// Writes access events with its own connection rather than through the DbContext: a
+/// SqliteConnection when ConnectionStrings:Provider is Sqlite, otherwise a SqlConnection.
 /// </summary>
 public class LogAcessoRepository : ILogAcessoRepository
 {
     private readonly IFileLoggerService _logger;
     private readonly string sistema;
     private readonly string _connectionString;
+    private readonly bool isSqlite;
 
     public LogAcessoRepository(
         IFileLoggerService logger,
@@ -34,6 +36,7 @@ public class LogAcessoRepository : ILogAcessoRepository
         // "SqlServer" is used. A provider with no matching entry leaves the string empty.
         var provider = configuration.GetValue<string>("ConnectionStrings:Provider")?.Trim() ?? "SqlServer";
         _connectionString = configuration.GetConnectionString(provider) ?? string.Empty;
+        isSqlite = string.Equals(provider, "Sqlite", StringComparison.OrdinalIgnoreCase);
     }
 
     public async Task<LogAcesso?> AddAsync(LogAcesso logAcesso)
@@ -48,7 +51,7 @@ public class LogAcessoRepository : ILogAcessoRepository
             return new LogAcesso();
         }
 
-        await using var connection = new SqlConnection(_connectionString);
+        await using System.Data.Common.DbConnection connection = isSqlite ? new SqliteConnection(_connectionString) : new SqlConnection(_connectionString);
         try
         {
             await connection.OpenAsync();

@@ -113,7 +113,7 @@ namespace Hardwareless.Infra.Repositories
                 string sql = "";
                 if (sistema == "TCONNECT")
                 {
-                    // Picks one card per PIN. Enabled cards (ind_Habilitado = 1) sort first, then
+                    // Picks one card per PIN. Enabled cards (ind_Ativo = 1) sort first, then
                     // the lowest id_cartao. The photo is the one with the lowest dsc_Sequencia.
                     // The WHERE drops the person unless they have a card or a photo, and with no
                     // row the caller gets an empty object.
@@ -133,7 +133,7 @@ namespace Hardwareless.Infra.Repositories
                                         PARTITION BY I.PIN
                                         ORDER BY
                                             CASE
-                                                WHEN I.ind_Habilitado = 1 THEN 0
+                                                WHEN I.ind_Ativo = 1 THEN 0
                                                 ELSE 1
                                             END,
                                             I.id_cartao

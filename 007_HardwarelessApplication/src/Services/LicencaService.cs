@@ -9,6 +9,7 @@ using Hardwareless.Domain.Entities;
 using Hardwareless.Domain.Interfaces;
 using Hardwareless.Application.Interfaces;
 using Hardwareless.Application.Services.Licenca;
+using LicenseNew;
 
 namespace Hardwareless.Application.Services
 {

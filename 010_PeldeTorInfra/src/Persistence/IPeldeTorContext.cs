@@ -1,6 +1,8 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Models.Cartoes;
 using PeldeTor.Domain.Models.EquipamentosFaciais;
@@ -12,7 +14,7 @@ namespace PeldeTor.Infra.Persistence
     /// Abstraction over the EF Core context so code can depend on the record sets and the save call
     /// without the concrete DbContext.
     /// </summary>
-    public interface IPeldeTorContext
+    public interface IPeldeTorContext : IAsyncDisposable
     {
         DbSet<Acesso> Acessos { get; }
         DbSet<Area> Areas { get; }
@@ -82,5 +84,11 @@ namespace PeldeTor.Infra.Persistence
         /// to skip cancellation.
         /// </summary>
         Task<int> SaveChangesAsync(CancellationToken cancellationToken);
+
+        DbSet<TEntity> Set<TEntity>() where TEntity : class;
+
+        DatabaseFacade Database { get; }
+
+        ChangeTracker ChangeTracker { get; }
     }
 }

@@ -3,7 +3,6 @@ using System.Data.Common;
 using Microsoft.Data.SqlClient;
 using Microsoft.Data.Sqlite;
 using PeldeTor.Domain.Interfaces.Services;
-using PeldeTor.Domain.Models.Geral;
 using PeldeTor.Infra.Settings;
 
 namespace PeldeTor.Infra.Services

@@ -31,7 +31,9 @@ namespace PeldeTor.Infra.Settings
 
 				var currentDirectoryName = Path.GetFileName(Directory.GetCurrentDirectory());
 				if (!string.Equals(currentDirectoryName, "PeldeTor.API", StringComparison.OrdinalIgnoreCase) &&
-					!string.Equals(currentDirectoryName, "PeldeTor.Servidor", StringComparison.OrdinalIgnoreCase))
+					!string.Equals(currentDirectoryName, "PeldeTor.Servidor", StringComparison.OrdinalIgnoreCase) &&
+					!string.Equals(currentDirectoryName, "012_PeldeTor", StringComparison.OrdinalIgnoreCase) &&
+					!string.Equals(currentDirectoryName, "001_PeldeTorServidor", StringComparison.OrdinalIgnoreCase))
 				{
 					builder.DataSource = baseDirectoryCandidate;
 				}

@@ -535,7 +535,7 @@ namespace Hardwareless.Application.Services.ControlID
             }
             else if (equipamento.IdModelo == 2)
             {
-                await _httpService.ConfigurarReleInterno(equipamento, habilitado: true);
+                await _httpService.ConfigurarReleInterno(equipamento, ativar: true);
             }
 
             await _httpService.ConfigurarMonitor(equipamento);

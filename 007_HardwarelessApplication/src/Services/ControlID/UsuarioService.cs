@@ -319,8 +319,8 @@ namespace Hardwareless.Application.Services.ControlID
                         CartaoNumero = pessoa.CartaoNumero,
                         CartaoValidade = pessoa.CartaoValidade,
                         FotoBase64 = pessoa.FotoBase64,
-                        InicioIntervalo = "00:00",
-                        FimIntervalo = "23:59",
+                        InicioIntervalo = "0000",
+                        FimIntervalo = "2359",
                         DiasSemana =
                         [
                             true,
@@ -544,12 +544,11 @@ namespace Hardwareless.Application.Services.ControlID
                             var equipamentoItem = equipamentos[resultado.HardwarelessIndex - 1];
                             var response = await _http.DeletarObjetoAsync(obj2, equipamentoItem);
 
-                            var index = resultado.HardwarelessIndex - 1;
-                            // The reply is read at the terminal's position in the enabled list. If
-                            // the list is shorter, the delete is reported as having no reply.
-                            if (index < response.Count)
+                            // The delete went to this terminal alone, so its reply is the only
+                            // entry; an empty list is reported as having no reply.
+                            if (response.Count > 0)
                             {
-                                var delResp = response[index];
+                                var delResp = response[0];
                                 if (delResp.Success)
                                 {
                                     resultado.Deletado = true;

@@ -21,7 +21,7 @@ public class OperadorConfigurations : IEntityTypeConfiguration<Operador>
 
         builder.Property(p => p.id_Operador)
             .HasColumnType("INT")
-            .UseIdentityColumn(initialValue: 1)
+            .UseIdentityColumn(seed: 1)
             .HasColumnName("id_Operador");
 
         builder.Property(p => p.dsc_Nome)

@@ -15,7 +15,7 @@ public class PendenciasFacialConfigurations : IEntityTypeConfiguration<Pendencia
 
         builder.Property(p => p.id_Pendencia)
             .HasColumnType("INT")
-            .UseIdentityColumn(initialValue: 1)
+            .UseIdentityColumn(seed: 1)
             .HasColumnName("id_Pendencia");
 
         // No IsRequired call, so whether the terminal link may be null follows the nullability of

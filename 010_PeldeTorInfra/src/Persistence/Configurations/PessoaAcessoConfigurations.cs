@@ -15,7 +15,7 @@ public class PessoaAcessoConfigurations : IEntityTypeConfiguration<PessoaAcesso>
 
         builder.Property(p => p.id_PessoaAcesso)
             .HasColumnType("INT")
-            .UseIdentityColumn(initialValue: 1)
+            .UseIdentityColumn(seed: 1)
             .HasColumnName("id_PessoaAcesso");
 
         // No navigation is configured, so id_Acesso is a plain required integer with no foreign

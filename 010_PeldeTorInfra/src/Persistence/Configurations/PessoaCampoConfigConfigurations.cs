@@ -15,7 +15,7 @@ public class PessoaCampoConfigConfigurations : IEntityTypeConfiguration<PessoaCa
 
         builder.Property(p => p.id_PessoaCampoConfig)
             .HasColumnType("INT")
-            .UseIdentityColumn(initialValue: 1)
+            .UseIdentityColumn(seed: 1)
             .HasColumnName("id_PessoaCampoConfig");
 
         builder.Property(p => p.id_Configuracao)

@@ -32,7 +32,7 @@ public class FuncoesOperadoresRepository : BaseRepository<FuncaoOperador>, IFunc
         var funcoes = await _context.FuncoesOperadores
             .Where(fo => fo.id_Operador == operador)
             .Include(fo => fo.Funcao)
-            .ThenInclude(f => f.FuncoesOperadoresPermissoes)
+            .ThenInclude(f => f.FuncaoOperadores)
             .ToListAsync(cancellationToken);
 
         return funcoes;

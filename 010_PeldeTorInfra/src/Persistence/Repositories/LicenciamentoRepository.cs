@@ -27,8 +27,10 @@ public class LicenciamentoRepository : BaseRepository<Licenciamento>, ILicenciam
     {
         Licenciamento? licenca = await _context.Licenciamentos.FirstOrDefaultAsync(cancellationToken);
 
+        // A stored row that does not decrypt counts as no licence.
         if (licenca != null)
-            _licencaManager = new LicenseManager(licenca.dsc_Licenca, licenca.dsc_Numero);
+            try { _licencaManager = new LicenseManager(licenca.dsc_Licenca, licenca.dsc_Numero); }
+            catch { _licencaManager = null; }
 
         return licenca;
     }
@@ -146,6 +148,8 @@ public class LicenciamentoRepository : BaseRepository<Licenciamento>, ILicenciam
     public string GetMaximoFaciaisPermitidos(string tipo)
     {
         // Método criado para retornar quantidade máxima de faciais... Os tipos de módulo na licença vão de 103, 105 e 106 para cada tipo de facial.
+        if (_licencaManager == null) return "O T-Connect não está licenciado.";
+
         var tipoInformado = tipo == "Dahua" ? ModulosEnum.FacialDahua : tipo == "Intelbras" ? ModulosEnum.FacialIntelbras : ModulosEnum.FacialHikvision;
 
         var modulo = _licencaManager.GetLicense().modulos.Where(m => m.id_Modulo == (int)tipoInformado).FirstOrDefault();
@@ -175,6 +179,8 @@ public class LicenciamentoRepository : BaseRepository<Licenciamento>, ILicenciam
     public string TemLicencaFacial(string tipo)
     {
         // pode retornar uma mensagem de erro ou o tipo do facial
+        if (_licencaManager == null) return "O T-Connect não está licenciado.";
+
         var tipoInformado = tipo == "Dahua" ? ModulosEnum.FacialDahua : tipo == "Intelbras" ? ModulosEnum.FacialIntelbras : ModulosEnum.FacialHikvision;
 
         var modulo = _licencaManager.GetLicense().modulos.Where(m => m.id_Modulo == (int)tipoInformado).FirstOrDefault();
@@ -200,5 +206,35 @@ public class LicenciamentoRepository : BaseRepository<Licenciamento>, ILicenciam
 
     public string GetIdServidor() => LicenseNew.Server.GetHash();
 
-    public object GetLicenca() => _licencaManager.GetLicense();
+    public object GetLicenca() => _licencaManager?.GetLicense();
+
+    public async Task<Licenciamento> ObterUltimaLicencaAsync(CancellationToken cancellationToken)
+        => await _context.Licenciamentos.OrderByDescending(l => l.id_Licenciamento).FirstOrDefaultAsync(cancellationToken);
+
+    /// <summary>
+    /// Logging in and the licence's own requests (server id, storing and reading the licence) run
+    /// before any licence exists. Every other request needs a licence row that decrypts, is a
+    /// T-Connect licence of its number, is valid on this server and is not expired.
+    /// </summary>
+    public Task<bool> ValidarLicencaAsync(string? controller, Licenciamento licenca, object licencaSessao, CancellationToken cancellationToken)
+    {
+        if (controller == "PeldeTor.API.Controllers.Auth.Commands.Login" || controller?.StartsWith("PeldeTor.API.Controllers.Licenca.") == true)
+            return Task.FromResult(true);
+
+        if (licenca == null)
+            return Task.FromResult(false);
+
+        try
+        {
+            var licencaManager = new LicenseManager(licenca.dsc_Licenca, licenca.dsc_Numero);
+
+            return Task.FromResult(licencaManager.IsValid()
+                && licencaManager.IsValidOnThisServer()
+                && DateTime.Now.ToString("yyyyMMdd").CompareTo(licencaManager.GetLicense().dt_Validade) <= 0);
+        }
+        catch
+        {
+            return Task.FromResult(false);
+        }
+    }
 }

@@ -43,6 +43,7 @@ using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.Formats;
 using SixLabors.ImageSharp.Processing;
 using PessoaData = IntegrationHV.Aggregates.Requests.CargaMassa.PessoaData;
+using TipoFacialEnum = PeldeTor.Domain.Enums.TipoEquipamentoFacialEnum;
 using PeldeTor.Domain.Models;
 using System.Diagnostics;
 
@@ -693,11 +694,11 @@ public class FacialService : IFacialService
         {
             using (var msOut = new MemoryStream())
             {
-                using (var sourceImage = SixLabors.ImageSharp.Image.Load(ms))
+                using (var sourceImage = SixLabors.ImageSharp.Image.Load(ms, out IImageFormat formato))
                 {
                     // The image keeps its format but is resized to exactly width by height, so the
                     // aspect ratio can change.
-                    sourceImage.Clone(i => i.Resize(width, height)).Save(msOut, sourceImage.Metadata.DecodedImageFormat);
+                    sourceImage.Clone(i => i.Resize(width, height)).Save(msOut, formato);
                     return Convert.ToBase64String(msOut.ToArray());
                 }
             }

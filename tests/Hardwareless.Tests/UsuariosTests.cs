@@ -1,0 +1,107 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+
+namespace Hardwareless.Tests;
+
+/// <summary>api/Usuarios: people of the T-Connect tables pushed to, found on and removed from the terminal.</summary>
+public class UsuariosTests
+{
+    /// <summary>Person 1001 (card 11001, photo) with access to area 901, which portal 1 of the stand-in opens.</summary>
+    static async Task<(Ambiente amb, int terminal)> ComPessoaAsync()
+    {
+        var amb = await Ambiente.IniciarAsync();
+        amb.Area();
+        amb.Pessoa("1001", foto: Ambiente.Jpeg);
+        return (amb, amb.Terminal(amb.IpTerminal));
+    }
+
+    [Fact]
+    public async Task Enviar_pessoa_cria_usuario_cartao_foto_e_regra_no_terminal()
+    {
+        var (amb, terminal) = await ComPessoaAsync();
+        await using var _ = amb;
+
+        var resposta = await amb.Http.PostAsync("api/Usuarios/pessoa/1001", null);
+
+        var corpo = await resposta.Content.ReadFromJsonAsync<JsonObject>();
+        var equipamento = corpo!["equipamentos"]![0]!;
+        Assert.Equal(terminal, (int)equipamento["hardwarelessId"]!);
+        Assert.Contains("Foto ok", (string?)equipamento["mensagem"]);
+        var usuario = Assert.Single(await amb.ObjetosDoTerminal("users"))!;
+        Assert.Equal("1001", (string?)usuario["registration"]);
+        Assert.Equal((long)usuario["id"]!, (long)equipamento["usuarioId"]!);
+        Assert.Equal(11001L, (long)Assert.Single(await amb.ObjetosDoTerminal("cards"))!["value"]!);
+        Assert.True((long)usuario["image_timestamp"]! > 0);
+        var faixa = Assert.Single(await amb.ObjetosDoTerminal("time_spans"))!;
+        Assert.Equal((0, 86340), ((int)faixa["start"]!, (int)faixa["end"]!));
+        Assert.Equal(1, (int)Assert.Single(await amb.ObjetosDoTerminal("portal_access_rules"))!["portal_id"]!);
+    }
+
+    [Fact]
+    public async Task Buscar_por_pin_diz_em_que_terminal_a_pessoa_esta()
+    {
+        var (amb, terminal) = await ComPessoaAsync();
+        await using var _ = amb;
+        await amb.Http.PostAsync("api/Usuarios/pessoa/1001", null);
+
+        var achado = await amb.Http.GetFromJsonAsync<JsonObject>("api/Usuarios/BuscarPorPin/1001");
+        var ausente = await amb.Http.GetFromJsonAsync<JsonObject>("api/Usuarios/BuscarPorPin/2002");
+
+        Assert.True((bool)achado!["cadastrado"]!);
+        var device = achado["devicesCadastrados"]![0]!;
+        Assert.Equal(terminal, (int)device["hardwarelessId"]!);
+        Assert.True((bool)device["temFoto"]!);
+        Assert.False((bool)ausente!["cadastrado"]!);
+        Assert.Equal(1, (int)ausente["totalNaoCadastrados"]!);
+    }
+
+    /// <summary>An unreachable terminal listed first (by description) shows each reply is read for its own terminal.</summary>
+    [Fact]
+    public async Task Deletar_pessoa_tira_o_usuario_do_terminal()
+    {
+        var (amb, _) = await ComPessoaAsync();
+        await using var __ = amb;
+        amb.Terminal("127.0.0.1:1", "Anexo");
+        await amb.Http.PostAsync("api/Usuarios/pessoa/1001", null);
+
+        var corpo = await (await amb.Http.DeleteAsync("api/Usuarios/1001")).Content.ReadFromJsonAsync<JsonObject>();
+
+        var portaria = corpo!["equipamentos"]!.AsArray().Single(e => (string?)e!["hardwarelessIp"] == amb.IpTerminal)!;
+        Assert.True((bool)portaria["deletado"]!);
+        Assert.Empty(await amb.ObjetosDoTerminal("users"));
+        Assert.Empty(await amb.ObjetosDoTerminal("cards"));
+    }
+
+    [Fact]
+    public async Task Deletar_todos_esvazia_o_terminal()
+    {
+        var (amb, terminal) = await ComPessoaAsync();
+        await using var _ = amb;
+        await amb.Http.PostAsync("api/Usuarios/pessoa/1001", null);
+
+        var resposta = await amb.Http.DeleteAsync($"api/Usuarios?equipamentoId={terminal}");
+
+        Assert.Equal(HttpStatusCode.OK, resposta.StatusCode);
+        foreach (var objeto in new[] { "users", "user_images", "access_rules", "time_zones", "time_spans", "portal_access_rules" })
+            Assert.Empty(await amb.ObjetosDoTerminal(objeto));
+    }
+
+    /// <summary>
+    /// The load first empties the terminal; the T-Connect query that lists the people to load uses
+    /// CROSS APPLY, which only SQL Server runs, so on SQLite none are found.
+    /// </summary>
+    [Fact]
+    public async Task Carregar_todos_esvazia_o_terminal_e_conta_o_que_enviou()
+    {
+        var (amb, terminal) = await ComPessoaAsync();
+        await using var _ = amb;
+        await amb.Http.PostAsync("api/Usuarios/pessoa/1001", null);
+
+        var resposta = await amb.Http.PostAsync($"api/Usuarios/equipamento/{terminal}", null);
+
+        var corpo = await resposta.Content.ReadFromJsonAsync<JsonObject>();
+        Assert.Equal(HttpStatusCode.OK, resposta.StatusCode);
+        Assert.Equal((int)corpo!["totalCriados"]!, (await amb.ObjetosDoTerminal("users")).Count);
+    }
+}
