@@ -100,5 +100,31 @@ namespace PeldeTor.Presentation
         {
             return _usuariosOnline.TryGetValue(operador, out var IP);
         }
+
+        /// <summary>
+        /// A console session runs without an HTTP request: the Servidor's worker calls the same
+        /// services in-process.
+        /// </summary>
+        public bool IsConsole()
+        {
+            return _contextAccessor.HttpContext == null;
+        }
+
+        /// <summary>
+        /// Nothing sets a consulta session, so none is one.
+        /// </summary>
+        public bool IsConsulta()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The session stores only the operator and its id (SetOperador), nothing of the licence,
+        /// so there is none to hand over.
+        /// </summary>
+        public object GetLicence()
+        {
+            return null;
+        }
     }
 }

@@ -19,13 +19,10 @@ using PeldeTor.Domain.Models.Areas;
 using PeldeTor.Domain.Models.Relatorios;
 using PeldeTor.Domain.Shared;
 using PeldeTor.Presentation.Mappers;
-using PeldeTor.Presentation.Messages.Requests.Dashboard;
 using PeldeTor.Presentation.Messages.Requests.Relatorios;
 using PeldeTor.Presentation.Messages.Responses.Departamentos;
 using PeldeTor.Presentation.Messages.Responses.Pessoas;
 using PeldeTor.Presentation.Messages.Responses.Relatorios;
-using PeldeTor.Presentation.Messages.Responses.Relatorios.Filtros;
-using PeldeTor.Presentation.Messages.Responses.Sistema;
 namespace PeldeTor.Presentation.Controllers
 {
     /// <summary>

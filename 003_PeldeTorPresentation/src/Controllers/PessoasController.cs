@@ -10,7 +10,6 @@ using PeldeTor.Application.Use_Cases.Pessoas.Queries.GetPessoaByID;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Interfaces.Services;
 using PeldeTor.Domain.Shared;
-using PeldeTor.Presentation.Controllers.Projections;
 using PeldeTor.Presentation.Mappers;
 using PeldeTor.Presentation.Messages.Requests.Pessoas;
 using PeldeTor.Presentation.Messages.Responses.Pessoas;

@@ -6,7 +6,6 @@ using PeldeTor.Application.Use_Cases.Relatorios.Queries.GetEstatisticasGerais;
 using PeldeTor.Domain.Enums;
 using PeldeTor.Domain.Models.Relatorios;
 using PeldeTor.Domain.Shared;
-using PeldeTor.Presentation.Controllers.Projections;
 using PeldeTor.Presentation.Mappers;
 using PeldeTor.Presentation.Messages.Requests.Pessoas;
 using PeldeTor.Presentation.Messages.Responses.Pessoas;

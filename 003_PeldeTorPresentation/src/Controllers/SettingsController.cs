@@ -4,7 +4,6 @@ using PeldeTor.Application.Use_Cases.Settings.Commands.AtualizarAppSettings;
 using PeldeTor.Application.Use_Cases.Settings.Queries.GetAppSettings;
 using PeldeTor.Domain.Models.Settings;
 using PeldeTor.Domain.Shared;
-using PeldeTor.Presentation.Controllers.Projections;
 using PeldeTor.Presentation.Mappers;
 using PeldeTor.Presentation.Messages.Requests.Pessoas;
 using PeldeTor.Presentation.Messages.Responses.Pessoas;

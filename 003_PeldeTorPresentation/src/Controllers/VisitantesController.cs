@@ -6,7 +6,6 @@ using PeldeTor.Application.Use_Cases.Visitantes.Commands.DesassociarVisitados;
 using PeldeTor.Presentation.Messages.Requests.Visitantes;
 using PeldeTor.Application.Use_Cases.Visitantes.Queries.GetVisitadosByPIN;
 using PeldeTor.Presentation.Mappers;
-using PeldeTor.Presentation.Messages.Requests.Funcionarios;
 using PeldeTor.Presentation.Messages.Responses.Funcionarios;
 
 namespace PeldeTor.Presentation.Controllers;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using PeldeTor.Domain.Entities;
 using PeldeTor.Domain.Models.Cartoes;
-using PeldeTor.Domain.Models.Fotos;
 using PeldeTor.Domain.Models.Pessoas;
 using PeldeTor.Domain.Shared;
 using PeldeTor.Presentation.Messages.Responses.Pessoas;

@@ -33,7 +33,10 @@ namespace PeldeTor.Infra.Services
 
 			AppSettings settings = new AppSettings();
 
-			if (File.Exists(Directory.GetCurrentDirectory() + "/PeldeTor.Servidor.exe"))
+			// The Servidor keeps these settings in section API. It is known by its program beside
+			// appsettings.json (PeldeTor.Servidor.exe on Windows) or, on any system and from any working
+			// directory, by PeldeTor.Servidor.dll in the folder the running program was loaded from.
+			if (File.Exists(Directory.GetCurrentDirectory() + "/PeldeTor.Servidor.exe") || File.Exists(Path.Combine(AppContext.BaseDirectory, "PeldeTor.Servidor.dll")))
 			{
 				settings = new AppSettings()
 				{
