@@ -53,12 +53,7 @@ sealed class Ambiente : IAsyncDisposable
         {
             conexao.Open();
             using var comando = conexao.CreateCommand();
-            // The access log insert writes its constant id_Facial 0, which TB_LOGACESSO's foreign
-            // key wants as a TB_EQUIPAMENTOFACIAL row.
             comando.CommandText = File.ReadAllText(Script()) + """
-                INSERT INTO TB_EQUIPAMENTOFACIAL (id_Facial, dsc_Facial, id_TipoFacial, dsc_URL, ind_Ativo, dsc_User, dsc_Senha,
-                    ind_PassagemAutomatica, ind_TempoRele, ind_BaixaAutomaticaVisitante, ind_BaixaAutomaticaProvisorio)
-                VALUES (0, 'Hardwareless', 6, '127.0.0.1', 0, 'admin', 'admin', 0, 0, 0, 0);
                 INSERT INTO TB_CATEGORIA (id_Categoria, dsc_Categoria, ind_Visitante, ind_Ativo) VALUES (1, 'Funcionários', 0, 1);
                 """;
             comando.ExecuteNonQuery();
