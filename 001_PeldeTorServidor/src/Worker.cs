@@ -1,3 +1,6 @@
+using System.Net;
+using PeldeTor.Domain.Interfaces.Services;
+
 namespace PeldeTor.Servidor
 {
     public class Worker : BackgroundService
@@ -5,6 +8,12 @@ namespace PeldeTor.Servidor
         internal static string _apiEndereco;
         internal static bool _licensed;
         public static CancellationToken _cancellationToken;
+        private readonly ISocketService _socketService;
+
+        public Worker(ISocketService socketService)
+        {
+            _socketService = socketService;
+        }
 
         protected override async Task ExecuteAsync(CancellationToken stoppingToken)
         {
@@ -12,6 +21,9 @@ namespace PeldeTor.Servidor
 
             if (!_licensed)
                 throw new Exception("O T-Connect não está licenciado");
+
+            // Receives the settings the API sends on port 5004 (AppSettingsService.AtualizarAppSettingsAPI).
+            _ = _socketService.IniciarServidorAsync(IPAddress.Any.ToString(), 5004, stoppingToken);
 
             await Task.Run(async () =>
             {

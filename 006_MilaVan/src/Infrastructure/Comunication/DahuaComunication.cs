@@ -90,10 +90,11 @@ namespace MilaVan.Infrastructure.Comunication
             var requestStartTime = DateTime.Now;
 
             response = clientOff.Execute(request);
-            // Reports the device as off only when the call lasts at least the full timeout. For
-            // example, with a timeout of 10, a refused connection after 2 s counts as online. Only
-            // elapsed time is checked, never the status code.
-            if (DateTime.Now - requestStartTime < TimeSpan.FromSeconds(timeout))
+            // Reports the device as off only when the call runs out the timeout: the client says it
+            // timed out (its timer can fire a moment before this clock shows the full time) or the
+            // call lasted that long. For example, with a timeout of 10, a refused connection after
+            // 2 s counts as online.
+            if (response.ResponseStatus != ResponseStatus.TimedOut && DateTime.Now - requestStartTime < TimeSpan.FromSeconds(timeout))
                 return false;
 
             return true;

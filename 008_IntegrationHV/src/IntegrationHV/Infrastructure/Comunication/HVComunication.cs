@@ -574,8 +574,9 @@ namespace IntegrationHV.Infrastructure.Comunication
             DateTime agora = DateTime.Now;
             response = client.Execute(request);
             // For a timeout of 10, a reply after 3 s gives false and a hang of 10 s or more gives
-            // true.
-            if (DateTime.Now - agora < TimeSpan.FromSeconds(timeout))
+            // true; a call the client reports as timed out gives true too, as its timer can fire a
+            // moment before this clock shows the full time.
+            if (response.ResponseStatus != RestSharp.ResponseStatus.TimedOut && DateTime.Now - agora < TimeSpan.FromSeconds(timeout))
                 return false;
             return true;
         }
