@@ -212,13 +212,14 @@ public class LicenciamentoRepository : BaseRepository<Licenciamento>, ILicenciam
         => await _context.Licenciamentos.OrderByDescending(l => l.id_Licenciamento).FirstOrDefaultAsync(cancellationToken);
 
     /// <summary>
-    /// Logging in and the licence's own requests (server id, storing and reading the licence) run
+    /// Logging in and out (Auth: logging out frees the seat the licensed simultaneous-user limit
+    /// counts) and the licence's own requests (server id, storing and reading the licence) run
     /// before any licence exists. Every other request needs a licence row that decrypts, is a
     /// T-Connect licence of its number, is valid on this server and is not expired.
     /// </summary>
     public Task<bool> ValidarLicencaAsync(string? controller, Licenciamento licenca, object licencaSessao, CancellationToken cancellationToken)
     {
-        if (controller == "PeldeTor.API.Controllers.Auth.Commands.Login" || controller?.StartsWith("PeldeTor.API.Controllers.Licenca.") == true)
+        if (controller?.StartsWith("PeldeTor.API.Controllers.Auth.") == true || controller?.StartsWith("PeldeTor.API.Controllers.Licenca.") == true)
             return Task.FromResult(true);
 
         if (licenca == null)

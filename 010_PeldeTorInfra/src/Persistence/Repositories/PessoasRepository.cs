@@ -166,9 +166,10 @@ namespace PeldeTor.Infra.Persistence.Repositories
 
         public async Task<EstatisticasPessoas> GetEstatisticasPessoasAsync(int? categoria, CancellationToken cancellationToken)
         {
-            // Without a category, the total comes from CountAsync below. With a category, it
-            // counts people in that category.
-            long Total = categoria == null ? await CountAsync() : await _context.Pessoas.Where(p => p.id_Categoria == categoria).Select(p => p.PIN).CountAsync(cancellationToken);                        
+            // Without a category, the total counts every person, as the counts below do (this
+            // repository's CountAsync counts staff only). With a category, it counts people in
+            // that category.
+            long Total = categoria == null ? await _context.Pessoas.CountAsync(cancellationToken) : await _context.Pessoas.Where(p => p.id_Categoria == categoria).Select(p => p.PIN).CountAsync(cancellationToken);                        
             // A zero total skips the remaining queries and returns an empty result.
             if(Total == 0)
             {
@@ -209,21 +210,23 @@ namespace PeldeTor.Infra.Persistence.Repositories
         {
             return await _context.Pessoas.Where(p => p.id_Departamento == id_Departamento).CountAsync(cancellationToken);
         }
+        // These UPDATEs run on the context: ExeQuery takes SELECTs only (SqlQueryValidator). The
+        // interpolated values go as parameters.
         public async Task MudarPessoasEmpresaAsync(int id_EmpresaAtual, int? id_EmpresaNova)
         {
             // With no new company, people of the old company are deactivated instead of moved.
             if(id_EmpresaNova == null)
             {
-                await _exeQueryService.ExeQuery($"UPDATE tb_Pessoa set ind_Ativo = 0 WHERE id_Empresa = {id_EmpresaAtual}");
+                await _context.Database.ExecuteSqlAsync($"UPDATE tb_Pessoa set ind_Ativo = 0 WHERE id_Empresa = {id_EmpresaAtual}");
             }
             else
             {
-                await _exeQueryService.ExeQuery($"UPDATE tb_Pessoa set id_Empresa = {id_EmpresaNova} WHERE id_Empresa = {id_EmpresaAtual}");
+                await _context.Database.ExecuteSqlAsync($"UPDATE tb_Pessoa set id_Empresa = {id_EmpresaNova} WHERE id_Empresa = {id_EmpresaAtual}");
             }
         }
         public async Task MudarPessoasCategoriaAsync(int id_CategoriaAtual, int id_CategoriaNova)
         {
-            await _exeQueryService.ExeQuery($"UPDATE tb_Pessoa set id_Categoria = {id_CategoriaNova} WHERE id_Categoria = {id_CategoriaAtual}");
+            await _context.Database.ExecuteSqlAsync($"UPDATE tb_Pessoa set id_Categoria = {id_CategoriaNova} WHERE id_Categoria = {id_CategoriaAtual}");
         }
         public async Task MudarPessoasDepartamentoAsync(int id_DepartamentoAtual, int? id_DepartamentoNovo)
         {
@@ -231,11 +234,11 @@ namespace PeldeTor.Infra.Persistence.Repositories
             // moved.
             if (id_DepartamentoNovo == null)
             {
-                await _exeQueryService.ExeQuery($"UPDATE tb_Pessoa set ind_Ativo = 0 WHERE id_Departamento = {id_DepartamentoAtual}");
+                await _context.Database.ExecuteSqlAsync($"UPDATE tb_Pessoa set ind_Ativo = 0 WHERE id_Departamento = {id_DepartamentoAtual}");
             }
             else
             {
-                await _exeQueryService.ExeQuery($"UPDATE tb_Pessoa set id_Departamento = {id_DepartamentoNovo} WHERE id_Departamento = {id_DepartamentoAtual}");
+                await _context.Database.ExecuteSqlAsync($"UPDATE tb_Pessoa set id_Departamento = {id_DepartamentoNovo} WHERE id_Departamento = {id_DepartamentoAtual}");
             }
         }
         public async override Task<long> CountAsync()

@@ -40,7 +40,9 @@ internal class DeletarAreaCommandHandler : DeleteHandler<
             if(_entity != null && _entity.AreasEquipamentosFaciais != null)
             {
                 List<string> mensagensFaciaisDesabilitados = await _equipamentoFacialRepository.DesabilitarFaciaisAsync(_entity.AreasEquipamentosFaciais.Select(a => a.id_Facial).ToList(), cancellationToken);
-                AddMensagensFaciaisDesabilitados(mensagensFaciaisDesabilitados);
+                // DesabilitarFaciaisAsync answers null when no terminal was linked.
+                if (mensagensFaciaisDesabilitados != null)
+                    AddMensagensFaciaisDesabilitados(mensagensFaciaisDesabilitados);
             }
 
         }

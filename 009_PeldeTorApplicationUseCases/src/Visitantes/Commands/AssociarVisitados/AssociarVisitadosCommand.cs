@@ -77,7 +77,7 @@ namespace PeldeTor.Application.Use_Cases.Visitantes.Commands.AssociarVisitados
                 }
 
                 return true;
-            }).WithMessage(p => _NotFound ? AllVisitantesErrors.NaoEncontradoOUNaoEVisitante(p.PINVisitante!) : AllFuncionariosErrors.JaEstaAssociado(p.PINVisitante!, _PINs));
+            }).WithMessage(p => _NotFound ? AllVisitantesErrors.NaoEncontradoOUNaoEVisitante(p.PINVisitante!) : AllVisitantesErrors.JaEstaAssociado(p.PINVisitante!, _PINs));
 
             // Each host must be an employee; unlike the unlink command, any other kind of person
             // is rejected.
