@@ -142,7 +142,9 @@ public class LogAcessoRepository : BaseRepository<LogAcesso>, ILogAcessoReposito
             Nome = l.Pessoa.dsc_Nome,
             l.dt_Acesso,
             Categoria = l.Pessoa.Categoria.dsc_Categoria,
-            Facial = l.EquipamentoFacial.dsc_Facial
+            // Looked up rather than navigated: the navigation is a required one (an inner join),
+            // which would drop the passages logged with id_Facial 0 (Manager Hardwareless).
+            Facial = _context.EquipamentosFaciais.Where(e => e.id_Facial == l.id_Facial).Select(e => e.dsc_Facial).FirstOrDefault()
         }).ToListAsync(cancellationToken);
 
         return logs

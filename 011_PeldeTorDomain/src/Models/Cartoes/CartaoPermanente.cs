@@ -23,12 +23,12 @@ public class CartaoPermanente : Cartao
     
     /// <summary>
     /// Builds quantidade consecutive unassigned, inactive cards. E.g. "123", 2 gives numbers 123
-    /// and 124, internals "0000000123" and "0000000124". cartaoInicial must parse as an int or
-    /// int.Parse throws; leading zeros in it are dropped from dsc_Numero.
+    /// and 124, internals "0000000123" and "0000000124". cartaoInicial may have up to ten digits
+    /// (a long); leading zeros in it are dropped from dsc_Numero.
     /// </summary>
     public static List<CartaoPermanente> CreateRange(string cartaoInicial, int quantidade, string validade)
     {
-        return Enumerable.Range(int.Parse(cartaoInicial), quantidade)
+        return Enumerable.Range(0, quantidade).Select(i => long.Parse(cartaoInicial) + i)
             .Select(c => new CartaoPermanente
             {
                 dsc_Numero = c.ToString(),

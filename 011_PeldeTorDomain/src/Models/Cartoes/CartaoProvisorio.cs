@@ -27,7 +27,7 @@ public class CartaoProvisorio : Cartao
     /// </summary>
     public static List<CartaoProvisorio> CreateRange(string cartaoInicial, int quantidade, string validade)
     {
-        return Enumerable.Range(int.Parse(cartaoInicial), quantidade)
+        return Enumerable.Range(0, quantidade).Select(i => long.Parse(cartaoInicial) + i)
             .Select(c => new CartaoProvisorio
             {
                 dsc_Numero = c.ToString(),

@@ -23,11 +23,11 @@ public class CartaoVeiculo : Cartao
     
     /// <summary>
     /// Builds consecutive unassigned, inactive cards. E.g. "50", 2 gives 50 and 51, internals
-    /// "0000000050" and "0000000051". The start must parse as an int.
+    /// "0000000050" and "0000000051". The start is read as a long, so ten digits fit.
     /// </summary>
     public static List<CartaoVeiculo> CreateRange(string cartaoInicial, int quantidade, string validade)
     {
-        return Enumerable.Range(int.Parse(cartaoInicial), quantidade)
+        return Enumerable.Range(0, quantidade).Select(i => long.Parse(cartaoInicial) + i)
             .Select(c => new CartaoVeiculo
             {
                 dsc_Numero = c.ToString(),

@@ -28,7 +28,7 @@ public class CartaoVisitante : Cartao
     /// </summary>
     public static List<CartaoVisitante> CreateRange(string cartaoInicial, int quantidade, string validade)
     {
-        return Enumerable.Range(int.Parse(cartaoInicial), quantidade)
+        return Enumerable.Range(0, quantidade).Select(i => long.Parse(cartaoInicial) + i)
             .Select(c => new CartaoVisitante
             {
                 dsc_Numero = c.ToString(),

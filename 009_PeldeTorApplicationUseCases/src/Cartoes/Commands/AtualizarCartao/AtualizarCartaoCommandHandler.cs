@@ -20,8 +20,8 @@ internal class AtualizarCartaoCommandHandler : UpdateHandler<Cartao, AtualizarCa
         _entity = await _repository.GetByIdAsync(request.ID, cancellationToken);
 
         // When the type changes, both old and new types are recorded, so listeners can refresh
-        // each one.
-        if (_entity.id_TipoCartao != request.TipoCartao)
+        // each one. An unknown card is left to the base handler, which answers 404.
+        if (_entity != null && _entity.id_TipoCartao != request.TipoCartao)
         {
             _tipos.AddRange(new List<int>() { _entity.id_TipoCartao, request.TipoCartao });
         }

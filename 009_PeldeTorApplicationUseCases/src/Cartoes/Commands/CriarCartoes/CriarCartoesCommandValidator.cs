@@ -24,9 +24,9 @@ public class CriarCartoesCommandValidator : AbstractValidator<CriarCartoesComman
 
         RuleFor(c => c).MustAsync(async (request, _) =>
         {
-            // The range end is start plus quantity, padded to ten digits so string comparison
-            // matches numeric order; e.g. "0000000100" with quantity 5 gives "0000000105".
-            var final = (long.Parse(request.cartaoInicial) + request.quantidade).ToString().PadLeft(10, '0');
+            // The range end is the batch's last card, padded to ten digits so string comparison
+            // matches numeric order; e.g. "0000000100" with quantity 5 gives "0000000104".
+            var final = (long.Parse(request.cartaoInicial) + request.quantidade - 1).ToString().PadLeft(10, '0');
             // Both bounds are inclusive, so any stored card whose internal number falls in the
             // range fails the whole batch.
             return !await cartoesRepository.AnyAsync(c => c.dsc_Interno != null && c.dsc_Interno.CompareTo(request.cartaoInicial) >= 0 && c.dsc_Interno.CompareTo(final) <= 0, _);
@@ -39,7 +39,7 @@ public class CriarCartoesCommandValidator : AbstractValidator<CriarCartoesComman
             .WithSeverity(Severity.Error);
 
         // The last number must still fit in ten digits; 9999999995 plus 5 passes, plus 6 fails.
-        RuleFor(c => c.cartaoInicial).Must((request, a) => long.Parse(request.cartaoInicial) + request.quantidade <= 9999999999)
+        RuleFor(c => c.cartaoInicial).Must((request, a) => long.Parse(request.cartaoInicial) + request.quantidade - 1 <= 9999999999)
             .WithMessage(c => Domain.DomainMessages.Errors.Cartoes.CartoesErrors.TamanhoCartaoFinalInvalido())
             .WithSeverity(Severity.Error);
 
