@@ -329,8 +329,9 @@ CREATE TABLE "TB_PENDENCIASFACIAL" (
     "dsc_PessoaNome" NVARCHAR(50) NOT NULL,
     "dsc_CartaoNumInterno" NVARCHAR(20) NOT NULL,
     "dsc_operacao" NVARCHAR(6) NOT NULL,
-    CONSTRAINT "FK_TB_PENDENCIASFACIAL_TB_EQUIPAMENTOFACIAL_id_Facial" FOREIGN KEY ("id_Facial") REFERENCES "TB_EQUIPAMENTOFACIAL" ("id_Facial") ON DELETE CASCADE,
-    CONSTRAINT "FK_TB_PENDENCIASFACIAL_TB_PESSOA_PIN" FOREIGN KEY ("PIN") REFERENCES "TB_PESSOA" ("PIN") ON DELETE CASCADE
+    -- No foreign key on PIN: a send is queued at once (its own context) for a person the request
+    -- has not saved yet (created while the terminal is off) or has just deleted.
+    CONSTRAINT "FK_TB_PENDENCIASFACIAL_TB_EQUIPAMENTOFACIAL_id_Facial" FOREIGN KEY ("id_Facial") REFERENCES "TB_EQUIPAMENTOFACIAL" ("id_Facial") ON DELETE CASCADE
 );
 
 CREATE TABLE "TB_LOGACESSO" (
@@ -556,10 +557,7 @@ INSERT INTO "TB_TIPOEQUIPAMENTOFACIAL" ("id_TipoFacial", "dsc_Nome") VALUES
 (2, 'HikVision'),
 (3, 'Dahua'),
 (4, 'Intelbras'),
-(5, 'UniwellDahua'),
-(6, 'ControlID'),
-(7, 'EasySecure'),
-(8, 'Topdata_Inner');
+(5, 'UniwellDahua');
 
 -- TB_OPERADOR: 1 = admin (password "admin", stored as CriptografiaService.Criptografar writes
 -- it), active and not asked to change it; 3 = tConnect, the operator device events act as

@@ -144,7 +144,7 @@ namespace PeldeTor.Presentation.Controllers
         [ProducesResponseType(typeof(Result), StatusCodes.Status200OK)]
         [ProducesResponseType(typeof(Result), StatusCodes.Status400BadRequest)]
         [ProducesResponseType(typeof(Result), StatusCodes.Status401Unauthorized)]
-        public async Task<IActionResult> StartStream([FromQuery] int ID, [FromQuery] int? altura, [FromQuery] int? largura , ISender sender)
+        public async Task<IActionResult> StartStream([FromQuery] int ID, [FromQuery] int? altura, [FromQuery] int? largura , ISender sender, CancellationToken cancellationToken)
         {
             // These headers and the content type must be set before the handler writes to the
             // body, because headers are sent once the first bytes go out. The
@@ -165,7 +165,7 @@ namespace PeldeTor.Presentation.Controllers
                 alturaVideo = altura,
                 larguraVideo = largura,
                 outputStream = HttpContext.Response.Body
-            }));
+            }, cancellationToken));
         }
 
         [HttpGet]

@@ -376,7 +376,7 @@ namespace MilaVan.EntryPoint
                         // The value after the first '=' is the user ID, with any carriage return
                         // left by CRLF line endings removed.
                         var UserId = newlist[1].Split('=')[1].Replace("\r", "");
-                        lista.Add(new { UserId, photo });
+                        lista.Add(new { UserId, PhotoData = photo });
                         lines.RemoveRange(0, 2);
                     }
                 }

@@ -11,13 +11,9 @@ namespace PeldeTor.Domain.Enums
         Dahua = 3,
         Intelbras = 4,
         UniwellDahua = 5,
-        ControlID = 6,
-        EasySecure = 7,
-        Topdata_Inner = 8,
         // Other spellings the code uses for the same types; declared after the names above so
         // ToString keeps giving those.
         Hikivision = HikVision,
-        Hikvision = HikVision,
         RPD725 = Intelbras
     }
 }

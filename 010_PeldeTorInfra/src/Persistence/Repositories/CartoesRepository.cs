@@ -45,7 +45,10 @@ namespace PeldeTor.Infra.Persistence.Repositories
 
         public async Task<List<Cartao>> GetCartoesByPINAsync(string PIN, CancellationToken cancellationToken)
         {
-            return await _context.Cartoes.Include(c => c.Pessoa).Where(c => c.PIN == PIN).ToListAsync(cancellationToken);
+            // The holder goes with what a facial send reads (areas, accesses, photos): BaixarCartao
+            // sends them to the terminals when it enables their permanent card.
+            return await _context.Cartoes.Include(c => c.Pessoa.Areas).Include(c => c.Pessoa.Acessos).Include(c => c.Pessoa.Fotos)
+                .Where(c => c.PIN == PIN).ToListAsync(cancellationToken);
         }
 
         public async Task<Cartao?> GetCartaoComPessoaAsync(int id, CancellationToken cancellationToken)

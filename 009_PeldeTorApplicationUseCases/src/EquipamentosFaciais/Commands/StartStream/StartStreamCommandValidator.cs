@@ -12,7 +12,7 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.StartStrea
         /// Only these device types support streaming. Any other type is rejected with a "not
         /// implemented" message.
         /// </summary>
-        private List<int> _tiposEquipamentosValidos = new List<int>() { (int)TipoEquipamentoFacialEnum.EasySecure, (int)TipoEquipamentoFacialEnum.Hikvision };
+        private List<int> _tiposEquipamentosValidos = new List<int>() { (int)TipoEquipamentoFacialEnum.Dahua, (int)TipoEquipamentoFacialEnum.Intelbras };
         /// <summary>
         /// Instance state set by the idFacial rule so that the error message can tell a missing
         /// device from an unsupported one.

@@ -16,7 +16,7 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Queries.GetFrame
         /// <summary>
         /// Only these terminal types can supply a frame.
         /// </summary>
-        List<int> _tiposEquipamentosValidos = new List<int> { (int)Domain.Enums.TipoEquipamentoFacialEnum.ControlID, (int)Domain.Enums.TipoEquipamentoFacialEnum.Topdata_Inner };
+        List<int> _tiposEquipamentosValidos = new List<int> { (int)Domain.Enums.TipoEquipamentoFacialEnum.Dahua, (int)Domain.Enums.TipoEquipamentoFacialEnum.Intelbras };
         /// <summary>
         /// Instance state shared between the rule and its message; left empty when the terminal is
         /// not found.
