@@ -32,8 +32,8 @@ public class CartoesTests
         Assert.Equal(["1000", "1001", "1002"], DadosRelatorios.Campo(corpo, "externo"));
         (status, _) = await api.PostAsync("/Cartoes/CriarCartoes", new { cartaoInicial = "0000002000", quantidade = 2, tipo = 3, validade = "20301231" });
         Assert.Equal(HttpStatusCode.OK, status);
-        Assert.Equal("3", DadosRelatorios.Valor(api, "SELECT COUNT(*) FROM TB_CARTAO WHERE id_TipoCartao = 1 AND PIN IS NULL AND ind_Ativo = 0 AND dt_Validade = '20301231'"));
-        Assert.Equal("0000002001", DadosRelatorios.Valor(api, "SELECT MAX(dsc_Interno) FROM TB_CARTAO WHERE id_TipoCartao = 3"));
+        Assert.Equal("3", api.Valor("SELECT COUNT(*) FROM TB_CARTAO WHERE id_TipoCartao = 1 AND PIN IS NULL AND ind_Ativo = 0 AND dt_Validade = '20301231'"));
+        Assert.Equal("0000002001", api.Valor("SELECT MAX(dsc_Interno) FROM TB_CARTAO WHERE id_TipoCartao = 3"));
 
         (_, corpo) = await api.GetAsync("/Cartoes/FiltrarCartoes?tipo=Permanente&start=1&limit=1");
         Assert.Equal(["0000001001"], DadosRelatorios.Campo(corpo, "interno"));
@@ -44,7 +44,7 @@ public class CartoesTests
         // A listing is cached; changing a card clears it, so the change shows at once.
         (_, corpo) = await api.GetAsync("/Cartoes/FiltrarCartoes?tipo=Visitante&ativo=1&start=0&limit=10");
         Assert.Empty(corpo!["dados"]!.AsArray());
-        var id = DadosRelatorios.Valor(api, "SELECT id_Cartao FROM TB_CARTAO WHERE dsc_Interno = '0000002000'");
+        var id = api.Valor("SELECT id_Cartao FROM TB_CARTAO WHERE dsc_Interno = '0000002000'");
         await api.PutAsync($"/Cartoes/AtualizarCartao/{id}", new { TipoCartao = 3, PIN = "300", Externo = "2000", Interno = "0000002000", Validade = "20300630", Ativo = 1 });
         (_, corpo) = await api.GetAsync("/Cartoes/FiltrarCartoes?tipo=Visitante&ativo=1&start=0&limit=10");
         Assert.Equal(["300"], DadosRelatorios.Campo(corpo, "pin"));
@@ -71,13 +71,13 @@ public class CartoesTests
         Assert.Equal(CartoesErrors.TamanhoCartaoFinalInvalido(), DadosRelatorios.Mensagens(corpo));
         (status, _) = await api.PostAsync("/Cartoes/CriarCartoes", new { cartaoInicial = "9999999995", quantidade = 5, tipo = 4, validade = "20301231" });
         Assert.Equal(HttpStatusCode.OK, status);
-        Assert.Equal("9999999999", DadosRelatorios.Valor(api, "SELECT MAX(dsc_Numero) FROM TB_CARTAO WHERE id_TipoCartao = 4"));
+        Assert.Equal("9999999999", api.Valor("SELECT MAX(dsc_Numero) FROM TB_CARTAO WHERE id_TipoCartao = 4"));
 
         // The licensed model allows 5000 cards; 11 exist.
         (status, corpo) = await api.PostAsync("/Cartoes/CriarCartoes", new { cartaoInicial = "0000100000", quantidade = 4990, tipo = 1, validade = "20301231" });
         Assert.Equal(HttpStatusCode.BadRequest, status);
         Assert.Equal(LicenciamentoErrors.MaximoCartoesSeraExcedido(5000), DadosRelatorios.Mensagens(corpo));
-        Assert.Equal("11", DadosRelatorios.Valor(api, "SELECT COUNT(*) FROM TB_CARTAO"));
+        Assert.Equal("11", api.Valor("SELECT COUNT(*) FROM TB_CARTAO"));
     }
 
     [Fact]
@@ -94,16 +94,16 @@ public class CartoesTests
         Assert.Equal(CartoesErrors.AtivarSemPIN(), DadosRelatorios.Mensagens(corpo));
         (status, _) = await api.PutAsync("/Cartoes/AtualizarCartao/2", new { TipoCartao = 2, PIN = "100", Externo = "1002", Interno = "0000001002", Validade = "20250131", Ativo = 1 });
         Assert.Equal(HttpStatusCode.OK, status);
-        Assert.Equal("100|20250131|1", DadosRelatorios.Valor(api, "SELECT PIN || '|' || dt_Validade || '|' || ind_Ativo FROM TB_CARTAO WHERE id_Cartao = 2"));
+        Assert.Equal("100|20250131|1", api.Valor("SELECT PIN || '|' || dt_Validade || '|' || ind_Ativo FROM TB_CARTAO WHERE id_Cartao = 2"));
         (status, _) = await api.PutAsync("/Cartoes/AtualizarCartao/99", new { TipoCartao = 2, PIN = "100", Ativo = 1 });
         Assert.Equal(HttpStatusCode.NotFound, status);
 
         // Writing it off frees it and enables Ana's permanent card again.
         (status, corpo) = await api.PostAsync("/Cartoes/BaixarCartao", new { ID = 2, HabilitarPermanente = true });
         Assert.Equal(HttpStatusCode.OK, status);
-        Assert.Equal("|0|20371231", DadosRelatorios.Valor(api, "SELECT IFNULL(PIN, '') || '|' || ind_Ativo || '|' || dt_Validade FROM TB_CARTAO WHERE id_Cartao = 2"));
-        Assert.Equal("1", DadosRelatorios.Valor(api, "SELECT ind_Ativo FROM TB_CARTAO WHERE id_Cartao = 1"));
-        Assert.Equal("2", DadosRelatorios.Valor(api, "SELECT COUNT(*) FROM TB_LOGOPERACAO WHERE id_Operador = 1 AND dsc_Operacao IN (@p0, @p1)",
+        Assert.Equal("|0|20371231", api.Valor("SELECT IFNULL(PIN, '') || '|' || ind_Ativo || '|' || dt_Validade FROM TB_CARTAO WHERE id_Cartao = 2"));
+        Assert.Equal("1", api.Valor("SELECT ind_Ativo FROM TB_CARTAO WHERE id_Cartao = 1"));
+        Assert.Equal("2", api.Valor("SELECT COUNT(*) FROM TB_LOGOPERACAO WHERE id_Operador = 1 AND dsc_Operacao IN (@p0, @p1)",
             CartoesLogOperacao.CartaoBaixado("0000001002", "100"), CartoesLogOperacao.CartaoPermanenteHabilitado("0000001002", "100")));
 
         // A visitor card of someone with no permanent card: written off with a warning.
@@ -118,7 +118,7 @@ public class CartoesTests
         (status, corpo) = await api.PostAsync("/Cartoes/DeletarCartoes", new { IDs = new[] { 3, 4, 98 } });
         Assert.Equal(HttpStatusCode.OK, status);
         Assert.Equal(CartoesWarnings.CartoesNaoEncontrados([98]), DadosRelatorios.Mensagens(corpo));
-        Assert.Equal("1,2", DadosRelatorios.Valor(api, "SELECT GROUP_CONCAT(id_Cartao) FROM TB_CARTAO"));
+        Assert.Equal("1,2", api.Valor("SELECT GROUP_CONCAT(id_Cartao) FROM TB_CARTAO"));
         (status, _) = await api.PostAsync("/Cartoes/DeletarCartoes", new { IDs = new[] { 98 } });
         Assert.Equal(HttpStatusCode.NotFound, status);
     }

@@ -1,5 +1,4 @@
 using System.Text.Json.Nodes;
-using Microsoft.Data.Sqlite;
 
 namespace PeldeTor.API.Tests;
 
@@ -38,18 +37,6 @@ static class DadosRelatorios
     public static void Operacao(ApiTConnect api, int operador, int funcao, string data, string hora, string descricao)
         => api.Sql("INSERT INTO TB_LOGOPERACAO (id_Operador, id_Funcao, dt_Operacao, hr_Operacao, dsc_Operacao) VALUES (@p0, @p1, @p2, @p3, @p4)",
             operador, funcao, data, hora, descricao);
-
-    /// <summary>The first column of the first row, as text.</summary>
-    public static string? Valor(ApiTConnect api, string sql, params object?[] valores)
-    {
-        using var conexao = new SqliteConnection($"Data Source={api.Banco}");
-        conexao.Open();
-        using var comando = conexao.CreateCommand();
-        comando.CommandText = sql;
-        for (var i = 0; i < valores.Length; i++)
-            comando.Parameters.AddWithValue($"@p{i}", valores[i] ?? DBNull.Value);
-        return comando.ExecuteScalar() is { } v and not DBNull ? Convert.ToString(v) : null;
-    }
 
     /// <summary>The values of one field across the rows of dados.</summary>
     public static string[] Campo(JsonNode? corpo, string campo)
