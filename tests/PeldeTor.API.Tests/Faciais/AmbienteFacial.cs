@@ -5,7 +5,6 @@ using System.Net.Http.Json;
 using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
-using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
 using PeldeTor.Domain.Interfaces.Repositories;
 using PeldeTor.Domain.Interfaces.Services;
@@ -171,17 +170,8 @@ sealed class AmbienteFacial : IAsyncDisposable
         }
     }
 
-    /// <summary>The first column of the first row; @p0, @p1... take the values.</summary>
-    public object? Valor(string sql, params object?[] valores)
-    {
-        using var conexao = new SqliteConnection($"Data Source={Api.Banco}");
-        conexao.Open();
-        using var comando = conexao.CreateCommand();
-        comando.CommandText = sql;
-        for (var i = 0; i < valores.Length; i++)
-            comando.Parameters.AddWithValue($"@p{i}", valores[i] ?? DBNull.Value);
-        return comando.ExecuteScalar();
-    }
+    /// <summary>The first column of the first row, as text; @p0, @p1... take the values.</summary>
+    public string? Valor(string sql, params object?[] valores) => Api.Valor(sql, valores);
 
     /// <summary>The stand-in's memory (GET /_store).</summary>
     public async Task<JsonObject> Terminal()

@@ -42,10 +42,10 @@ public class EquipamentoFacialTests
 
         (status, _) = await amb.Api.PostAsync("/EquipamentoFacial/DesassociarArea", new { Facial = id, Area = 1 });
         Assert.Equal(HttpStatusCode.NoContent, status);
-        Assert.Equal(0L, amb.Valor("SELECT count(*) FROM TB_AREAEQUIPAMENTOFACIAL"));
+        Assert.Equal("0", amb.Valor("SELECT count(*) FROM TB_AREAEQUIPAMENTOFACIAL"));
         (status, _) = await amb.Api.DeleteAsync($"/EquipamentoFacial/Delete/{id}");
         Assert.Equal(HttpStatusCode.NoContent, status);
-        Assert.Equal(0L, amb.Valor("SELECT count(*) FROM TB_EQUIPAMENTOFACIAL"));
+        Assert.Equal("0", amb.Valor("SELECT count(*) FROM TB_EQUIPAMENTOFACIAL"));
     }
 
     [Fact]
@@ -116,8 +116,8 @@ public class EquipamentoFacialTests
 
         Assert.Equal(HttpStatusCode.NoContent, status);
         Assert.Equal("Bia", amb.Valor("SELECT dsc_Nome FROM TB_PESSOA WHERE PIN = '77'"));
-        Assert.Equal(AmbienteFacial.Jpeg, amb.Valor("SELECT dsc_HashFoto FROM TB_FOTO WHERE PIN = '77'"));
+        Assert.Equal(Convert.ToHexString(AmbienteFacial.Jpeg), amb.Valor("SELECT hex(dsc_HashFoto) FROM TB_FOTO WHERE PIN = '77'"));
         Assert.Equal("0000000001", amb.Valor("SELECT dsc_Interno FROM TB_CARTAO WHERE PIN = '77'"));
-        Assert.Equal(1L, amb.Valor("SELECT count(*) FROM TB_AREAPESSOA WHERE PIN = '77' AND id_Area = 1"));
+        Assert.Equal("1", amb.Valor("SELECT count(*) FROM TB_AREAPESSOA WHERE PIN = '77' AND id_Area = 1"));
     }
 }

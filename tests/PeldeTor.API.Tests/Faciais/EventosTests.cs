@@ -52,8 +52,8 @@ public class EventosTests
 
         Assert.Equal("""{"code":"200","message":"Acesso realizado.","auth":"true"}""", resposta.ToJsonString());
         Assert.Equal("5:2", Log(amb));
-        Assert.Equal((long)id, amb.Valor("SELECT id_Facial FROM TB_LOGACESSO"));
-        Assert.Equal(1L, amb.Valor("SELECT id_AreaAtual FROM TB_PESSOA WHERE PIN = '5'"));
+        Assert.Equal(id.ToString(), amb.Valor("SELECT id_Facial FROM TB_LOGACESSO"));
+        Assert.Equal("1", amb.Valor("SELECT id_AreaAtual FROM TB_PESSOA WHERE PIN = '5'"));
 
         // The exit button opens without a person and logs nothing.
         resposta = await Dahua(amb, Acesso("", metodo: 5));
@@ -75,12 +75,12 @@ public class EventosTests
         var resposta = await Dahua(amb, Acesso("5"));
         Assert.Equal(("true", ValidacaoAcesso.AcessoAutorizado), ((string)resposta["auth"]!, (string)resposta["message"]!));
         Assert.Equal("5:1", Log(amb));
-        Assert.Equal(DBNull.Value, amb.Valor("SELECT id_AreaAtual FROM TB_PESSOA WHERE PIN = '5'"));
+        Assert.Null(amb.Valor("SELECT id_AreaAtual FROM TB_PESSOA WHERE PIN = '5'"));
 
         resposta = await Dahua(amb, """{"Status":"Open"}""", code: "DoorStatus");
         Assert.Equal(("true", ValidacaoAcesso.AcessoRealizado), ((string)resposta["auth"]!, (string)resposta["message"]!));
         Assert.Equal("5:1,5:2", Log(amb));
-        Assert.Equal(1L, amb.Valor("SELECT id_AreaAtual FROM TB_PESSOA WHERE PIN = '5'"));
+        Assert.Equal("1", amb.Valor("SELECT id_AreaAtual FROM TB_PESSOA WHERE PIN = '5'"));
     }
 
     [Fact]
