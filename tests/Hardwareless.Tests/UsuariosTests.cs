@@ -88,20 +88,26 @@ public class UsuariosTests
     }
 
     /// <summary>
-    /// The load first empties the terminal; the T-Connect query that lists the people to load uses
-    /// CROSS APPLY, which only SQL Server runs, so on SQLite none are found.
+    /// The load empties the terminal (1001, pushed before, is there once) and sends each person with
+    /// a card, the card as the query selects it (id_Cartao): 1003, whose card is gone, is left out.
     /// </summary>
     [Fact]
     public async Task Carregar_todos_esvazia_o_terminal_e_conta_o_que_enviou()
     {
         var (amb, terminal) = await ComPessoaAsync();
         await using var _ = amb;
+        amb.Pessoa("1002", "Bia");
+        amb.Pessoa("1003", "Caio");
+        amb.Sql("DELETE FROM TB_CARTAO WHERE PIN = '1003'");
         await amb.Http.PostAsync("api/Usuarios/pessoa/1001", null);
 
         var resposta = await amb.Http.PostAsync($"api/Usuarios/equipamento/{terminal}", null);
 
         var corpo = await resposta.Content.ReadFromJsonAsync<JsonObject>();
         Assert.Equal(HttpStatusCode.OK, resposta.StatusCode);
-        Assert.Equal((int)corpo!["totalCriados"]!, (await amb.ObjetosDoTerminal("users")).Count);
+        Assert.Equal(2, (int)corpo!["totalCriados"]!);
+        Assert.Equal(["1001", "1002"], (await amb.ObjetosDoTerminal("users")).Select(u => (string)u!["registration"]!).Order());
+        Assert.Equal(new[] { "1001", "1002" }.Select(pin => Convert.ToInt64(amb.Valor("SELECT id_Cartao FROM TB_CARTAO WHERE PIN = @p0", pin))),
+            (await amb.ObjetosDoTerminal("cards")).Select(c => (long)c!["value"]!).Order());
     }
 }

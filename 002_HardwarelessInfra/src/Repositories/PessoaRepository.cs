@@ -521,6 +521,25 @@ namespace Hardwareless.Infra.Repositories
                         INNER JOIN tb_PessoaAcesso PA ON CA.PIN = PA.PIN
                         INNER JOIN tb_Acesso AC ON PA.id_Acesso = AC.id_Acesso;";
 
+                    if (isSqlite)
+                    {
+                        // SQLite has no CROSS/OUTER APPLY: the same CTE and columns, with the first
+                        // card (inner join) and the first photo (left join) chosen by ROW_NUMBER.
+                        sql = sql[..sql.IndexOf("FROM PINsComAcesso CA", StringComparison.Ordinal)] + @"FROM PINsComAcesso CA
+                        INNER JOIN tb_Pessoa P ON P.PIN = CA.PIN
+                        INNER JOIN (
+                            SELECT PIN, id_Cartao, dt_Validade,
+                                   ROW_NUMBER() OVER (PARTITION BY PIN ORDER BY id_Cartao) AS RN
+                            FROM tb_Cartao
+                        ) I ON I.PIN = CA.PIN AND I.RN = 1
+                        LEFT JOIN (
+                            SELECT PIN, dsc_HashFoto,
+                                   ROW_NUMBER() OVER (PARTITION BY PIN ORDER BY dsc_Sequencia) AS RN
+                            FROM tb_Foto
+                        ) F ON F.PIN = CA.PIN AND F.RN = 1
+                        INNER JOIN tb_PessoaAcesso PA ON CA.PIN = PA.PIN
+                        INNER JOIN tb_Acesso AC ON PA.id_Acesso = AC.id_Acesso;";
+                    }
                 }
                 else
                 {
