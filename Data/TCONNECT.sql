@@ -5,6 +5,8 @@
 -- NVARCHAR(MAX) is TEXT. The model maps TipoCartao and TipoEquipamentoFacial one-to-one, which
 -- would make TB_CARTAO.id_TipoCartao and TB_EQUIPAMENTOFACIAL.id_TipoFacial unique; those two
 -- indexes are plain, so a type can have many cards and terminals.
+-- TB_PESSOA.id_Empresa and id_Departamento (optional in the model) are ON DELETE SET NULL: deleting a
+-- company or department with no new one leaves its people, already made inactive, without it.
 -- Create the database with: sqlite3 Data/TCONNECT.db < Data/TCONNECT.sql
 
 CREATE TABLE "TB_ACESSO" (
@@ -171,8 +173,8 @@ CREATE TABLE "TB_PESSOA" (
     "dt_Cadastro" DATETIME NULL,
     "dt_Alteracao" DATETIME NULL,
     CONSTRAINT "FK_TB_PESSOA_TB_CATEGORIA_id_Categoria" FOREIGN KEY ("id_Categoria") REFERENCES "TB_CATEGORIA" ("id_Categoria") ON DELETE CASCADE,
-    CONSTRAINT "FK_TB_PESSOA_TB_DEPARTAMENTO_id_Departamento" FOREIGN KEY ("id_Departamento") REFERENCES "TB_DEPARTAMENTO" ("id_Departamento"),
-    CONSTRAINT "FK_TB_PESSOA_TB_EMPRESA_id_Empresa" FOREIGN KEY ("id_Empresa") REFERENCES "TB_EMPRESA" ("id_Empresa")
+    CONSTRAINT "FK_TB_PESSOA_TB_DEPARTAMENTO_id_Departamento" FOREIGN KEY ("id_Departamento") REFERENCES "TB_DEPARTAMENTO" ("id_Departamento") ON DELETE SET NULL,
+    CONSTRAINT "FK_TB_PESSOA_TB_EMPRESA_id_Empresa" FOREIGN KEY ("id_Empresa") REFERENCES "TB_EMPRESA" ("id_Empresa") ON DELETE SET NULL
 );
 
 CREATE TABLE "TB_CATEGORIAOPERADOR" (

@@ -102,16 +102,15 @@ namespace PeldeTor.Presentation
         }
 
         /// <summary>
-        /// A console session runs without an HTTP request: the Servidor's worker calls the same
-        /// services in-process.
+        /// No console session exists in this code (nothing opens one), so none is one.
         /// </summary>
         public bool IsConsole()
         {
-            return _contextAccessor.HttpContext == null;
+            return false;
         }
 
         /// <summary>
-        /// Nothing sets a consulta session, so none is one.
+        /// No consulta session exists in this code (nothing sets one), so none is one.
         /// </summary>
         public bool IsConsulta()
         {

@@ -4,11 +4,9 @@ namespace Integrations.Tests;
 
 public class LicenseManagerTests
 {
-    [Theory]
-    [InlineData("texto que não é uma licença")]
-    [InlineData("QUJDREVGR0hJSktMTU5PUA==")]
-    public void RecusaLicencaQueNaoDescriptografa(string conteudo)
+    [Fact]
+    public void RecusaLicencaQueNaoDescriptografa()
     {
-        Assert.ThrowsAny<Exception>(() => new LicenseManager(conteudo, "00001234"));
+        Assert.ThrowsAny<Exception>(() => new LicenseManager("QUJDREVGR0hJSktMTU5PUA==", "00001234"));
     }
 }

@@ -1,4 +1,7 @@
 using System.Net;
+using MediatR;
+using Microsoft.Extensions.DependencyInjection;
+using PeldeTor.Application.Use_Cases.Funcoes.Queries.GetAllFuncoes;
 
 namespace PeldeTor.API.Tests;
 
@@ -42,6 +45,11 @@ public class LoginTests
             var (status, corpo) = await api.GetAsync("/Funcoes/GetAll");
             Assert.Equal(HttpStatusCode.Unauthorized, status);
             Assert.Contains("licença", (string)corpo!["mensagens"]![0]!["mensagem"]!);
+
+            // So is a request sent to the program's mediator outside an HTTP request.
+            using var escopo = api.Services.CreateScope();
+            var resultado = await escopo.ServiceProvider.GetRequiredService<ISender>().Send(new GetAllFuncoesQuery());
+            Assert.Contains("licença", resultado.Mensagens[0].Mensagem);
         }
 
         // The same request passes once only LicensePipelineBehavior is left out.

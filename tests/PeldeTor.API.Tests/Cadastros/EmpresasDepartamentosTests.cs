@@ -39,6 +39,12 @@ public class EmpresasDepartamentosTests
         Assert.Equal("0", api.Valor("SELECT COUNT(*) FROM TB_EMPRESA WHERE id_Empresa = @p0", acme));
         Assert.Equal("2", api.Valor("SELECT COUNT(*) FROM TB_PESSOA WHERE id_Empresa = @p0", beta));
         Assert.Equal("1", api.Valor("SELECT id_Operador FROM TB_LOGOPERACAO WHERE id_Funcao = 34 ORDER BY id_LogOperacao DESC"));
+
+        // Without EmpresaNova its people are made inactive and left without a company.
+        (status, _) = await api.DeleteAsync($"/Empresas/Delete/{beta}");
+        Assert.Equal(HttpStatusCode.NoContent, status);
+        Assert.Equal("0", api.Valor("SELECT COUNT(*) FROM TB_EMPRESA"));
+        Assert.Equal("0|", api.Valor("SELECT ind_Ativo || '|' || IFNULL(id_Empresa, '') FROM TB_PESSOA WHERE PIN = '100'"));
     }
 
     [Fact]
@@ -70,13 +76,6 @@ public class EmpresasDepartamentosTests
         Assert.Equal(HttpStatusCode.NoContent, status);
         Assert.Equal("0", api.Valor("SELECT COUNT(*) FROM TB_DEPARTAMENTO WHERE id_Departamento = @p0", compras));
         Assert.Equal(vendas.ToString(), api.Valor("SELECT id_Departamento FROM TB_PESSOA WHERE PIN = '200'"));
-
-        // Without DepartamentoNovo its people are deactivated, and the database refuses to
-        // delete a department people still point at.
-        (status, _) = await api.DeleteAsync($"/Departamentos/Delete/{vendas}");
-        Assert.Equal(HttpStatusCode.BadRequest, status);
-        Assert.Equal("0", api.Valor("SELECT ind_Ativo FROM TB_PESSOA WHERE PIN = '200'"));
-        Assert.Equal("1", api.Valor("SELECT COUNT(*) FROM TB_DEPARTAMENTO WHERE id_Departamento = @p0", vendas));
     }
 
     [Fact]

@@ -160,8 +160,13 @@ public class EventosTests
         Negado(await Dahua(amb, Acesso("8")), ValidacaoAcesso.HorarioInvalido);
         Negado(await Dahua(amb, Acesso("9")), ValidacaoAcesso.ReentradaNegada);
 
+        // The person's own anti-double-entry flag refuses re-entry on an area without it.
+        amb.Api.Sql("UPDATE TB_AREA SET ind_AntiDuplaEntrada = 0");
+        amb.Api.Sql("UPDATE TB_PESSOA SET ind_DuplaEntrada = 1 WHERE PIN = '9'");
+        Negado(await Dahua(amb, Acesso("9")), ValidacaoAcesso.ReentradaNegada);
+
         // Unknown person and no card: the log needs a person and a card, so only the reply goes.
-        Assert.Equal("2:7,4:6,6:5,7:14,8:20,9:9", Log(amb));
+        Assert.Equal("2:7,4:6,6:5,7:14,8:20,9:9,9:9", Log(amb));
     }
 
     [Fact]

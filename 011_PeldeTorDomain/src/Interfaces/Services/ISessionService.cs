@@ -27,7 +27,8 @@ namespace PeldeTor.Domain.Interfaces.Services
         bool OperadorLogado(string operador);
 
         /// <summary>
-        /// Console and consulta sessions are not licence-checked by the request pipeline.
+        /// Console and consulta sessions would not be licence-checked by the request pipeline; no
+        /// such session exists in this code, so both answer false.
         /// </summary>
         bool IsConsole();
 

@@ -228,7 +228,8 @@ public abstract class TratarEventosBaseHandler<TCommand, TResponse> : BaseHandle
     /// <summary>
     /// Checks in order: person enabled, cards, the terminal's area among the person's areas, a
     /// schedule of the person that the terminal also holds in force now (on a holiday only
-    /// schedules marked for holidays), then re-entry. Returns null when access is allowed.
+    /// schedules marked for holidays), then re-entry: with anti double entry on the area or on the
+    /// person, a person already in this area may not enter it again. Returns null when access is allowed.
     /// </summary>
     private async Task<ValidacaoAcessoResponse?> ValidarAcessoAsync(Pessoa pessoa, EquipamentoFacial equipamentoFacial, CancellationToken cancellationToken)
     {
@@ -263,8 +264,7 @@ public abstract class TratarEventosBaseHandler<TCommand, TResponse> : BaseHandle
         if (acessoVigente is null)
             return await NegarAsync(pessoa, areaEquipamento.id_Area, equipamentoFacial.id_Facial, MensagensEnum.HORARIO_INVALIDO, ValidacaoAcesso.HorarioInvalido, cancellationToken);
 
-        if (areaEquipamento.Area?.ind_AntiDuplaEntrada == 1 && pessoa.id_AreaAtual == areaEquipamento.id_Area
-            && pessoa.ind_DuplaEntrada != 1 && acessoVigente.ind_DuplaEntrada != 1)
+        if ((areaEquipamento.Area?.ind_AntiDuplaEntrada == 1 || pessoa.ind_DuplaEntrada == 1) && pessoa.id_AreaAtual == areaEquipamento.id_Area)
             return await RetornarReentradaNegada(pessoa, equipamentoFacial, cancellationToken);
 
         int segundos = _appSettingsService.GetAppSettings().APISettings?.segundosAcessarNovamente ?? 0;
