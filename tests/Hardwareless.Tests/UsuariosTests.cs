@@ -19,8 +19,10 @@ public class UsuariosTests
     [Fact]
     public async Task Enviar_pessoa_cria_usuario_cartao_foto_e_regra_no_terminal()
     {
-        var (amb, terminal) = await ComPessoaAsync();
-        await using var _ = amb;
+        await using var amb = await Ambiente.IniciarAsync();
+        amb.Area(dias: "0111110", inicio: "0800", fim: "1800");
+        amb.Pessoa("1001", foto: Ambiente.Jpeg);
+        var terminal = amb.Terminal(amb.IpTerminal);
 
         var resposta = await amb.Http.PostAsync("api/Usuarios/pessoa/1001", null);
 
@@ -34,7 +36,7 @@ public class UsuariosTests
         Assert.Equal(11001L, (long)Assert.Single(await amb.ObjetosDoTerminal("cards"))!["value"]!);
         Assert.True((long)usuario["image_timestamp"]! > 0);
         var faixa = Assert.Single(await amb.ObjetosDoTerminal("time_spans"))!;
-        Assert.Equal((0, 86340), ((int)faixa["start"]!, (int)faixa["end"]!));
+        Assert.Equal((28800, 64800, 0, 1), ((int)faixa["start"]!, (int)faixa["end"]!, (int)faixa["sun"]!, (int)faixa["mon"]!));
         Assert.Equal(1, (int)Assert.Single(await amb.ObjetosDoTerminal("portal_access_rules"))!["portal_id"]!);
     }
 

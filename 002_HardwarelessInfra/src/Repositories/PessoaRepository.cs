@@ -394,8 +394,8 @@ namespace Hardwareless.Infra.Repositories
                 {
                     CriarPessoaHardwareless horario = new CriarPessoaHardwareless();
                     // The TCONNECT query has no equipment-id column, so its columns start one
-                    // position earlier than in the other layout. Here IdEquipamento keeps its
-                    // default value.
+                    // position earlier than in the other layout. Here IdEquipamento stays 0: the
+                    // row holds for every terminal asked for.
                     if (sistema == "TCONNECT")
                     {
                         horario = new CriarPessoaHardwareless

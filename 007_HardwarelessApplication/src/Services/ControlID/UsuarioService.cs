@@ -68,7 +68,8 @@ namespace Hardwareless.Application.Services.ControlID
 
 
                 // Schedules and portals are loaded once for all the chosen terminals and split per
-                // terminal in memory. This avoids one query per device.
+                // terminal in memory. This avoids one query per device. A schedule row without a
+                // terminal id (IdEquipamento 0, the T-Connect layout) holds for every terminal asked for.
                 var listaHorariosEquipamentosComAcesso = await _pessoaRepo.GetHorariosUsuarioParaEnviarHardwarelessAsync(pessoa.PIN, [.. equipamentos.Select(e => e.Id)]);
                 var listaPortaisEquipamentosComAcesso = await _pessoaRepo.GetPortaisDosEquipamentosPorPessoaAsync(pessoa.PIN, [.. equipamentos.Select(e => e.Id)]);
 
@@ -80,7 +81,7 @@ namespace Hardwareless.Application.Services.ControlID
                         // only runs for a slot that was actually taken.
                         await semaphore.WaitAsync();
 
-                        var horarios = listaHorariosEquipamentosComAcesso.Where(h => h.IdEquipamento == equipamento.Id).ToList();
+                        var horarios = listaHorariosEquipamentosComAcesso.Where(h => h.IdEquipamento == 0 || h.IdEquipamento == equipamento.Id).ToList();
                         var portais = listaPortaisEquipamentosComAcesso.Where(p => p.IdHardwareless == equipamento.Id).ToList();
 
                         try
