@@ -553,13 +553,13 @@ INSERT INTO "TB_TIPOCARTAO" ("id_TipoCartao", "dsc_TipoCartao", "ind_Ativo") VAL
 (3, 'Visitante', 1),
 (4, 'Veículo', 1);
 
--- TB_TIPOEQUIPAMENTOFACIAL: TipoEquipamentoFacialEnum (TB_EQUIPAMENTOFACIAL's discriminator).
+-- TB_TIPOEQUIPAMENTOFACIAL: the four types TB_EQUIPAMENTOFACIAL's discriminator maps to a class
+-- (EquipamentoFacialConfigurations); the validators refuse any other type, UniwellDahua (5) too.
 INSERT INTO "TB_TIPOEQUIPAMENTOFACIAL" ("id_TipoFacial", "dsc_Nome") VALUES
 (1, 'JVT'),
 (2, 'HikVision'),
 (3, 'Dahua'),
-(4, 'Intelbras'),
-(5, 'UniwellDahua');
+(4, 'Intelbras');
 
 -- TB_OPERADOR: 1 = admin (password "admin", stored as CriptografiaService.Criptografar writes
 -- it), active and not asked to change it; 3 = tConnect, the operator device events act as

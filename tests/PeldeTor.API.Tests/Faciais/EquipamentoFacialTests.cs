@@ -49,6 +49,19 @@ public class EquipamentoFacialTests
     }
 
     [Fact]
+    public async Task Terminal_de_tipo_sem_classe_e_recusado_como_tipo_invalido()
+    {
+        await using var amb = await AmbienteFacial.IniciarAsync();
+        amb.Cadastros();
+
+        var (status, corpo) = await amb.Api.PostAsync("/EquipamentoFacial/Create", Terminal(amb, 5));
+
+        Assert.Equal(HttpStatusCode.BadRequest, status);
+        Assert.Equal("O tipo de facial 5 é inválido.", (string)corpo!["mensagens"]![0]!["mensagem"]!);
+        Assert.Equal("0", amb.Valor("SELECT count(*) FROM TB_EQUIPAMENTOFACIAL"));
+    }
+
+    [Fact]
     public async Task Terminal_Hikvision_criado_envia_os_eventos_a_API_e_valida_online()
     {
         await using var amb = await AmbienteFacial.IniciarAsync();
