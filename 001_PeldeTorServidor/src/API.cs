@@ -15,7 +15,7 @@ namespace PeldeTor.Servidor
             request.AddHeader("X-Real-Host", Environment.MachineName);
 
             if (body != null)
-                request.AddParameter("application /json", body, ParameterType.RequestBody);
+                request.AddParameter("application/json", body, ParameterType.RequestBody);
 
             IRestResponse response = await client.ExecuteAsync(request, cancellationToken);
 
