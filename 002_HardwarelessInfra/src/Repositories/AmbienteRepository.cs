@@ -151,14 +151,14 @@ namespace Hardwareless.Infra.Repositories
 
                     if (sistema == "TCONNECT")
                     {
-                        // The TCONNECT branch joins on A.AMBNUMERO while selecting ID_AREA from
-                        // TB_AREA. The statement depends on that column being present on TB_AREA.
+                        // The TCONNECT branch joins on A.ID_AREA, the key of TB_AREA, matching it
+                        // to the area number held in the link table.
                         query = @"SELECT 
                             A.ID_AREA, 
                             A.DSC_AREA, IND_ATIVO, IND_ANTIDUPLAENTRADA 
                             FROM 
                             TB_AREA AS A
-                            INNER JOIN HARDWARELESSLINKPORTALAMBIENTE AS LPA ON A.AMBNUMERO = LPA.AMBNUMERO
+                            INNER JOIN HARDWARELESSLINKPORTALAMBIENTE AS LPA ON A.ID_AREA = LPA.AMBNUMERO
                             INNER JOIN HARDWARELESS AS H ON LPA.IDHARDWARELESS = H.ID
                             WHERE LPA.PORTALID = @PORTALID
                             AND H.IP = @IPEQUIPAMENTO;";
