@@ -47,6 +47,8 @@ namespace Hardwareless.Infra.Repositories
 
         public async Task SavePortaisAsync(int idHardwareless, List<Portal> portais)
         {
+            await using var transaction = await _context.Database.BeginTransactionAsync();
+
             // Deleta associações antigas deste hardwareless e re-insere
             await DeleteByHardwarelessIdAsync(idHardwareless);
 
@@ -72,6 +74,8 @@ namespace Hardwareless.Infra.Repositories
                 await _context.HardwarelessLinkPortalAmbiente.AddRangeAsync(links);
                 await _context.SaveChangesAsync();
             }
+
+            await transaction.CommitAsync();
         }
     }
 }
