@@ -376,11 +376,10 @@ namespace Hardwareless.Infra.Repositories
             }
             catch (Exception ex)
             {
-                // Errors are logged and swallowed here, unlike the other methods, which rethrow. A
-                // failed query therefore returns whatever devices were read before the failure,
-                // possibly an empty list, and the caller cannot tell it from a person with no
-                // access.
+                // Errors are logged and rethrown here, like the other methods, so a failed query
+                // is not mistaken for a person with no access.
                 await _logger.LogErroAsync("HARDWARE", $"Erro ao buscar equipamentos de acesso ao pin {pin}", ex);
+                throw;
             }
             finally
             {
