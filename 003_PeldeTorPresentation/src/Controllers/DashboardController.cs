@@ -152,9 +152,11 @@ namespace PeldeTor.Presentation.Controllers
                 ocultarColunas = request.ocultarColunas
             });
 
-            // Unlike the query actions, the export actions bypass ReturnResult and always return a
-            // file built from result.Dados, so a failed command gives no 400 body here; the
-            // declared 400 and 401 responses describe the shape only.
+            // Unlike the query actions, the export actions return a file built from result.Dados;
+            // a command that yields no data (refused or failed) is answered by ReturnResult.
+            if (result.Dados == null)
+                return ReturnResult(result);
+
             return File(result.Dados, "application/octet-stream", tiposArquivo.ToString() + ".xlsx");
         }
 
@@ -171,6 +173,9 @@ namespace PeldeTor.Presentation.Controllers
                 filtros = request.filtros,
                 ocultarColunas = request.ocultarColunas
             });
+
+            if (result.Dados == null)
+                return ReturnResult(result);
 
             return File(result.Dados, "application/octet-stream", tiposArquivo.ToString() + ".csv");
         }
@@ -192,6 +197,9 @@ namespace PeldeTor.Presentation.Controllers
             // Dados is copied to an array here while the other exports pass it directly, so its
             // type differs from the Excel, CSV and PDF results; keep this call if that type
             // changes.
+            if (result.Dados == null)
+                return ReturnResult(result);
+
             return File(result.Dados.ToArray(), "text/plain", tiposArquivo.ToString() + ".txt");
         }
 
@@ -208,6 +216,9 @@ namespace PeldeTor.Presentation.Controllers
                 filtros = request.filtros,
                 ocultarColunas = request.ocultarColunas
             });
+
+            if (result.Dados == null)
+                return ReturnResult(result);
 
             return File(result.Dados, "application/pdf", tiposArquivo.ToString() + ".pdf");
         }

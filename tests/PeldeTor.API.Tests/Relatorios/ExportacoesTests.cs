@@ -53,6 +53,20 @@ public class ExportacoesTests
                 await ExportarAsync(api, formato, "LogOperacao", pedido));
     }
 
+    [Fact]
+    public async Task Exportacao_sem_permissao_e_recusada_em_cada_formato()
+    {
+        using var api = ApiTConnect.IniciarAtrasDaLicenca();
+        api.OperadorSemFuncoes();
+        await api.LoginAsync("semfuncao");
+
+        foreach (var formato in Formatos)
+        {
+            using var resposta = await api.Http.PostAsJsonAsync($"/Dashboard/{formato}?tiposArquivo=LogOperacao", new { filtros = new { dataInicial = "20240105", dataFinal = "20240107" } });
+            Assert.Equal(HttpStatusCode.Unauthorized, resposta.StatusCode);
+        }
+    }
+
     /// <summary>The file's cells in reading order, joined by "|".</summary>
     static async Task<string> ExportarAsync(ApiTConnect api, string formato, string tipo, object pedido)
     {
