@@ -43,8 +43,8 @@ namespace PeldeTor.Presentation.Controllers
             });
             var EquipamentoFacialModel = EquipamentoFacialMap.ToModel(EquipamentoFacial);
             // The location path is built only on 201, since Dados is read for id_Facial. It starts
-            // with "/Categoria/", not this controller's route.
-            return ReturnResult(EquipamentoFacialModel, EquipamentoFacial.StatusCode == 201 ? $"/Categoria/{EquipamentoFacial.Dados.id_Facial.ToString()}" : null);
+            // with "/EquipamentoFacial/", this controller's route.
+            return ReturnResult(EquipamentoFacialModel, EquipamentoFacial.StatusCode == 201 ? $"/EquipamentoFacial/{EquipamentoFacial.Dados.id_Facial.ToString()}" : null);
         }
 
         [HttpPut("{id}")]
