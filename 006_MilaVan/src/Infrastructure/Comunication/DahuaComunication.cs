@@ -50,11 +50,11 @@ namespace MilaVan.Infrastructure.Comunication
             if (url.Contains("cgi-bin/recordFinder.cgi") && queryParams.ContainsKey("condition.UserID"))
             {
                 // Takes the first line of the body that mentions RecNo, splitting on carriage
-                // return. If no line matches, recno is null and the next line throws.
+                // return. If no line matches, recno is null and stays null.
                 var recno = response.Content.Split('\r').Where(l => l.Contains("RecNo")).FirstOrDefault();
                 // Skips the six characters of "RecNo" plus the one that follows it, so "RecNo=42"
                 // yields "42". Any trailing text on that line stays in the value.
-                recno = recno.Substring(recno.IndexOf("RecNo") + 6);
+                recno = recno?.Substring(recno.IndexOf("RecNo") + 6);
                 return new RequestResult { Message = recno, Code = (short)response.StatusCode };
             }
 
@@ -155,14 +155,14 @@ namespace MilaVan.Infrastructure.Comunication
                 {
                     // JsonConvert.ToString quotes and escapes the values, so text can be dropped
                     // into this hand-built JSON.
+                    // ""FaceData"": {JsonConvert.SerializeObject(requestData.PersonInfo.FaceData)},
+                    // ""RoomNo"": {JsonConvert.SerializeObject(requestData.PersonInfo.RoomNo)}
                     var faceInfoManagerBody =$@"
                             {{
                                 ""UserID"": {JsonConvert.ToString($"{requestData.UserID}")},
                                 ""Info"": {{
                                     ""UserName"": {JsonConvert.ToString($"{requestData.PersonInfo.UserNamer}")},
                                     ""PhotoData"": {JsonConvert.SerializeObject(requestData.PersonInfo.PhotoData)}
-                                    // ""FaceData"": {JsonConvert.SerializeObject(requestData.PersonInfo.FaceData)},
-                                    // ""RoomNo"": {JsonConvert.SerializeObject(requestData.PersonInfo.RoomNo)}
                                 }}
                             }}";
 
@@ -309,8 +309,13 @@ namespace MilaVan.Infrastructure.Comunication
                 client.BaseUrl = new Uri(url + "cgi-bin/recordUpdater.cgi");
 
                 // Same RecNo parsing as in SendGetAndGetResult. A 200 response with no match
-                // throws here and stops the remaining plates.
+                // is reported and the plate is skipped.
                 var recno = response.Content.Split('\r').Where(l => l.Contains("RecNo")).FirstOrDefault();
+                if (recno == null)
+                {
+                    result.Add(new RequestResult { Message = response.Content, Code = (short)response.StatusCode });
+                    continue;
+                }
                                 recno = recno.Substring(recno.IndexOf("RecNo") + 6);
 
 
@@ -361,6 +366,11 @@ namespace MilaVan.Infrastructure.Comunication
 
                 // If several records share the plate, only the first RecNo found is updated.
                 var recno = response.Content.Split('\r').Where(l => l.Contains("RecNo")).FirstOrDefault();
+                if (recno == null)
+                {
+                    result.Add(new RequestResult { Message = response.Content, Code = (short)response.StatusCode });
+                    continue;
+                }
                 recno = recno.Substring(recno.IndexOf("RecNo") + 6);
 
                 // update
