@@ -70,28 +70,35 @@ namespace Hardwareless.Application.Services.ControlID
                 if (regraAcessoId > 0)
                 {
                     // 2. Vincular usuário com regra de acesso
-                    await VincularUsuarioComRegraAcessoAsync(userId, regraAcessoId, equipamento);
+                    if (await VincularUsuarioComRegraAcessoAsync(userId, regraAcessoId, equipamento) == 0)
+                        return 0;
 
                     // 3. Vincular regra de acesso com portal
-                    await VincularRegraPortalAsync(regraAcessoId, equipamento);
+                    if (await VincularRegraPortalAsync(regraAcessoId, equipamento) == 0)
+                        return 0;
 
                     // 4. Criar time zone
                     var timeZoneId = await CriarTimeZoneParaUsuarioAsync(userId, equipamento);
                     // The rule is tied to a time zone and given a time span only when the time
-                    // zone was created. Otherwise the rule stays linked to the user and doors with
-                    // no schedule.
+                    // zone was created. Otherwise 0 is returned as failure.
                     if (timeZoneId > 0)
                     {
                         // This link has to exist before the span is added so the rule can pick up
-                        // the time zone's window. Neither the result of this call nor that of the
-                        // span call is checked: the rule id is returned even if either one fails.
-                        await VincularRegraAcessoComTimeZoneAsync(regraAcessoId, timeZoneId, equipamento);
-                        await CriarTimeSpanAsync(timeZoneId, regra.InicioIntervalo, regra.FimIntervalo, equipamento, regra.DiasSemana);
+                        // the time zone's window. If either this call or the span call fails,
+                        // 0 is returned as failure.
+                        if (await VincularRegraAcessoComTimeZoneAsync(regraAcessoId, timeZoneId, equipamento) == 0)
+                            return 0;
+                        if (await CriarTimeSpanAsync(timeZoneId, regra.InicioIntervalo, regra.FimIntervalo, equipamento, regra.DiasSemana) == 0)
+                            return 0;
+                    }
+                    else
+                    {
+                        return 0;
                     }
                 }
 
-                // Returns a non-zero id once the rule exists, even if linking the user, doors or
-                // schedule failed; each of those failures appears only in the log.
+                // Returns a non-zero id only once the rule exists and the user, doors and
+                // schedule were all linked; each failure is logged and yields 0.
                 return regraAcessoId;
             }
             catch (Exception ex)
@@ -102,8 +109,7 @@ namespace Hardwareless.Application.Services.ControlID
         }
 
         /// <summary>
-        /// Returns the new time zone id, or 0 on any failure. The caller treats 0 as "skip the
-        /// schedule steps".
+        /// Returns the new time zone id, or 0 on any failure. The caller then returns 0 as failure.
         /// </summary>
         private async Task<long> CriarTimeZoneParaUsuarioAsync(long userId, Domain.Entities.Hardwareless equipamento)
         {
@@ -147,7 +153,7 @@ namespace Hardwareless.Application.Services.ControlID
         }
 
         /// <summary>
-        /// Returns the id of the link, or 0 on failure. The caller ignores the result.
+        /// Returns the id of the link, or 0 on failure, which makes the caller return 0.
         /// </summary>
         private async Task<long> VincularRegraAcessoComTimeZoneAsync(long regraAcessoId, long timeZoneId, Domain.Entities.Hardwareless equipamento)
         {

@@ -339,8 +339,7 @@ namespace Hardwareless.Application.Services.ControlID
                 // sent, and a single warning is appended.
                 foreach (var rules in listAccessRules)
                 {
-                    await _regraAcessoService.CriarRegraAcessoAsync(userId, equipamento, rules);
-                    resultado.Mensagem += "Regra ok; ";
+                    resultado.Mensagem += await _regraAcessoService.CriarRegraAcessoAsync(userId, equipamento, rules) > 0 ? "Regra ok; " : "Falha regra; ";
                 }
 
             }
