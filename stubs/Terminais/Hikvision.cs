@@ -6,7 +6,7 @@
 //  - CardInfo Record / Delete.  FDLib GET (none yet: statusCode 3 searchDatabaseElementError) / POST,
 //    FDIDs numbered per library type.  FaceDataRecord: the hand-made multipart (FaceDataRecord JSON +
 //    FaceImage).  FDSearch: an FPID the library holds filters to that face, one it does not hold
-//    filters nothing (upload checks its own FPID, import sends "0000000001" and wants all faces).
+//    filters nothing, none given is all faces (upload checks its own FPID, import sends none).
 //    faceURL is http://<host>/LOCALS/pic/... WITHOUT the port: the client adds the port itself.
 //  - FDSearch/Delete, AcsEvent (from the access records), AcsCfg / CardReaderCfg / AntiSneakCfg /
 //    CardReaderAntiSneakCfg / ClearAntiSneak (kept in the settings), remoteCheck (kept in remoteChecks),

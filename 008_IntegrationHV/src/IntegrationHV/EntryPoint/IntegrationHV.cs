@@ -176,10 +176,8 @@ namespace IntegrationHV.EntryPoint
                     value = faceToDelete.employeeNo.ToString()
                 }}
             };
-            // The delete goes to FDID=1 and faceLibType=blackFD written in the URL, not to the
-            // FDID resolved above, so it reaches the same library only when that library's ID is
-            // 1.
-            return Integrator<ResponseStatus>.SendRequestToServerAsPut(server, "ISAPI/Intelligent/FDLib/FDSearch/Delete?format=json&FDID=1&faceLibType=blackFD", data);
+            // The delete goes to the blackFD library whose FDID GetFDID resolves.
+            return Integrator<ResponseStatus>.SendRequestToServerAsPut(server, $"ISAPI/Intelligent/FDLib/FDSearch/Delete?format=json&FDID={GetFDID(server)}&faceLibType=blackFD", data);
         }
 
         public IList<Aggregates.Requests.UserInfo.UserInfo> UserInfoGetAll(IHikVisionData server)
@@ -384,7 +382,7 @@ namespace IntegrationHV.EntryPoint
                     maxResults = 20,
                     faceLibType = "blackFD",
                     FDID = fdId,
-                    FPID = "0000000001"
+                    FPID = null
                 }, server));
             }
 
