@@ -350,7 +350,7 @@ namespace IntegrationHV.Infrastructure.Comunication
         /// <summary>
         /// Registers each person in three steps: user, then card, then face. A person whose step
         /// fails skips the remaining steps. The result list holds only failures, each tagged with
-        /// the employeeNo; an exception for a person is swallowed and leaves nothing in the list.
+        /// the employeeNo; an exception for a person adds an empty result tagged with that employeeNo.
         /// </summary>
         internal IList<T> SendCargaMassaAndGetResult<T>(ICargaMassaRequest request, string FDID, string url) where T : class
         {
@@ -402,8 +402,8 @@ namespace IntegrationHV.Infrastructure.Comunication
                     // Every face goes into the face library identified by the FDID passed in.
                     pessoa.FaceInfo.FDID = FDID;
 
-                    // Throws FormatException on invalid base64, which the catch below swallows for
-                    // that person.
+                    // Throws FormatException on invalid base64, which the catch below records as a
+                    // failure for that person.
                     var img = new MemoryStream(Convert.FromBase64String(pessoa.FotoBase64))
                     {
                         Position = 0
@@ -424,6 +424,9 @@ namespace IntegrationHV.Infrastructure.Comunication
                 }
                 catch (Exception)
                 {
+                    T failed = JsonConvert.DeserializeObject<T>("{}");
+                    (failed as IResponseStatus).Identificador = pessoa.UserInfo?.UserInfo?.employeeNo;
+                    listResults.Add(failed);
                 }
 
             }
