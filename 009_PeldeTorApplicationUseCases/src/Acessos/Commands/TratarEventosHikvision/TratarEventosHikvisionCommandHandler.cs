@@ -43,8 +43,8 @@ namespace PeldeTor.Application.Use_Cases.Acessos.Commands.TratarEventosHikvision
         protected override EventoResponseHikvision ToResponse(ValidacaoAcessoResponse validacaoBase) => new(validacaoBase);
 
         /// <summary>
-        /// Deserialization, lookup or release failures are swallowed by the empty catch, so
-        /// Result.Dados keeps whatever value it had when the exception was thrown.
+        /// Deserialization, lookup or release failures are logged and answered with an
+        /// invalid-event reply.
         /// </summary>
         protected override async Task IdentificarEventoAsync(EquipamentoFacial equipamentoFacial, string evento, CancellationToken cancellationToken)
         {
@@ -128,8 +128,14 @@ namespace PeldeTor.Application.Use_Cases.Acessos.Commands.TratarEventosHikvision
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _logger.LogError(ex, "Erro ao tratar evento Hikvision.");
+                Result.Dados = new()
+                {
+                    auth = false,
+                    message = ValidacaoAcesso.EventoInvalido
+                };
             }
         }
 
