@@ -84,8 +84,11 @@ public class CategoriasTests
         await api.LoginAsync();
         api.Pessoa("300", categoria: 1);
 
-        // Without CategoriaNova (0, no such category) the delete is refused and its people stay.
+        // Without CategoriaNova (0, no such category), or with the category itself, the delete is
+        // refused and its people stay.
         var (status, _) = await api.DeleteAsync("/Categorias/Delete/1");
+        Assert.Equal(HttpStatusCode.BadRequest, status);
+        (status, _) = await api.DeleteAsync("/Categorias/Delete/1?CategoriaNova=1");
         Assert.Equal(HttpStatusCode.BadRequest, status);
         Assert.Equal("1", api.Valor("SELECT id_Categoria FROM TB_PESSOA WHERE PIN = '300'"));
         (status, _) = await api.PostAsync("/Categorias/ConfiguracaoCreate", new { Categoria = 1, Empresa = 1, Departamento = 1, Areas = new[] { 9 }, Acessos = new int[0] });

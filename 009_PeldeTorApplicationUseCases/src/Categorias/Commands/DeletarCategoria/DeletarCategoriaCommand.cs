@@ -23,7 +23,7 @@ namespace PeldeTor.Application.Use_Cases.Categorias.Commands.DeletarCategoria
         public int ID { get; set; }
         /// <summary>
         /// People in the deleted category are moved to this category. The validator requires that
-        /// it exists.
+        /// it exists and differs from the one deleted.
         /// </summary>
         public int ID_NovaCategoria { get; set; }
         public INotification Event { get; set; } = new DeletarCategoriaEvent();

@@ -30,8 +30,9 @@ namespace PeldeTor.Application.Use_Cases.Categorias.Commands.DeletarCategoria
             RuleFor(c => c)
                 .MustAsync(async (categoria, _) =>
                 {
-                    // Nothing here stops ID_NovaCategoria from equalling ID.
-                    return await categoriasRepository.AnyAsync(e => e.id_Categoria == categoria.ID_NovaCategoria, _);
+                    // The target must differ from the category being deleted.
+                    return categoria.ID_NovaCategoria != categoria.ID
+                        && await categoriasRepository.AnyAsync(e => e.id_Categoria == categoria.ID_NovaCategoria, _);
                 })
                 .WithMessage(c => CategoriasErrors.CategoriaNaoEncontrada(c.ID_NovaCategoria))
                 .WithSeverity(Severity.Error);

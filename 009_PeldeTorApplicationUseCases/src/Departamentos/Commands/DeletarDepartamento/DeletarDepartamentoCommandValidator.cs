@@ -22,7 +22,8 @@ namespace PeldeTor.Application.Use_Cases.Departamentos.Commands.DeletarDepartame
                 RuleFor(d => d)
                     .MustAsync(async (departamento, _) =>
                     {
-                        return await departamentosRepository.AnyAsync(d => d.id_Departamento == departamento.ID_NovoDepartamento, _);
+                        return departamento.ID_NovoDepartamento != departamento.ID
+                            && await departamentosRepository.AnyAsync(d => d.id_Departamento == departamento.ID_NovoDepartamento, _);
                     })
                     .WithSeverity(Severity.Error)
                     .WithMessage(d => DepartamentosErrors.DepartamentoNaoEncontrado(d.ID_NovoDepartamento));

@@ -80,8 +80,9 @@ namespace PeldeTor.Application.Use_Cases.Empresas.Commands.DeletarEmpresa
 				RuleFor(e => e)
 					.MustAsync(async (DeletarEmpresaCommand empresa, CancellationToken _) =>
 					{
-						// Does not reject a target equal to the company being deleted.
-						return await empresasRepository.AnyAsync(e => e.id_Empresa == empresa.ID_NovaEmpresa, _);
+						// The target must differ from the company being deleted.
+						return empresa.ID_NovaEmpresa != empresa.ID
+							&& await empresasRepository.AnyAsync(e => e.id_Empresa == empresa.ID_NovaEmpresa, _);
 					}).WithMessage(e => EmpresasErrors.EmpresaNaoEncontrada(e.ID_NovaEmpresa)!)
 						.WithSeverity(Severity.Error);
 			});
