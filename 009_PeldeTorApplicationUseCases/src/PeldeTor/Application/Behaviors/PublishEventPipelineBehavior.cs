@@ -20,7 +20,7 @@ public class PublishEventPipelineBehavior<TRequest, TResponse>(
     {
         var response = await next();
 
-        if (response.Sucesso)
+        if (response.Sucesso && request.Event is not null)
             await _publisher.Publish(request.Event, cancellationToken);
 
         return response;
