@@ -3,6 +3,7 @@ using System.Net;
 using System.Text.Json.Nodes;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
+using PeldeTor.Domain.DomainMessages.Errors.Veiculos;
 
 namespace PeldeTor.API.Tests;
 
@@ -128,6 +129,14 @@ public class PessoasTests
         Assert.Contains("O documento 123 já está associado a outra pessoa.", mensagens);
         Assert.Contains("O acesso com ID 99 não foi encontrado.", mensagens);
         Assert.Contains(mensagens, m => m.Contains("O tamanho máximo do campo Ramal é 5"));
+
+        // An unknown vehicle on create, an unknown card on update.
+        (status, corpo) = await api.PostAsync("/Pessoas/Create", new { PIN = "102", Categoria = 1, Nome = "Davi", Ativo = 1, Visitante = 0, Veiculos = new[] { 99 } });
+        Assert.Equal(HttpStatusCode.BadRequest, status);
+        Assert.Contains(corpo!["mensagens"]!.AsArray(), m => (string)m!["mensagem"]! == VeiculosErrors.VeiculoNaoEncontrado(99));
+        (status, _) = await api.PutAsync("/Pessoas/Update/100", new { Categoria = 1, Nome = "Ana", Visitante = 0,
+            Cartoes = new[] { new { ID = 999, TipoCartao = 1, PIN = "100", Interno = "1", Externo = "1", Validade = "20991231", Ativo = 1 } } });
+        Assert.Equal(HttpStatusCode.BadRequest, status);
 
         Assert.Equal(HttpStatusCode.NotFound, (await api.GetAsync("/Pessoas/GetByID/999")).Status);
         Assert.Equal(HttpStatusCode.NotFound, (await api.PutAsync("/Pessoas/Update/999", new { Categoria = 1, Nome = "X", Visitante = 0 })).Status);

@@ -186,6 +186,11 @@ public class AtualizarPessoaCommandValidator : AbstractValidator<AtualizarPessoa
                 {
                     Cartao c = await cartoesRepository.GetByIdAsNoTrackingAsync(cartao.id_Cartao, _);
 
+                    if (c == null)
+                    {
+                        return false;
+                    }
+
                     // A card whose PIN is null is treated as free. Otherwise the card must already
                     // belong to the same PIN as the card entry in the request, or the card is
                     // reported as in use.
@@ -266,10 +271,9 @@ public class AtualizarPessoaCommandValidator : AbstractValidator<AtualizarPessoa
 
         #region Validar se veículo existe
 
-        When(p => p.pessoa.Veiculos != null, () =>
+        When(p => p.veiculos != null, () =>
         {
-            // The condition tests pessoa.Veiculos, but each id checked comes from the request's
-            // veiculos list.
+            // Each id checked comes from the request's veiculos list.
             RuleForEach(p => p.veiculos)
                 .MustAsync(async (veiculo, _) =>
                 {
