@@ -241,7 +241,7 @@ namespace PeldeTor.Application.Use_Cases.Pessoas.Commands.CriarPessoa
             });
 
             // Valida a lista de veículos, caso não seja nula, verifica se o veículo existe
-            When(p => p.pessoa.Veiculos is not null, () =>
+            When(p => p.veiculos is not null, () =>
             {
                 RuleForEach(p => p.veiculos)
                     .MustAsync(async (veiculo, _) =>
