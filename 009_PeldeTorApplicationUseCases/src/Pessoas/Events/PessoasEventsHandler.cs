@@ -40,7 +40,7 @@ namespace PeldeTor.Application.Use_Cases.Pessoas.Events
 
         public async Task Handle(AtualizarPessoaEvent notification, CancellationToken cancellationToken)
         {
-            if (notification.TiposDeCartoesModificados.Count > 0)
+            if (notification.TiposDeCartoesModificados?.Count > 0)
                 _cacheService.RemoveFiltrarCartoesKeys(notification.TiposDeCartoesModificados);
 
             // All cached person lists are cleared, whatever changed, because cache keys carry the
