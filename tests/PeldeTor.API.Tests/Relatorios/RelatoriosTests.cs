@@ -71,6 +71,8 @@ public class RelatoriosTests
         var (_, pagina) = await api.GetAsync(periodo + "&start=1&limit=1");
         Assert.Equal(["300"], DadosRelatorios.Campo(pagina, "pin"));
         Assert.Equal(3, (int)pagina!["quantidade"]!);
+        var (_, ateDia5) = await api.GetAsync("/Relatorios/FiltrarLogsDeAcesso?dataFinal=20240105");
+        Assert.Equal(["100", "100"], DadosRelatorios.Campo(ateDia5, "pin"));
 
         var (recusado, corpo) = await api.GetAsync("/Relatorios/FiltrarLogsDeAcesso?dataInicial=20240107&dataFinal=20240105");
         Assert.Equal(HttpStatusCode.BadRequest, recusado);
@@ -103,6 +105,9 @@ public class RelatoriosTests
         (_, corpo) = await api.GetAsync(periodo + "&start=2&limit=5");
         Assert.Equal(["viu"], DadosRelatorios.Campo(corpo, "descricao"));
         Assert.Equal(3, (int)corpo!["quantidade"]!);
+        (status, corpo) = await api.GetAsync("/Relatorios/FiltrarLogsDeOperacao?dataFinal=20240105");
+        Assert.Equal(HttpStatusCode.OK, status);
+        Assert.Equal(["antes", "criou"], DadosRelatorios.Campo(corpo, "descricao"));
 
         (status, _) = await api.GetAsync(periodo + "&operador=99");
         Assert.Equal(HttpStatusCode.BadRequest, status);

@@ -20,10 +20,10 @@ public class FiltrarLogsDeAcessoQueryValidator : AbstractValidator<FiltrarLogsDe
             .WithMessage(r => RelatoriosErrors.NaoPodeVerRelatorios(operadoresRepository.GetOperador()))
             .WithSeverity(Severity.Error);
 
-        // Equal dates pass, so a single-day report is allowed.
+        // Equal dates pass, so a single-day report is allowed; a missing date leaves that end open.
         RuleFor(r => r)
-            .Must((relatorio, _) => 
-                relatorio.dataInicial.CompareTo(relatorio.dataFinal) <= 0)
+            .Must((relatorio, _) => relatorio.dataInicial == null || relatorio.dataFinal == null
+                || relatorio.dataInicial.CompareTo(relatorio.dataFinal) <= 0)
             .WithMessage(r => RelatoriosErrors.DataFinalNaoPodeSerMenorQueInicial())
             .WithSeverity(Severity.Error);
 

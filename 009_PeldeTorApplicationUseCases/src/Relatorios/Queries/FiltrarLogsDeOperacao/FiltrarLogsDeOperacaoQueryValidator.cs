@@ -23,9 +23,11 @@ public class FiltrarLogsDeOperacaoQueryValidator : AbstractValidator<FiltrarLogs
             .WithSeverity(Severity.Error);
 
         // Dates are compared as strings with ordinal culture-sensitive CompareTo, so the order
-        // holds only if both use the same sortable layout, e.g. year first; equal dates pass.
+        // holds only if both use the same sortable layout, e.g. year first; equal dates pass
+        // and a missing date leaves that end open.
         RuleFor(r => r)
-            .Must((relatorio, _) => relatorio.dataInicial.CompareTo(relatorio.dataFinal) <= 0)
+            .Must((relatorio, _) => relatorio.dataInicial == null || relatorio.dataFinal == null
+                || relatorio.dataInicial.CompareTo(relatorio.dataFinal) <= 0)
             .WithMessage((FiltrarLogsDeOperacaoQuery r) => RelatoriosErrors.DataFinalNaoPodeSerMenorQueInicial())
             .WithSeverity(Severity.Error);
 
