@@ -27,7 +27,8 @@ public class FiltrarQuantidadeDeAcessosQueryValidator : AbstractValidator<Filtra
                 // This compares the strings, not parsed dates. The order is right only when both
                 // dates use the same fixed-width, year-first form, e.g. "2024-01-05" before
                 // "2024-01-10".
-                return relatorio.dataInicial.CompareTo(relatorio.dataFinal) <= 0;
+                return relatorio.dataInicial == null || relatorio.dataFinal == null
+                    || relatorio.dataInicial.CompareTo(relatorio.dataFinal) <= 0;
             })
             .WithMessage(r => RelatoriosErrors.DataFinalNaoPodeSerMenorQueInicial())
             .WithSeverity(Severity.Error);
