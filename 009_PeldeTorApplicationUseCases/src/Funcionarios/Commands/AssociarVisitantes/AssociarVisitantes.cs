@@ -95,7 +95,7 @@ namespace PeldeTor.Application.Use_Cases.Funcionarios.Commands.AssociarVisitante
                     {
                         // The visitors already linked to this employee whose PIN is also in the
                         // request.
-                        List<Visitante> visitantesAtivos = funcionario.Visitantes.Where(v => request.PINsVisitantes.Contains(v.PIN))?.ToList();
+                        List<Visitante> visitantesAtivos = funcionario.Visitantes.Where(v => request.PINsVisitantes?.Contains(v.PIN) == true)?.ToList();
 
                         if(visitantesAtivos.Any())
                         {
@@ -110,6 +110,8 @@ namespace PeldeTor.Application.Use_Cases.Funcionarios.Commands.AssociarVisitante
                 })
                 .WithMessage(p => _NotFound ? FuncionariosErrors.NaoEncontradoOUNaoEFuncionario(p.PINVisitado) : FuncionariosErrors.JaEstaAssociado(p.PINVisitado, _PINs))
                 .WithSeverity(Severity.Error);
+
+            RuleFor(p => p.PINsVisitantes).NotNull();
 
             // Each PIN must resolve to a visitor, which rejects people who exist but are not
             // visitors.

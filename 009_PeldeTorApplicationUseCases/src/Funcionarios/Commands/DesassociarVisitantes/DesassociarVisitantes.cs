@@ -28,7 +28,7 @@ namespace PeldeTor.Application.Use_Cases.Funcionarios.Commands.DesassociarVisita
 
         public List<IBaseEntity> ToEntities()
         {
-            // Builds one link entity per visitor PIN; a null PINsVisitantes throws here.
+            // Builds one link entity per visitor PIN; the validator refuses a null PINsVisitantes.
             return PINsVisitantes.Select(p => VisitanteVisitado.Create(p, PINVisitado)).Cast<IBaseEntity>().ToList();
         }
     }
@@ -95,6 +95,8 @@ namespace PeldeTor.Application.Use_Cases.Funcionarios.Commands.DesassociarVisita
                 .MustAsync(async (PIN, _) => await pessoasRepository.GetByIdAsync(PIN, _) is not null)
                 .WithMessage(p => PessoasErrors.PessoaNaoEncontrada(p.PINVisitado))
                 .WithSeverity(Severity.Error);
+
+            RuleFor(p => p.PINsVisitantes).NotNull();
 
             // Each visitor PIN must exist as a person. Each missing PIN gives its own error, with
             // that PIN in the message.

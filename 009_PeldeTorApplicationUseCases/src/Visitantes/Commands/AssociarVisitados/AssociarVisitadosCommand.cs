@@ -66,7 +66,7 @@ namespace PeldeTor.Application.Use_Cases.Visitantes.Commands.AssociarVisitados
                 // visitor apart from a duplicate link.
                 _NotFound = false;
 
-                var contains = visitante.Funcionarios?.Where(v => request!.PINsVisitados!.Contains(v.PIN)).ToList();
+                var contains = visitante.Funcionarios?.Where(v => request.PINsVisitados?.Contains(v.PIN) == true).ToList();
 
                 if (contains is not null && contains.Any())
                 {
@@ -78,6 +78,8 @@ namespace PeldeTor.Application.Use_Cases.Visitantes.Commands.AssociarVisitados
 
                 return true;
             }).WithMessage(p => _NotFound ? AllVisitantesErrors.NaoEncontradoOUNaoEVisitante(p.PINVisitante!) : AllVisitantesErrors.JaEstaAssociado(p.PINVisitante!, _PINs));
+
+            RuleFor(p => p.PINsVisitados).NotNull();
 
             // Each host must be an employee; unlike the unlink command, any other kind of person
             // is rejected.

@@ -40,7 +40,7 @@ namespace PeldeTor.Application.Use_Cases.Visitantes.Commands.DesassociarVisitado
         public async override Task<Domain.Shared.Result> Handle(DesassociarVisitadosCommand request, CancellationToken cancellationToken)
         {
             // Selects links for this visitor whose host PIN is in the list; PINs with no existing
-            // link are silently ignored. A null PINsVisitados throws here, as no rule rejects it.
+            // link are silently ignored. The validator refuses a null PINsVisitados.
             var entities = await _visitanteVisitadoRepository.QueryAsync(v => v.dsc_PINVisitante == request.PINVisitante && request.PINsVisitados!.Contains(v.dsc_PINVisitado), cancellationToken);
 
             // The base handler deletes whatever is assigned to _entities, so this must be set
@@ -65,6 +65,8 @@ namespace PeldeTor.Application.Use_Cases.Visitantes.Commands.DesassociarVisitado
             RuleFor(p => p.PINVisitante)
                 .MustAsync(async (string PIN, CancellationToken _) => await pessoasRepository.GetByIdAsync(PIN, _) is not null)
                 .WithMessage((p => PessoasErrors.PessoaNaoEncontrada(p.PINVisitante)));
+
+            RuleFor(p => p.PINsVisitados).NotNull();
 
             // Each host PIN is checked separately, so every missing PIN gets its own message.
             RuleForEach(p => p.PINsVisitados)
