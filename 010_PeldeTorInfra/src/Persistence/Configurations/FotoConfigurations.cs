@@ -25,11 +25,10 @@ namespace PeldeTor.Infra.Persistence.Configurations
             builder.Property(p => p.dt_cadastro).HasColumnName("dt_cadastro").HasColumnType("VARCHAR(20)")
                 .HasMaxLength(20).IsRequired(false);
 
-            // The foreign key is id_Foto, the photo's own identity key, so each photo links to the
-            // Pessoa whose key equals the photo's id; PIN plays no part in the relation.
+            // The foreign key is PIN, so each photo links to the Pessoa that owns that PIN.
             builder.HasOne(f => f.Pessoa)
                 .WithMany(p => p.Fotos)
-                .HasForeignKey(p => p.id_Foto);
+                .HasForeignKey(p => p.PIN);
         }
     }
 }
