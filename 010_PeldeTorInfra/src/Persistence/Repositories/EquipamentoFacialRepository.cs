@@ -71,10 +71,11 @@ public class EquipamentoFacialRepository : BaseRepository<EquipamentoFacial>, IE
             await context.PendenciasFacial.AddRangeAsync(pessoas.Select(p =>
             {
                 // A person with a single inactive card still gets that card's dsc_Interno;
-                // otherwise the first active card is used, and First throws if none is active.
+                // otherwise the first active card is used, and an empty card id is stored if none
+                // is active.
                 var t_Id = p.Cartoes.Count == 1 && p.Cartoes[0].ind_Ativo == 0 
                     ? p.Cartoes[0].dsc_Interno 
-                    : p.Cartoes.Where(c => c.ind_Ativo == 1).First().dsc_Interno;
+                    : p.Cartoes.Where(c => c.ind_Ativo == 1).FirstOrDefault()?.dsc_Interno ?? string.Empty;
 
                 return PendenciasFacial.Create(equipamento.id_Facial, p.PIN, p.dsc_Nome, t_Id, operacao.ToString());
             }), cancellationToken);
@@ -102,7 +103,7 @@ public class EquipamentoFacialRepository : BaseRepository<EquipamentoFacial>, IE
         int? id_Area = await (from e in _context.EquipamentosFaciais
                              join ae in _context.AreasEquipamentosFaciais
                                 on e.id_Facial equals ae.id_Facial
-                             where e.dsc_URL.Contains(ipEquipamento)
+                             where e.dsc_URL == ipEquipamento
                              select ae.id_Area).FirstOrDefaultAsync(cancellationToken);
 
         return id_Area;
@@ -131,7 +132,7 @@ public class EquipamentoFacialRepository : BaseRepository<EquipamentoFacial>, IE
 
     public async Task<EquipamentoFacial> GetByIPAsync(string IP, CancellationToken cancellationToken)
     {
-        // Unlike GetAreaAssociadaAsync, this requires dsc_URL to equal the value exactly.
+        // Like GetAreaAssociadaAsync, this requires dsc_URL to equal the value exactly.
         return await _context.EquipamentosFaciais
             .Include(e => e.AreaEquipamentoFacial.Area)
             .Include(e => e.Acessos)
