@@ -38,7 +38,7 @@ public class LogAcessoRepository : BaseRepository<LogAcesso>, ILogAcessoReposito
                 (empresas == null || (l.Pessoa.id_Empresa != null && empresas.Contains(l.Pessoa.id_Empresa.Value))) &&
                 (categorias == null || categorias.Contains(l.Pessoa.id_Categoria)) &&
                 (departamentos == null || (l.Pessoa.id_Departamento != null && departamentos.Contains(l.Pessoa.id_Departamento.Value)))
-            ).OrderBy(l => l.dt_Acesso).ThenBy(l => l.hr_Acesso).Select(
+            ).OrderBy(l => l.dt_Acesso).ThenBy(l => l.hr_Acesso).ThenBy(l => l.id_LogAcesso).Select(
                 l => new LogAcessoRelatorio()
                 {
                     Data = l.dt_Acesso.Substring(6, 2) + "/" + l.dt_Acesso.Substring(4, 2) + "/" + l.dt_Acesso.Substring(0, 4),

@@ -12,17 +12,17 @@ public class LogOperacaoRepository : BaseRepository<LogOperacao>, ILogOperacaoRe
     public async Task<Tuple<List<LogOperacaoRelatorio>, int>> FiltrarLogsAsync(string dataInicial, string dataFinal, string horaInicial, string horaFinal, int? operador, int? funcao, int? start, int? limit, CancellationToken cancellationToken)
     {
         // Dates are compared as strings, so dt_Operacao must be yyyyMMdd; e.g. "20240105" then
-        // formats as "05/01/2024". Hour filters apply only when given, and hr_Operacao is read as
+        // formats as "05/01/2024". Date and hour filters apply only when given, and hr_Operacao is read as
         // HHmm..., so "0930" shows as "09:30".
         var response = _context.LogsOperacao.Include(l => l.Operador)
             .Where(l =>
-                l.dt_Operacao.CompareTo(dataInicial) >= 0 &&
-                l.dt_Operacao.CompareTo(dataFinal) <= 0 &&
+                (dataInicial != null ? l.dt_Operacao.CompareTo(dataInicial) >= 0 : true) &&
+                (dataFinal != null ? l.dt_Operacao.CompareTo(dataFinal) <= 0 : true) &&
                 (horaInicial != null ? l.hr_Operacao.CompareTo(horaInicial) >= 0 : true) &&
                 (horaFinal != null ? l.hr_Operacao.CompareTo(horaFinal) <= 0 : true) &&
                 (operador != null ? l.id_Operador == operador : true) &&
                 (funcao != null ? l.id_Funcao == funcao : true)
-            ).OrderBy(l => l.dt_Operacao).Select(
+            ).OrderBy(l => l.dt_Operacao).ThenBy(l => l.hr_Operacao).ThenBy(l => l.id_LogOperacao).Select(
                 l => new LogOperacaoRelatorio()
                 {
                     Data = l.dt_Operacao.Substring(6, 2) + "/" + l.dt_Operacao.Substring(4, 2) + "/" + l.dt_Operacao.Substring(0, 4),
