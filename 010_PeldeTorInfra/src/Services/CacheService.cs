@@ -60,9 +60,12 @@ namespace PeldeTor.Infra.Services
 
 			foreach (var tipo in tipos)
 			{
-				keysToRemove.AddRange(_keys["FiltrarCartoes"]
-					.Where(k => k.Contains($"Tipo={tipo}"))
-					.ToList());
+				lock (_keys)
+				{
+					keysToRemove.AddRange(_keys["FiltrarCartoes"]
+						.Where(k => k.Contains($"Tipo={tipo}"))
+						.ToList());
+				}
 			}
 
 			if (keysToRemove.Count > 0)
@@ -76,7 +79,13 @@ namespace PeldeTor.Infra.Services
 
 		public void RemoveFiltrarPessoasKeys()
 		{
-			foreach (var key in _keys["FiltrarPessoas"])
+			List<string> pessoasKeys;
+			lock (_keys)
+			{
+				pessoasKeys = _keys["FiltrarPessoas"].ToList();
+			}
+
+			foreach (var key in pessoasKeys)
 			{
 				Remove(key);
 			}
@@ -84,19 +93,22 @@ namespace PeldeTor.Infra.Services
 
 		private void SaveKey(string key)
 		{
-			if (key.Contains("FiltrarCartoes") && !_keys["FiltrarCartoes"].Contains(key))
+			lock (_keys)
 			{
-				_keys["FiltrarCartoes"].Add(key);
-			}
+				if (key.Contains("FiltrarCartoes") && !_keys["FiltrarCartoes"].Contains(key))
+				{
+					_keys["FiltrarCartoes"].Add(key);
+				}
 
-			if (key.Contains("FiltrarPessoas") && !_keys["FiltrarPessoas"].Contains(key))
-			{
-				_keys["FiltrarPessoas"].Add(key);
-			}
+				if (key.Contains("FiltrarPessoas") && !_keys["FiltrarPessoas"].Contains(key))
+				{
+					_keys["FiltrarPessoas"].Add(key);
+				}
 
-			if (key.Contains("EquipamentoFacial_") && !_keys["EquipamentosFaciais"].Contains(key))
-			{
-				_keys["EquipamentosFaciais"].Add(key);
+				if (key.Contains("EquipamentoFacial_") && !_keys["EquipamentosFaciais"].Contains(key))
+				{
+					_keys["EquipamentosFaciais"].Add(key);
+				}
 			}
 		}
 
