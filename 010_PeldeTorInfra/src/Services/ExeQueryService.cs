@@ -65,11 +65,20 @@ namespace PeldeTor.Infra.Services
 
 			DbConnection connection = this.CreateConnection();
 			DbCommand command = connection.CreateCommand();
-			command.CommandText = query;
-			await connection.OpenAsync();
-			DbDataReader reader = await command.ExecuteReaderAsync();
+			try
+			{
+				command.CommandText = query;
+				await connection.OpenAsync();
+				DbDataReader reader = await command.ExecuteReaderAsync();
 
-			return new Tuple<DbConnection, DbDataReader>(connection, reader);
+				return new Tuple<DbConnection, DbDataReader>(connection, reader);
+			}
+			catch
+			{
+				await command.DisposeAsync();
+				await connection.DisposeAsync();
+				throw;
+			}
 		}
 
 		private DbConnection CreateConnection()
