@@ -46,6 +46,24 @@ public class EnvioFacialTests
     }
 
     [Fact]
+    public async Task Hikvision_regrava_a_pessoa_que_o_terminal_ja_tem()
+    {
+        await using var amb = await AmbienteFacial.IniciarAsync();
+        amb.Cadastros();
+        var id = amb.Equipamento(2);
+        amb.Pessoa("5", "Ana", AmbienteFacial.Jpeg);
+        amb.PessoaNoTerminal("5", "Antiga", hikvision: true);
+
+        var (status, _) = await amb.Api.PostAsync("/Pessoas/EnvioFacial", new { PINs = new[] { "5" }, equipamentos = new[] { id }, operacao = 1 });
+
+        Assert.Equal(HttpStatusCode.NoContent, status);
+        var terminal = await amb.Terminal();
+        Assert.Equal("Ana", (string)terminal["users"]!.AsArray().Single()!["name"]!);
+        Assert.Equal("15", (string)terminal["cards"]!.AsArray().Single()!["cardNo"]!);
+        Assert.Single(terminal["faces"]!.AsArray());
+    }
+
+    [Fact]
     public async Task Cadastro_alteracao_e_exclusao_de_pessoa_chegam_ao_terminal()
     {
         await using var amb = await AmbienteFacial.IniciarAsync();

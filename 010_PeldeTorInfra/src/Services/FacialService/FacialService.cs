@@ -780,6 +780,7 @@ public class FacialService : IFacialService
         {
             _logger.LogError(e.Message);
             _logger.LogError(e.StackTrace);
+            erros.Add($"Erro: {e.Message}.");
         }
 
         return erros;
@@ -1163,8 +1164,8 @@ public class FacialService : IFacialService
             var pessoasCoreInsert = new List<FacialCoreData>();
             foreach (var p in pessoas)
             {
-                // This value is unused; it throws if the person has no active card.
-                var card = (p.Cartoes.Where(i => i.ind_Ativo.HasValue && i.ind_Ativo.Value == 1)).FirstOrDefault().dsc_Interno;
+                // This value is unused; it is null if the person has no active card.
+                var card = (p.Cartoes.Where(i => i.ind_Ativo.HasValue && i.ind_Ativo.Value == 1)).FirstOrDefault()?.dsc_Interno;
                 if (pessoasEquipamento.Contains(p.PIN))
                 {
                     pessoasCoreInsert.Add(new FacialCoreData()
@@ -1182,9 +1183,9 @@ public class FacialService : IFacialService
 
         foreach (var person in pessoas)
         {
-            // FirstOrDefault returns null for a person with no active card, and reading
-            // dsc_Interno then throws; Fotos.First() below likewise requires at least one photo.
-            var numeroCartao = (person.Cartoes.Where(i => i.ind_Ativo.HasValue && i.ind_Ativo.Value == 1)).FirstOrDefault().dsc_Interno;
+            // A person with no active card is sent without a card number; Fotos.First() below
+            // requires at least one photo.
+            var numeroCartao = (person.Cartoes.Where(i => i.ind_Ativo.HasValue && i.ind_Ativo.Value == 1)).FirstOrDefault()?.dsc_Interno;
             var coreData = new FacialCoreData()
             {
                 Pin = person.PIN,
@@ -1231,15 +1232,12 @@ public class FacialService : IFacialService
         {
             foreach (var response in responses)
             {
+                // Identificador is the employeeNo sent, which is the person's PIN.
                 var coreData = new FacialCoreData()
                 {
-                    Pin = pessoas.Where(
-                            p => p.Cartoes
-                                .Select(i => i.dsc_Interno)
-                                .Contains(response.Identificador)
-                        ).Select(p => p.PIN).FirstOrDefault(),
-
-                    NumeroInternoCartao = response.Identificador
+                    Pin = response.Identificador,
+                    NumeroInternoCartao = PessoasData.Where(p => p.UserInfo.UserInfo.employeeNo == response.Identificador)
+                        .Select(p => p.CardInfo.CardInfo.cardNo).FirstOrDefault()
                 };
 
                 // A PIN already on the device makes the whole record be queued twice: once for
@@ -1247,17 +1245,10 @@ public class FacialService : IFacialService
                 // the second load does not hit the same conflict.
                 if (response.errorMsg == "checkEmployeeNo" || response.errorMsg == "checkUser")//Código da pessoa já cadastrado
                 {
-                    // Here the photo is looked up by employeeNo, while the PIN and name are looked
-                    // up by card number through Identificador. These lookups agree only when the
-                    // device reports the same value for both.
                     coreData.Foto = PessoasData.Where(p => p.UserInfo.UserInfo.employeeNo == response.Identificador)
                         .Select(p => p.FotoBase64).FirstOrDefault();
 
-                    coreData.Nome = pessoas.Where(
-                            p => p.Cartoes
-                                .Select(i => i.dsc_Interno)
-                                .Contains(response.Identificador)
-                        ).Select(p => p.dsc_Nome).FirstOrDefault();
+                    coreData.Nome = pessoas.Where(p => p.PIN == response.Identificador).Select(p => p.dsc_Nome).FirstOrDefault();
 
                     PessoasDeleteCore.Add(coreData);
 
@@ -1273,12 +1264,13 @@ public class FacialService : IFacialService
                 }
                 else
                 {
+                    var totalMsgs = msgs.Count;
                     CheckResult(response, ref msgs, in coreData);
-                    // CheckResult adds a message only when the status is not 1, so a success
-                    // leaves Last() pointing at an older message, or throws on an empty list. The
-                    // "Falha ao adicionar a foto" text is the only link between the message and
-                    // the delete queue, so both places must change together.
-                    if (msgs.Last().Mensagem.Contains("Falha ao adicionar a foto"))
+                    // CheckResult adds a message only when the status is not 1, so only a message
+                    // added for this response is checked. The "Falha ao adicionar a foto" text is
+                    // the only link between the message and the delete queue, so both places must
+                    // change together.
+                    if (msgs.Count > totalMsgs && msgs.Last().Mensagem.Contains("Falha ao adicionar a foto"))
                     {
                         PessoasDeleteCore.Add(coreData);
                     }
@@ -1299,21 +1291,19 @@ public class FacialService : IFacialService
 
             foreach (var response in responses)
             {
+                // Identificador is the employeeNo sent, which is the person's PIN.
                 var coreData = new FacialCoreData()
                 {
-                    Pin = pessoas.Where(
-                            p => p.Cartoes
-                                .Select(i => i.dsc_Interno)
-                                .Contains(response.Identificador)
-                        ).Select(p => p.PIN).FirstOrDefault(),
-
-                    NumeroInternoCartao = response.Identificador
+                    Pin = response.Identificador,
+                    NumeroInternoCartao = PessoasSobrescrever.Where(p => p.UserInfo.UserInfo.employeeNo == response.Identificador)
+                        .Select(p => p.CardInfo.CardInfo.cardNo).FirstOrDefault()
                 };
 
+                var totalMsgs = msgs.Count;
                 CheckResult(response, ref msgs, in coreData);
                 // Same coupling as in TratarRespostasHikVision: the match on the message text
                 // decides whether the PIN is queued for deletion.
-                if (msgs.Last().Mensagem.Contains("Falha ao adicionar a foto"))
+                if (msgs.Count > totalMsgs && msgs.Last().Mensagem.Contains("Falha ao adicionar a foto"))
                 {
                     PessoasDeleteCore.Add(coreData);
                 }
