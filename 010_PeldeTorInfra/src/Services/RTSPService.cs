@@ -133,7 +133,7 @@ namespace PeldeTor.Infra.Services
 					}
 
 					// Depois fazer o resize
-					var newImage = new Bitmap(width, height);
+					using var newImage = new Bitmap(width, height);
 					using (var tempGraphics = Graphics.FromImage(newImage))
 					{
 						tempGraphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
