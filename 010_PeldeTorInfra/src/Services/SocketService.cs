@@ -25,7 +25,7 @@ namespace PeldeTor.Infra.Services
 
 				while (!cancellationToken.IsCancellationRequested)
 				{
-					Socket clientSocket = await serverSocket.AcceptAsync();
+					using Socket clientSocket = await serverSocket.AcceptAsync();
 					byte[] dataBuffer = new byte[1024];
 					int bytesRead = await clientSocket.ReceiveAsync(dataBuffer, SocketFlags.None);
 					string response = Encoding.UTF8.GetString(dataBuffer, 0, bytesRead);
