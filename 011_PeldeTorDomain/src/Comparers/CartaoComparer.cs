@@ -21,14 +21,13 @@ namespace PeldeTor.Domain.Comparers
                 return 0;
             }
 
-            // The hash mixes the card number as well, so two cards that are equal here must also
-            // hold the same number or hashed lookups will not match them.
+            // The hash uses only the parts compared in Equals, so cards that are equal here hash
+            // alike whatever number they hold.
             var hashId = cartao.id_Cartao.GetHashCode();
             var hashInterno = cartao.dsc_Interno.GetHashCode();
-            var hashNumero = cartao.dsc_Numero.GetHashCode();
 
             // XOR is order-free and cheap; equal parts cancel to zero.
-            return hashId ^ hashNumero ^ hashInterno;
+            return hashId ^ hashInterno;
         }
     }
 }
