@@ -24,13 +24,11 @@ namespace PeldeTor.Domain.Comparers
 
             var hashId = cartao.id_Cartao.GetHashCode();
             var hashInterno = cartao.dsc_Interno.GetHashCode();
-            var hashNumero = cartao.dsc_Numero.GetHashCode();
             // A null PIN hashes to 0, so a card without an owner still hashes.
             var hashPIN = cartao.PIN is null ? 0 : cartao.PIN.GetHashCode();
 
-            // The number goes into the hash but not into Equals, so equal cards must share a
-            // number.
-            return hashId ^ hashNumero ^ hashInterno ^ hashPIN;
+            // The number stays out of the hash, as Equals does not compare it.
+            return hashId ^ hashInterno ^ hashPIN;
         }
     }
 }
