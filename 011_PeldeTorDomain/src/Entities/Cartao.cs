@@ -15,7 +15,7 @@ namespace PeldeTor.Domain.Entities
         public int id_Cartao { get; protected set; }
 
         [Required]
-        [ForeignKey(nameof(id_Cartao))]
+        [ForeignKey(nameof(TipoCartao))]
         public int id_TipoCartao { get; protected set; }
 
         [StringLength(20)]
