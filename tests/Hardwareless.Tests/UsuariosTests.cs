@@ -111,5 +111,9 @@ public class UsuariosTests
         Assert.Equal(["1001", "1002"], (await amb.ObjetosDoTerminal("users")).Select(u => (string)u!["registration"]!).Order());
         Assert.Equal(new[] { "1001", "1002" }.Select(pin => Convert.ToInt64(amb.Valor("SELECT id_Cartao FROM TB_CARTAO WHERE PIN = @p0", pin))),
             (await amb.ObjetosDoTerminal("cards")).Select(c => (long)c!["value"]!).Order());
+
+        // A terminal that can't be emptied gets nothing.
+        var desligado = amb.Terminal("127.0.0.1:1", "Anexo");
+        Assert.Equal(HttpStatusCode.InternalServerError, (await amb.Http.PostAsync($"api/Usuarios/equipamento/{desligado}", null)).StatusCode);
     }
 }

@@ -71,7 +71,9 @@ public class UsuariosController : ControllerBase
     {
         try
         {
-            await DeletarTodosUsuarios(equipamentoId);
+            var resultadoDelecao = await DeletarTodosUsuarios(equipamentoId);
+            if (resultadoDelecao is not OkObjectResult)
+                return resultadoDelecao;
 
             var responses = await _service.CriarTodosUsuariosAsync(equipamentoId);
 
