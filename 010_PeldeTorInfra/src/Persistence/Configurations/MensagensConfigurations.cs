@@ -16,7 +16,8 @@ public class MensagensConfigurations : IEntityTypeConfiguration<Mensagem>
         builder.HasKey(k => new { k.id_Mensagem })
             .HasName("id_Mensagem");
 
-        // No identity is configured for this key, so the caller must supply id_Mensagem on insert.
+        // By EF's convention this INT key is generated on insert (AUTOINCREMENT in the script); the
+        // messages are seeded by SQL with their ids.
         builder.Property(p => p.id_Mensagem)
             .HasColumnName("id_Mensagem")
             .HasColumnType("INT")
