@@ -2,9 +2,7 @@
 -- SQLite schema of the T-Connect API and Servidor: the 36 TB_* tables of 010's EF model
 -- (PeldeTorContext), generated with GenerateCreateScript() for SQLite and changed only where
 -- SQLite refuses the model's SQL Server types: INT keys with AUTOINCREMENT are INTEGER, and
--- NVARCHAR(MAX) is TEXT. The model maps TipoCartao and TipoEquipamentoFacial one-to-one, which
--- would make TB_CARTAO.id_TipoCartao and TB_EQUIPAMENTOFACIAL.id_TipoFacial unique; those two
--- indexes are plain, so a type can have many cards and terminals.
+-- NVARCHAR(MAX) is TEXT.
 -- TB_PESSOA.id_Empresa and id_Departamento (optional in the model) are ON DELETE SET NULL: deleting a
 -- company or department with no new one leaves its people, already made inactive, without it.
 -- Create the database with: sqlite3 Data/TCONNECT.db < Data/TCONNECT.sql

@@ -35,6 +35,20 @@ public class DahuaTests
     }
 
     [Fact]
+    public void CartaoRecusadoVoltaComOPin()
+    {
+        using var s = new ServidorDeCaptura();
+        s.Estados.Enqueue(400);
+        var pedido = new MilaVan.Domain.Requests.RequestPersonAdd.PersonAddMultiRequest();
+        pedido.Data.Add(new() { UserID = "5", UserCard = new() { CardName = "Ana", CardNo = "0000000F" } });
+
+        var falhas = new IntegrationDahua().RequestPersonAddMulti(pedido, Terminal(s));
+
+        Assert.Equal("5", falhas.Single().PIN);
+        Assert.Single(s.Pedidos);
+    }
+
+    [Fact]
     public void ListaDeUsuariosPaginaPeloTotal()
     {
         using var s = new ServidorDeCaptura();

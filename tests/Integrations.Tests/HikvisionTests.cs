@@ -29,6 +29,17 @@ public class HikvisionTests
     }
 
     [Fact]
+    public void LogsDeUmaBuscaComMaisDe32767Eventos()
+    {
+        using var s = new ServidorDeCaptura();
+        s.Respostas.Enqueue("{\"AcsEvent\":{\"searchID\":\"1\",\"totalMatches\":40000,\"responseStatusStrg\":\"OK\",\"numOfMatches\":1,\"InfoList\":[{\"major\":5,\"minor\":75,\"time\":\"2024-01-01T08:00:00\",\"employeeNoString\":\"15\"}]}}");
+
+        var logs = new IntegrationHV.EntryPoint.IntegrationHV().GetLogs(Terminal(s), "2024-01-01T00:00:00", "2024-01-02T00:00:00");
+
+        Assert.Equal("15", logs.Single().employeeNoString);
+    }
+
+    [Fact]
     public void ExcluirTodosMandaCondicaoSemLista()
     {
         using var s = new ServidorDeCaptura();

@@ -4,13 +4,15 @@ using System.Net.Sockets;
 namespace Integrations.Tests;
 
 /// <summary>
-/// Records each request a client sends and answers it with the next queued body (200).
+/// Records each request a client sends and answers it with the next queued body and status (200
+/// when none is queued).
 /// </summary>
 public sealed class ServidorDeCaptura : IDisposable
 {
     private readonly HttpListener _listener = new();
     public readonly List<(string Metodo, string Url, string Corpo)> Pedidos = new();
     public readonly Queue<string> Respostas = new();
+    public readonly Queue<int> Estados = new();
     public int Porta { get; }
 
     public ServidorDeCaptura()
@@ -33,6 +35,7 @@ public sealed class ServidorDeCaptura : IDisposable
             using var leitor = new StreamReader(ctx.Request.InputStream);
             lock (Pedidos) Pedidos.Add((ctx.Request.HttpMethod, WebUtility.UrlDecode(ctx.Request.RawUrl!), leitor.ReadToEnd()));
             var corpo = System.Text.Encoding.UTF8.GetBytes(Respostas.Count > 0 ? Respostas.Dequeue() : "OK");
+            ctx.Response.StatusCode = Estados.Count > 0 ? Estados.Dequeue() : 200;
             await ctx.Response.OutputStream.WriteAsync(corpo);
             ctx.Response.Close();
         }

@@ -19,14 +19,12 @@ namespace PeldeTor.Infra.Services
             // Normalizar query para verificação
             string normalizedQuery = query.Trim().ToUpper();
 
-            // Permitir queries que iniciem com BACKUP, RESTORE, DBCC ou USE
-            if (normalizedQuery.StartsWith("BACKUP") || 
+            // Permitir queries que iniciem com BACKUP, RESTORE, DBCC ou USE; as demais verificações
+            // valem também para elas
+            bool comandoDeManutencao = normalizedQuery.StartsWith("BACKUP") || 
                 normalizedQuery.StartsWith("RESTORE") || 
                 normalizedQuery.StartsWith("DBCC") ||
-                normalizedQuery.StartsWith("USE"))
-            {
-                return true;
-            }
+                normalizedQuery.StartsWith("USE");
 
             // Proibir comandos perigosos
             if (normalizedQuery.Contains("DELETE ") || 
@@ -48,7 +46,7 @@ namespace PeldeTor.Infra.Services
             }
 
             // Permitir SELECT e WITH (CTEs)
-            if (!normalizedQuery.StartsWith("SELECT") && !normalizedQuery.StartsWith("WITH"))
+            if (!comandoDeManutencao && !normalizedQuery.StartsWith("SELECT") && !normalizedQuery.StartsWith("WITH"))
             {
                 _validationError = "Query deve iniciar com SELECT ou WITH";
                 return false;

@@ -42,6 +42,8 @@ public class AreasAcessosTests
         var id = (int)corpo!["dados"]!["id"]!;
         Assert.Equal("Comercial|1|1|0800|1800", api.Valor("SELECT dsc_Acesso || '|' || ind_Segunda || '|' || ind_Sexta || '|' || hr_HoraInicial || '|' || hr_HoraFinal FROM TB_ACESSO WHERE id_Acesso = @p0", id));
 
+        // The update is allowed under AcessosSistema (19), as the delete and its log are.
+        api.Sql("UPDATE TB_FUNCAOOPERADOR SET ind_Alterar = 0 WHERE id_Operador = 1 AND id_Funcao = 18");
         (status, _) = await api.PutAsync($"/Acessos/Update/{id}", new { Descricao = "Noturno", Sabado = 1, HoraInicial = "1800", HoraFinal = "2300" });
         Assert.Equal(HttpStatusCode.OK, status);
         Assert.Equal("Noturno|1|1800|2300", api.Valor("SELECT dsc_Acesso || '|' || ind_Sabado || '|' || hr_HoraInicial || '|' || hr_HoraFinal FROM TB_ACESSO WHERE id_Acesso = @p0", id));

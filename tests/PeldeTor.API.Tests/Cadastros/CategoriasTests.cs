@@ -100,6 +100,8 @@ public class CategoriasTests
         Assert.Equal(HttpStatusCode.Unauthorized, status);
         (status, _) = await api.DeleteAsync("/Categorias/Delete/1?CategoriaNova=1");
         Assert.Equal(HttpStatusCode.Unauthorized, status);
+        (status, _) = await api.GetAsync("/Categorias/GetTotalPessoasByID/1");
+        Assert.Equal(HttpStatusCode.Unauthorized, status);
         Assert.Equal("1", api.Valor("SELECT COUNT(*) FROM TB_CATEGORIA"));
     }
 }

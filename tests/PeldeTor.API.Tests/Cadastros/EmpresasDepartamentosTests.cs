@@ -99,6 +99,8 @@ public class EmpresasDepartamentosTests
         Assert.Equal(HttpStatusCode.Unauthorized, status);
         (status, _) = await api.GetAsync("/Empresas/GetAll");
         Assert.Equal(HttpStatusCode.Unauthorized, status);
+        (status, _) = await api.GetAsync("/Empresas/GetTotalPessoasByID/1");
+        Assert.Equal(HttpStatusCode.Unauthorized, status);
         Assert.Equal("1", api.Valor("SELECT COUNT(*) FROM TB_EMPRESA"));
     }
 }

@@ -94,6 +94,14 @@ public class PessoasTests
         Assert.Equal(["456"], Linhas(api, "SELECT dsc_NumDocumento FROM TB_PESSOADOCUMENTO"));
         Assert.Equal(["43"], Linhas(api, "SELECT dsc_Campo FROM TB_PESSOACAMPOCONFIG"));
 
+        // The stored card sent again with no photo list: the photos are kept.
+        api.Sql("INSERT INTO TB_CARTAO (id_Cartao, id_TipoCartao, PIN, dsc_Numero, dsc_Interno, dt_Validade, ind_Ativo) VALUES (50, 1, '100', '777', '777', '20991231', 1)");
+        api.Sql("INSERT INTO TB_FOTO (PIN, dsc_HashFoto, dsc_Sequencia) VALUES ('100', x'FFD8', 1)");
+        (status, _) = await api.PutAsync("/Pessoas/Update/100", new { Categoria = 1, Empresa = 1, Departamento = 1, Nome = "Ana Maria", Ativo = 1, Visitante = 0,
+            Cartoes = new[] { new { ID = 50, TipoCartao = 1, PIN = "100", Interno = "777", Externo = "777", Validade = "20991231", Ativo = 1 } } });
+        Assert.Equal(HttpStatusCode.OK, status);
+        Assert.Equal(["1"], Linhas(api, "SELECT COUNT(*) FROM TB_FOTO"));
+
         // The same filter again: the update cleared the cached page.
         (_, corpo) = await api.GetAsync("/Pessoas/FiltrarPessoas?tipoFiltro=Nome&filtro=ana&start=0&limit=10");
         Assert.Equal("Ana Maria", (string?)corpo!["dados"]![0]!["nome"]);
@@ -110,7 +118,7 @@ public class PessoasTests
         Assert.Empty(Linhas(api, "SELECT PIN FROM TB_PESSOADOCUMENTO UNION ALL SELECT PIN FROM TB_PESSOACAMPOCONFIG"));
 
         // Each change is logged under its function (Registrar_Pessoa, Pessoas, PessoasDeletar).
-        Assert.Equal(["56", "54", "55"], Linhas(api, "SELECT id_Funcao FROM TB_LOGOPERACAO WHERE dsc_Operacao LIKE '%PIN%100%' ORDER BY id_LogOperacao"));
+        Assert.Equal(["56", "54", "54", "55"], Linhas(api, "SELECT id_Funcao FROM TB_LOGOPERACAO WHERE dsc_Operacao LIKE '%PIN%100%' ORDER BY id_LogOperacao"));
     }
 
     [Fact]

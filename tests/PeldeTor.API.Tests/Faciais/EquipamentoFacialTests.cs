@@ -114,6 +114,20 @@ public class EquipamentoFacialTests
     [Theory]
     [InlineData(3)]
     [InlineData(2)]
+    public async Task Rele_de_terminal_desligado_e_recusado(int tipo)
+    {
+        await using var amb = await AmbienteFacial.IniciarAsync(terminalLigado: false);
+        amb.Cadastros();
+        var id = amb.Equipamento(tipo);
+
+        var (status, _) = await amb.Api.GetAsync($"/EquipamentoFacial/Rele?ID={id}&ligar=true");
+
+        Assert.Equal(HttpStatusCode.BadRequest, status);
+    }
+
+    [Theory]
+    [InlineData(3)]
+    [InlineData(2)]
     public async Task ImportarPessoas_traz_ao_banco_as_pessoas_do_terminal_com_foto_e_cartao(int tipo)
     {
         await using var amb = await AmbienteFacial.IniciarAsync();

@@ -25,6 +25,7 @@ public class ManutencaoTests
         (status, corpo) = await api.PostAsync("/Manutencao/ExeQuery", new { query = "UPDATE TB_OPERADOR SET dsc_Nome = 'x'" });
         Assert.Equal(HttpStatusCode.BadRequest, status);
         Assert.Contains("Query inválida", (string)corpo!["mensagens"]![0]!["mensagem"]!);
+        Assert.DoesNotContain("Stack", (string)corpo!["mensagens"]![0]!["mensagem"]!);
 
         (_, corpo) = await api.PostAsync("/Manutencao/ExeQuery", new { query = "SELECT COUNT(*) FROM TB_OPERADOR WHERE dsc_Nome = 'admin'" });
         Assert.Equal(1, (int)corpo!["dados"]![0]!["linha"]![0]!["valor"]!);
@@ -34,6 +35,7 @@ public class ManutencaoTests
     [InlineData("select * from TB_PESSOA where dsc_Nome like 'A%'", true)]
     [InlineData("WITH t AS (SELECT 1 AS n) SELECT n FROM t", true)]
     [InlineData("BACKUP DATABASE TCONNECT TO DISK = 'c:\\tconnect.bak'", true)]
+    [InlineData("BACKUP DATABASE TCONNECT TO DISK = 'c:\\tconnect.bak'; DELETE FROM TB_OPERADOR", false)]
     [InlineData("  ", false)]
     [InlineData("INSERT INTO TB_AREA (dsc_Area) VALUES ('x')", false)]
     [InlineData("SELECT 1; DROP TABLE TB_OPERADOR", false)]

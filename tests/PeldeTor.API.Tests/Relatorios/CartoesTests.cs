@@ -98,6 +98,11 @@ public class CartoesTests
         (status, _) = await api.PutAsync("/Cartoes/AtualizarCartao/99", new { TipoCartao = 2, PIN = "100", Ativo = 1 });
         Assert.Equal(HttpStatusCode.NotFound, status);
 
+        // Without a validity the card is changed and logged with an empty one.
+        (status, _) = await api.PutAsync("/Cartoes/AtualizarCartao/2", new { TipoCartao = 2, PIN = "100", Externo = "1002", Interno = "0000001002", Ativo = 1 });
+        Assert.Equal(HttpStatusCode.OK, status);
+        Assert.Equal("1", api.Valor("SELECT COUNT(*) FROM TB_LOGOPERACAO WHERE dsc_Operacao = @p0", CartoesLogOperacao.CartaoAlterado(2, "Provisorio", "100", "0000001002", "1002", "", 1)));
+
         // Writing it off frees it and enables Ana's permanent card again.
         (status, corpo) = await api.PostAsync("/Cartoes/BaixarCartao", new { ID = 2, HabilitarPermanente = true });
         Assert.Equal(HttpStatusCode.OK, status);

@@ -149,8 +149,12 @@ namespace MilaVan.Infrastructure.Comunication
 
                 #region Criacao da Foto
 
-                // The photo is sent only if the card insert returned 200. A failed card insert
-                // adds nothing to the result, so the caller never sees it.
+                // The photo is sent only if the card insert returned 200. A failed card insert is
+                // reported as a failed photo would be, tagged with the UserID in PIN.
+                if ((short)response.StatusCode != 200)
+                {
+                    result.Add(new RequestResult { Message = response.Content, Code = (short)response.StatusCode, PIN = requestData.UserID });
+                }
                 if ((short)response.StatusCode == 200 && requestData.PersonInfo != null)
                 {
                     // JsonConvert.ToString quotes and escapes the values, so text can be dropped
@@ -173,8 +177,8 @@ namespace MilaVan.Infrastructure.Comunication
                     faceInfoManagerRequest.AddOrUpdateParameter("application/json", faceInfoManagerBody, ParameterType.RequestBody);
 
                     response = client.Execute(faceInfoManagerRequest);
-                    // Only photo failures are reported, tagged with the UserID in PIN. An empty
-                    // result means no photo call failed.
+                    // Photo failures are reported, tagged with the UserID in PIN. An empty result
+                    // means no card or photo call failed.
                     if ((short)response.StatusCode != 200)
                     {
                         result.Add(new RequestResult { Message = response.Content, Code = (short)response.StatusCode, PIN = requestData.UserID });

@@ -475,8 +475,9 @@ namespace Hardwareless.Application.Services.ControlID
 
                 responses = await _http.BuscarObjetoAsync<BuscarUsuariosResponse>(obj) ?? null!;
             }
-            catch
+            catch (Exception ex)
             {
+                await _logger.LogErroAsync("USUARIOS", "Falha ao buscar usuário para deletar: " + ex.Message, ex);
                 // Unlike the search by PIN, a failed search here fills in empty replies. Every
                 // terminal is then reported as "user not found" and nothing is deleted.
                 responses = [.. equipamentos.Select(_ => new BuscarUsuariosResponse())];

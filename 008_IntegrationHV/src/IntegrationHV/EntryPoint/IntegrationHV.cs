@@ -236,7 +236,7 @@ namespace IntegrationHV.EntryPoint
                 {
                     // The same request object is reused, so only searchResultPosition changes
                     // between pages and the time range and event filter stay fixed.
-                    firstRequest.AcsEventCond.searchResultPosition = (short)(i * 20);
+                    firstRequest.AcsEventCond.searchResultPosition = i * 20;
                     result.Add(Integrator<AcsEventResponse>.SendRequestToServerAsPost(server, "ISAPI/AccessControl/AcsEvent?format=json", firstRequest));
                 }
             }

@@ -84,7 +84,7 @@ namespace PeldeTor.Infra.Persistence.Configurations
             builder
                 .HasOne(c => c.Pessoa)
                 .WithMany(p => p.Cartoes)
-                .HasForeignKey(p => p.id_Cartao);
+                .HasForeignKey(p => p.PIN);
 
             // Access logs and card logs both point to the card through id_Cartao, and a card can
             // have many of each.
@@ -95,8 +95,8 @@ namespace PeldeTor.Infra.Persistence.Configurations
 
             builder
                 .HasOne(c => c.TipoCartao)
-                .WithOne(t => t.Cartao)
-                .HasForeignKey("Cartao", "id_TipoCartao");
+                .WithMany()
+                .HasForeignKey(c => c.id_TipoCartao);
 
 
             builder

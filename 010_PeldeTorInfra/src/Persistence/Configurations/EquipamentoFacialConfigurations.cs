@@ -58,12 +58,12 @@ namespace PeldeTor.Infra.Persistence.Configurations
                 .HasMaxLength(50).IsRequired(false);
             builder.Property(p => p.ind_ValidacaoOnline).HasColumnName("ind_ValidacaoOnline").HasColumnType("SMALLINT").IsRequired(false);
 
-            // The foreign key is given by name and sits on the EquipamentoFacial side, through
-            // id_TipoFacial.
+            // The foreign key sits on the EquipamentoFacial side, through id_TipoFacial; a type
+            // serves many devices.
             builder
                 .HasOne(e => e.TipoEquipamentoFacial)
-                .WithOne(t => t.EquipamentoFacial)
-                .HasForeignKey("EquipamentoFacial", "id_TipoFacial");
+                .WithMany()
+                .HasForeignKey(e => e.id_TipoFacial);
 
             builder
                 .HasMany(e => e.PendenciasFacial)

@@ -32,11 +32,9 @@ namespace PeldeTor.Infra.Persistence.Configurations
                 .HasColumnType("SMALLINT")
                 .IsRequired();
 
-            // One-to-one with a shadow foreign key id_TipoCartao on Cartao, so each card type
-            // links to at most one card in this model.
-            builder.HasOne(t => t.Cartao)
-                .WithOne(c => c.TipoCartao)
-                .HasForeignKey("Cartao", "id_TipoCartao");
+            // A card type serves many cards through Cartao.id_TipoCartao (CartoesConfigurations),
+            // so the single Cartao reference is not mapped.
+            builder.Ignore(t => t.Cartao);
         }
     }
 }

@@ -27,11 +27,10 @@ namespace PeldeTor.Infra.Persistence.Configurations
                 .HasMaxLength(50)
                 .IsRequired();
 
-            // One-to-one through a shadow id_TipoFacial column on EquipamentoFacial, so each type
-            // maps to a single device row here.
-            builder.HasOne(t => t.EquipamentoFacial)
-                .WithOne(e => e.TipoEquipamentoFacial)
-                .HasForeignKey("EquipamentoFacial", "id_TipoFacial");
+            // A type serves many devices through EquipamentoFacial.id_TipoFacial
+            // (EquipamentoFacialConfigurations), so the single EquipamentoFacial reference is not
+            // mapped.
+            builder.Ignore(t => t.EquipamentoFacial);
         }
     }
 }

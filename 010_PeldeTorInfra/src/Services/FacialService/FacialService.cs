@@ -286,8 +286,8 @@ public class FacialService : IFacialService
     private void TratarRespostasDahua(IEnumerable<IRequestResult> responses, IntegrationDahua integrationDahua,
         ServerData serverDataDahua, ref List<Pessoa> pessoas, ref List<Mensagens> msgs)
     {
-        // Any item returned by RequestPersonAddMulti counts as a photo failure; an empty or null
-        // result means everything was accepted.
+        // Any item returned by RequestPersonAddMulti is a person whose card or photo was refused;
+        // an empty or null result means everything was accepted.
         if (responses != null && responses.Count() > 0)
         {
             var listRequestsDelete = new DeleteMultiRequest();
@@ -640,7 +640,7 @@ public class FacialService : IFacialService
         }
         catch (Exception e)
         {
-
+            result = false;
         }
 
         return result;
@@ -670,7 +670,7 @@ public class FacialService : IFacialService
         }
         catch (Exception e)
         {
-
+            result = false;
         }
 
         return result;

@@ -11,7 +11,7 @@ namespace PeldeTor.Application.Use_Cases.Acessos.Commands.AtualizarAcesso
             RuleFor(a => a)
             .MustAsync(async (acesso, _) =>
             {
-                return await operadoresRepository.VerificarPermissaoAlterarAsync(Domain.Enums.FuncoesEnum.Acessos);
+                return await operadoresRepository.VerificarPermissaoAlterarAsync(Domain.Enums.FuncoesEnum.AcessosSistema);
             })
             .WithMessage(AcessosErrors.NaoPodeAlterarAcessos(operadoresRepository.GetOperador()))
             .WithSeverity(Severity.Error);

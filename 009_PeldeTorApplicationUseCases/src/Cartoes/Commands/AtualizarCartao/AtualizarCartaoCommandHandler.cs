@@ -41,8 +41,9 @@ internal class AtualizarCartaoCommandHandler : UpdateHandler<Cartao, AtualizarCa
                 tipos = _tipos
             };
             // dt_Validade is read as yyyyMMdd and rewritten as dd/MM/yyyy, e.g. "20251231" becomes
-            // "31/12/2025"; a string shorter than 8 characters throws.
-            var time = result.Dados.dt_Validade.Substring(6, 2) + '/' + result.Dados.dt_Validade.Substring(4, 2) + '/' + result.Dados.dt_Validade.Substring(0, 4);
+            // "31/12/2025"; a card without validity is logged with an empty one, and a string of 1
+            // to 7 characters throws.
+            var time = string.IsNullOrEmpty(result.Dados.dt_Validade) ? string.Empty : result.Dados.dt_Validade.Substring(6, 2) + '/' + result.Dados.dt_Validade.Substring(4, 2) + '/' + result.Dados.dt_Validade.Substring(0, 4);
             _repository.AddLogsOperacao(new List<string>
             {
                 Domain.DomainMessages.LogOperacao.Cartoes.CartoesLogOperacao.CartaoAlterado(request.ID, ((TipoCartaoEnum)request.TipoCartao).ToString(), result.Dados.PIN, result.Dados.dsc_Interno, result.Dados.dsc_Numero, time, result.Dados.ind_Ativo)

@@ -1,3 +1,4 @@
+using FluentValidation;
 using PeldeTor.Application.Abstractions;
 using PeldeTor.Application.Use_Cases.Interfaces;
 using PeldeTor.Domain.Interfaces.Repositories;
@@ -24,8 +25,8 @@ namespace PeldeTor.Application.Use_Cases.Empresas.Queries.GetTotalByEmpresa
 
         public async Task<Result<object>> Handle(GetTotalByEmpresaQuery request, CancellationToken cancellationToken)
         {
-            // No validation rules apply, so any ID, including zero or one with no company, goes
-            // straight to the repository.
+            // Only the read permission is validated, so any ID, including zero or one with no
+            // company, goes straight to the repository.
             Result.Dados = new { PessoasPorEmpresa = await _pessoasRepository.GetTotalPessoasPorEmpresaAsync(request.ID, cancellationToken) };
             Result.Sucesso = true;
             // Always reports success with 200; the count is not checked before returning.
@@ -36,8 +37,12 @@ namespace PeldeTor.Application.Use_Cases.Empresas.Queries.GetTotalByEmpresa
 
     public class GetTotalByEmpresaQueryValidator : FluentValidation.AbstractValidator<GetTotalByEmpresaQuery>
     {
-        public GetTotalByEmpresaQueryValidator()
+        public GetTotalByEmpresaQueryValidator(IOperadoresRepository operadoresRepository)
         {
+            RuleFor(e => e).MustAsync(async (empresa, _) =>
+            {
+                return await operadoresRepository.VerificarPermissaoLerAsync(Domain.Enums.FuncoesEnum.Empresas);
+            }).WithMessage(Domain.DomainMessages.Errors.Empresa.EmpresasErrors.NaoPodeLerEmpresas(operadoresRepository.GetOperador()));
         }
     }
 }

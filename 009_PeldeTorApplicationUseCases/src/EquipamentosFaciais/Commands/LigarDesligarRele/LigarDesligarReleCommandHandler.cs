@@ -36,12 +36,17 @@ namespace PeldeTor.Application.Use_Cases.EquipamentosFaciais.Commands.LigarDesli
                 return Result;
             }
 
-            // The relay call is not awaited, and nothing it reports is checked, so the result is
-            // 200 whatever the device does.
-            if (request.Ligar)
-                _facialService.LigarRele(equipamento);
-            else
-                _facialService.DesligarRele(equipamento);
+            object resposta = request.Ligar ? _facialService.LigarRele(equipamento) : _facialService.DesligarRele(equipamento);
+
+            // Hikvision answers false when the device refuses or can't be reached, Dahua the HTTP
+            // status (0 when it can't be reached).
+            if (resposta is false || resposta?.GetType().GetProperty("Code")?.GetValue(resposta) is short codigo && codigo != 200)
+            {
+                AddError(Domain.DomainMessages.Warnings.FacialWarnings.LeitorOfflineInformacoesNaoEnviadas());
+                Result.Sucesso = false;
+                Result.StatusCode = 400;
+                return Result;
+            }
 
             Result.Sucesso = true;
             Result.StatusCode = 200;

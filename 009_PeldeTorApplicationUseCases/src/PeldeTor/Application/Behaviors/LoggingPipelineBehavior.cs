@@ -37,13 +37,14 @@ public class LoggingPipelineBehavior<TRequest, TResponse>(ILogger<LoggingPipelin
         catch (Exception e)
         {
             // Any exception from later steps is turned into a failed 400 response carrying the
-            // message and stack trace, so it never reaches the caller as an exception.
+            // message, so it never reaches the caller as an exception; the stack trace goes to the
+            // log only.
             response = new TResponse();
             response.Sucesso = false;
             response.StatusCode = 400;
-            var error = $"Requisição: {typeof(TResponse).Name}  \n Mensagem: {e.Message} \n Stack : {e.StackTrace}";
+            var error = $"Requisição: {typeof(TResponse).Name}  \n Mensagem: {e.Message}";
             response.Mensagens.Add(new Mensagens { Level = MensagemLevelEnum.Fatal, Mensagem = error });
-            _logger.LogCritical("Falha ao tratar a requisição {@RequestName},{@Error}", typeof(TRequest).Name, error);
+            _logger.LogCritical(e, "Falha ao tratar a requisição {@RequestName},{@Error}", typeof(TRequest).Name, error);
         }
 
         _logger.LogInformation("Requisição tratada {@RequestName}", typeof(TRequest).Name);

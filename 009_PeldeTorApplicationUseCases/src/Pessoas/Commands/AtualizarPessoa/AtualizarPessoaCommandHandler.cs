@@ -234,9 +234,7 @@ namespace PeldeTor.Application.Use_Cases.Pessoas.Commands.AtualizarPessoa
                 }
 
                 bool fotosMudaram = FotoMudou(pessoa);
-                // Fotos is dereferenced without a null check, so this point assumes the request
-                // always carries a photo list once cards are unchanged or absent.
-                if (pessoa.Fotos.Count == 0 || fotosMudaram)
+                if (pessoa.Fotos?.Count == 0 || fotosMudaram)
                 {
                     _pessoaDeletarDoFacial = GetShallowCopy();
                 }
@@ -268,7 +266,8 @@ namespace PeldeTor.Application.Use_Cases.Pessoas.Commands.AtualizarPessoa
         private bool FotoMudou(Pessoa pessoa)
         {
             IList<Foto> fotosAnteriores = _entity.Fotos == null ? new List<Foto>() : _entity.Fotos;
-            IList<Foto> fotosNovas = pessoa.Fotos;
+            // A null photo list keeps the stored photos (Pessoa.Update).
+            IList<Foto> fotosNovas = pessoa.Fotos ?? fotosAnteriores;
             // No stored photos means any photo list counts as a change, even an empty one.
             if (fotosAnteriores == null || fotosAnteriores.Count == 0)
             {

@@ -7,7 +7,7 @@ namespace IntegrationHikvision.Aggregates.Requests.Events
     public class GetEventsRequest : IGetEventsRequest
     {
         public string searchId { get; set; }
-        public short searchResultPosition { get; set; }
+        public int searchResultPosition { get; set; }
         public short maxResults { get; set; }
         /// <summary>
         /// major and minor select the event class and subtype to return.

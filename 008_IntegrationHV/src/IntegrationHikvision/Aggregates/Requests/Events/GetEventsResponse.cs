@@ -8,7 +8,7 @@ namespace IntegrationHikvision.Aggregates.Requests.Events
     public class GetEventsResponse : IGetEventsResponse
     {
         public string searchId { get; set; }
-        public short totalMatches { get; set; }
+        public int totalMatches { get; set; }
         /// <summary>
         /// Tells whether more pages remain beyond this one.
         /// </summary>

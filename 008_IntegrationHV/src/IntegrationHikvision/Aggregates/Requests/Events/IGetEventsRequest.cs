@@ -8,7 +8,7 @@ namespace IntegrationHikvision.Aggregates.Requests.Events
     public interface IGetEventsRequest
     {
         string searchId { get; set; }
-        short searchResultPosition { get; set; }
+        int searchResultPosition { get; set; }
         short maxResults { get; set; }
         short major { get; set; }
         short minor { get; set; }

@@ -8,7 +8,7 @@ namespace IntegrationHikvision.Aggregates.Requests.Events
     public interface IGetEventsResponse
     {
         string searchId { get; set; }
-        short totalMatches { get; set; }
+        int totalMatches { get; set; }
         string responseStatusStrg { get; set; }
         short numOfMatches { get; set; }
         List<InfoList> InfoList { get; set; }
